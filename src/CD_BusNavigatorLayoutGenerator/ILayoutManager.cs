@@ -1,0 +1,9 @@
+namespace ControlDesk.BusNavigatorInterfacesCD
+{
+    internal interface ILayoutManager
+    {
+        bool CreateLayout();
+        bool CloseLayout();
+        bool UpdateLayout();
+    }
+}
