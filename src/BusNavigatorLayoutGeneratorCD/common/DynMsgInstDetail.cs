@@ -1068,7 +1068,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 {
                     modeSignalType = instDetails.GetModeSgnType();
                     if (modeSignalType == ModeSignalType.ModeDependent ||
-                        modeSignalType == ModeSignalType.Mode_Manager)
+                        modeSignalType == ModeSignalType.ModeSignal)
                     {
                         hasModeData = true;
                         break;
@@ -1171,7 +1171,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         {
             //If the instrument is mode manager simple symbolic enumerator
             if (instDetails.SignalNameInstrument != null && 
-                instDetails.GetModeSgnType() == ModeSignalType.Mode_Manager)
+                instDetails.GetModeSgnType() == ModeSignalType.ModeSignal)
             {
                 //compare the constant value
                 return instDetails.SignalNameInstrument.GetModesInfo();
@@ -1191,7 +1191,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             {
                 //Simply Compile the instrument name and Message name
                 if (instDetails.SignalNameInstrument != null &&
-                    instDetails.GetModeSgnType() == ModeSignalType.Mode_Manager)
+                    instDetails.GetModeSgnType() == ModeSignalType.ModeSignal)
                 {
                     modeInstDetail = instDetails;
                     break;

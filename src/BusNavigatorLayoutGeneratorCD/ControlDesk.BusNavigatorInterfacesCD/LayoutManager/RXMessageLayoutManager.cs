@@ -6,16 +6,9 @@ using System.Globalization;
 using System.Text;
 
 using ControlDesk.BusNavigatorErrorHandlerCD;
-using ControlDesk.StaticTextLib;
 using dSPACE.BusNavigator.Automation;
 using dSPACE.BusNavigator.Automation.Internal;
-using ControlDesk.ButtonInstrumentsLib;
-using ControlDesk.MultiStateLEDLib;
-using ControlDesk.SelectionBoxLib;
-using ControlDesk.NumericInputLib;
-using ControlDesk.DisplayLib;
-using ControlDesk.BusNavigatorInterfacesCD.Instruments;
-using ControlDesk.CmnDSCanCodingLib;
+using static ControlDesk.BusNavigatorInterfacesCD.Instruments;
 using dSPACE.InstrumentationAutomation;
 using Document = dSPACE.InstrumentationAutomation.Document;
 

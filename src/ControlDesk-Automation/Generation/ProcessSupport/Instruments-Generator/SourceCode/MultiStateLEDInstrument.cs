@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Instruments;
+using static ControlDesk.BusNavigatorInterfacesCD.Instruments;
 namespace ControlDesk.BusNavigatorInterfacesCD
 {
     /// <summary>
