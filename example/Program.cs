@@ -141,7 +141,7 @@ namespace BusNavigatorHost
                     return "ok";
                 case "set": SetInstrument(words); return "ok";
                 case "target":
-                    m_Target.SetValue(words[1], words.Length > 2 ? words[2] : string.Empty);
+                    m_Target.SetValue(argument.Substring(0, argument.LastIndexOf(' ')), argument.Substring(argument.LastIndexOf(' ') + 1));
                     return "ok";
                 case "wait": Wait(Convert.ToInt32(argument, CultureInfo.InvariantCulture)); return "ok";
                 case "layouts": return string.Join(Environment.NewLine, m_Application.Instrumentation.Layouts.Cast<Layout>().Select(l => l.Name));

@@ -360,11 +360,11 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         private bool IsValidLayExist(String layFileName)
         {
             bool success = false;
-            layFileName = Path.GetFullPath(layFileName.ToLowerInvariant());
-            if (File.Exists(layFileName) && m_LayLookUpTable.ContainsKey(layFileName))
+            String layKey = Path.GetFullPath(layFileName.ToLowerInvariant());
+            if (File.Exists(layFileName) && m_LayLookUpTable.ContainsKey(layKey))
             {
                 DateTime creationTime = GetLayFileCreateTime(layFileName);
-                DateTime recordedTime = m_LayLookUpTable[layFileName];
+                DateTime recordedTime = m_LayLookUpTable[layKey];
                 success = creationTime.Equals(recordedTime);
             }
             return success;
@@ -411,10 +411,10 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 if (IsFolderHierarchyExists(folderHierarachy))
                 {
                     String layoutPath = GetLayoutCaptionNameWithPath(layoutCaptionName, folderHierarachy);
-                    layoutPath = Path.GetFullPath(layoutPath.ToLowerInvariant());
-                    if (m_LayLookUpTable.ContainsKey(layoutPath))
+                    String layKey = Path.GetFullPath(layoutPath.ToLowerInvariant());
+                    if (m_LayLookUpTable.ContainsKey(layKey))
                     {
-                        m_LayLookUpTable.Remove(layoutPath);
+                        m_LayLookUpTable.Remove(layKey);
                         if (File.Exists(layoutPath))
                         {
                             File.Delete(layoutPath);
@@ -449,10 +449,10 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 }
 
                     String layoutPath = GetLayoutCaptionNameWithPath(layoutName, folderHierarachy);
-                    layoutPath = Path.GetFullPath(layoutPath.ToLowerInvariant());
-                    if (m_LayLookUpTable.ContainsKey(layoutPath))
+                    String layKey = Path.GetFullPath(layoutPath.ToLowerInvariant());
+                    if (m_LayLookUpTable.ContainsKey(layKey))
                     {
-                        m_LayLookUpTable.Remove(layoutPath);
+                        m_LayLookUpTable.Remove(layKey);
                         if (File.Exists(layoutPath))
                         {
                             File.Delete(layoutPath);
