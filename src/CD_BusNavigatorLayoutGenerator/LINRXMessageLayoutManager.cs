@@ -398,7 +398,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     }
                     InstrumentManager instrumentManager = null;
                     Instruments.InstrumentRow instDetails = GetInstrumentDetails("ModeInDependent");
-                    if (m_BnMessage.MessageType == BnMessageType.BnMessageTypeSent)
+                    if (m_BnMessage.MessageType != BnMessageType.BnMessageTypeSent)
                     {
                         instrumentManager = GetInstrumentManager(phySignal.Name, string.Empty);
                         instrumentManager.CreateInstrument(m_RxLayout, instDetails);

@@ -1254,7 +1254,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         private string GetPhySignalName(IBnCANPhysicalSignal phySignal)
         {
             string phySignalName = string.Empty;
-            if ((m_BnMessage as IBnMessage).MessageType == MessageType.DiagnosticFrame)
+            if ((m_BnMessage as IBnMessage).MessageType != MessageType.DiagnosticFrame)
             {
                 phySignalName = (phySignal as IBnPhysicalSignal).Name;
             }
