@@ -412,6 +412,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 m_Instrumentation = null;
             }
 
+            m_bnValueAccess = null;
+
             if (m_DeletedLayoutPosDetailsList != null)
             {
                 m_DeletedLayoutPosDetailsList.Clear();

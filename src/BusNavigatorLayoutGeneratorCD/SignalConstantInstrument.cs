@@ -101,13 +101,15 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         {
             if (numericInputInstrument != null)
             {
-                Marshal.ReleaseComObject(numericInputInstrument);
+                if (Marshal.IsComObject(numericInputInstrument))
+                    Marshal.ReleaseComObject(numericInputInstrument);
                 numericInputInstrument = null;                
             }
 
             if (checkButton != null)
             {
-                Marshal.ReleaseComObject(checkButton);
+                if (Marshal.IsComObject(checkButton))
+                    Marshal.ReleaseComObject(checkButton);
                 checkButton = null;
             }
         }

@@ -66,7 +66,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         {
             if (displayInstrument != null)
             {
-                Marshal.ReleaseComObject(displayInstrument);
+                if (Marshal.IsComObject(displayInstrument))
+                    Marshal.ReleaseComObject(displayInstrument);
                 displayInstrument = null;
             }
         }

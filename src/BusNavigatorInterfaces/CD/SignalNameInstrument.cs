@@ -143,13 +143,15 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         {
             if (staticTextInst != null)
             {
-                Marshal.ReleaseComObject(staticTextInst);
+                if (Marshal.IsComObject(staticTextInst))
+                    Marshal.ReleaseComObject(staticTextInst);
                 staticTextInst = null;
             }
 
             if (multiStateLEDInst != null)
             {
-                Marshal.ReleaseComObject(multiStateLEDInst);
+                if (Marshal.IsComObject(multiStateLEDInst))
+                    Marshal.ReleaseComObject(multiStateLEDInst);
                 multiStateLEDInst = null;
             }
 

@@ -976,7 +976,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             // Destroy instruments
             if (m_RawSwitch != null)
             {
-                Marshal.ReleaseComObject(m_RawSwitch);
+                if (Marshal.IsComObject(m_RawSwitch))
+                    Marshal.ReleaseComObject(m_RawSwitch);
                 m_RawSwitch = null;
             }
             //Raw Bytes
@@ -984,7 +985,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             {
                 for (int i = 0; i < m_rawByteInstruments.Count; i++)
                 {
-                    Marshal.ReleaseComObject(m_rawByteInstruments[i]);
+                    if (Marshal.IsComObject(m_rawByteInstruments[i]))
+                        Marshal.ReleaseComObject(m_rawByteInstruments[i]);
                     m_rawByteInstruments[i]= null;
                 }
                 m_rawByteInstruments.Clear();
@@ -1006,7 +1008,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             //Destroy Enable
             if (m_EnableCheckButton != null)
             {
-                Marshal.ReleaseComObject(m_EnableCheckButton);
+                if (Marshal.IsComObject(m_EnableCheckButton))
+                    Marshal.ReleaseComObject(m_EnableCheckButton);
                 m_EnableCheckButton = null;
             }
         }
