@@ -14,8 +14,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         private void AddCheckBox(dSPACE.InstrumentationAutomation.Layout layout, Instruments.InstrumentRow instDetails)
         {
-            m_CheckButton = ControlDesk.BusNavigatorInterfacesCD.CheckButtonInstrument.GetCheckButton(GetCheckButtonText(instDetails), layout, m_TRCPath, instDetails, m_InstrumentID);
-            m_CheckButton.UserInteraction += OnCheckButtonUserInteraction;
+            AddCheckButton(layout, instDetails, OnCheckButtonUserInteraction);
         }
 
         private void AddNumericInput(dSPACE.InstrumentationAutomation.Layout layout, Instruments.InstrumentRow instDetails)
@@ -49,30 +48,25 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         private CheckButtonLib.CheckButton AddExpCheckBox(dSPACE.InstrumentationAutomation.Layout layout, Instruments.InstrumentRow instDetails)
         {
-            m_CheckButton = ControlDesk.BusNavigatorInterfacesCD.CheckButtonInstrument.GetCheckButton(GetCheckButtonText(instDetails), layout, m_TRCPath, instDetails, m_InstrumentID);
-            m_CheckButton.UserInteraction += OnExpChkBoxInteraction;
-            return m_CheckButton;
+            return AddCheckButton(layout, instDetails, OnExpChkBoxInteraction);
         }
 
         private CheckButtonLib.CheckButton AddExpRawSwitch(dSPACE.InstrumentationAutomation.Layout layout, Instruments.InstrumentRow instDetails)
         {
-            m_CheckButton = ControlDesk.BusNavigatorInterfacesCD.CheckButtonInstrument.GetCheckButton(GetCheckButtonText(instDetails), layout, m_TRCPath, instDetails, m_InstrumentID);
-            m_CheckButton.UserInteraction += OnExpRawSwitchInteraction;
-            return m_CheckButton;
+            return AddCheckButton(layout, instDetails, OnExpRawSwitchInteraction);
         }
 
         private CheckButtonLib.CheckButton AddExpMessageEnable(dSPACE.InstrumentationAutomation.Layout layout, Instruments.InstrumentRow instDetails)
         {
-            m_CheckButton = ControlDesk.BusNavigatorInterfacesCD.CheckButtonInstrument.GetCheckButton(GetCheckButtonText(instDetails), layout, m_TRCPath, instDetails, m_InstrumentID);
-            m_CheckButton.UserInteraction += OnExpMessageEnableInteraction;
-            return m_CheckButton;
+            return AddCheckButton(layout, instDetails, OnExpMessageEnableInteraction);
         }
 
         /// <summary>
-        /// The text of a check button: the display label of its row (the variable's display name),
-        /// else the text the manager was created with; an empty one leaves the row's own text.
+        /// Adds a check button whose text is the display label of its row (the variable's display name),
+        /// else the text the manager was created with (an empty one leaves the row's own text),
+        /// and subscribes its user interaction to the given handler.
         /// </summary>
-        private string GetCheckButtonText(Instruments.InstrumentRow instDetails)
+        private CheckButtonLib.CheckButton AddCheckButton(dSPACE.InstrumentationAutomation.Layout layout, Instruments.InstrumentRow instDetails, CheckButtonLib.UserInteractionEventHandler userInteraction)
         {
             string displayText = instDetails.DisplayLabel;
             if (string.IsNullOrEmpty(displayText))
@@ -80,7 +74,9 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 displayText = m_DisplayText;
             }
 
-            return displayText;
+            m_CheckButton = ControlDesk.BusNavigatorInterfacesCD.CheckButtonInstrument.GetCheckButton(displayText, layout, m_TRCPath, instDetails, m_InstrumentID);
+            m_CheckButton.UserInteraction += userInteraction;
+            return m_CheckButton;
         }
 
         #endregion
