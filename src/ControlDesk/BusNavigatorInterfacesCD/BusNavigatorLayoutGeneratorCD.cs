@@ -351,7 +351,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 }
                 else if (Item is IBnGateway)
                 {
-                    statusLayoutName = (Item as IBnGateway).Name;
+                    statusLayoutName = (Item as IBnGateway).Name.ToLower();
                     IsViewAvailble = LayFileManager.instance.IsValidLayExist(Item as IBnGateway, statusLayoutName);
                 }
             }

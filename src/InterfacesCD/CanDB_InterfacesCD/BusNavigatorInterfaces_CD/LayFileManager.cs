@@ -54,6 +54,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         internal void InitLayLookUp()
         {
            m_LayLookUpTable = new Dictionary<string, DateTime>();
+           LayoutFilePaths = new List<String>();
+           m_UpdatedLayoutsList = new List<String>();
         }
 
         /// <summary>
@@ -190,6 +192,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     m_UpdatedLayoutsList.Clear();
                 }
 
+                LayoutFilePaths.AddRange(Directory.GetFiles(LayoutFolderPath, "*" + LAY_EXTENSION));
                 DirectorySearch(LayoutFolderPath);
                 if (LayoutFilePaths.Count == 0)
                 {
