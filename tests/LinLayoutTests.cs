@@ -62,7 +62,7 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
                     "NumericInput [] -> " + Root + "TX/HeaterOn/DynCountdown",
                     "NumericInput [] -> " + Root + "TX/HeaterOn/DynValue",
                     "StaticText [Frame : SeatControl    ID : 0x12]",
-                }, Rows(host, layout));
+                }, host.Rows(layout));
                 Assert.Single(Directory.GetFiles(Path.Combine(host.Folder, "temp"), "tx_0x12_SeatControl_Comfort#1.lay", SearchOption.AllDirectories));
                 Assert.Empty(TestHost.Errors.Messages);
 
@@ -103,7 +103,7 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
                     "StaticText [HeaterOn]",
                     "Display [] -> " + Root + "RX/HeaterOn",
                     "StaticText [Frame : SeatControl    ID : 0x12]",
-                }, Rows(host, layout));
+                }, host.Rows(layout));
                 // Each signal's value sits beside its name, under the "Value" header.
                 List<InstrumentBase> instruments = host.Instruments(layout);
                 Assert.Equal(instruments[12].Left, instruments[14].Left);
@@ -117,18 +117,5 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
             }
         }
 
-        /// <summary>Each instrument of the layout as "Kind [texts] -> connected TRC path", in layout order.</summary>
-        private static List<string> Rows(TestHost host, Layout layout)
-        {
-            List<RecordedConnection> connections = host.Application.Instrumentation.ConnectionRecorder.GetConnections(layout.Name);
-            return host.Instruments(layout).Select(instrument =>
-            {
-                string variable = connections
-                    .Where(c => c.DestinationElement.StartsWith(instrument.Name + ":", StringComparison.OrdinalIgnoreCase))
-                    .Select(c => c.SourceElement).FirstOrDefault();
-                return instrument.Kind.Substring(instrument.Kind.LastIndexOf(':') + 1) + " [" + string.Join(" | ", instrument.GetTexts()) + "]"
-                       + (string.IsNullOrEmpty(variable) ? string.Empty : " -> " + variable);
-            }).ToList();
-        }
     }
 }

@@ -28,7 +28,7 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
 
                 Layout layout = host.Layout("tx_0x100_EngineData_Powertrain#1");
                 Assert.NotNull(layout);
-                List<string> rows = Rows(host, layout);
+                List<string> rows = host.Rows(layout);
                 AssertInOrder(rows,
                     "CheckButton [Global Enable] -> " + Matrix + "GlobalEnable",
                     "CheckButton [Global Enable TX] -> " + Matrix + "GlobalEnableTX",
@@ -95,7 +95,7 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
 
                 Layout layout = host.Layout("tx_0xC000003_TSC1_Powertrain#1");
                 Assert.NotNull(layout);
-                List<string> rows = Rows(host, layout);
+                List<string> rows = host.Rows(layout);
                 AssertInOrder(rows,
                     "CheckButton [Enable] -> " + Tsc1 + "TX/En",
                     "PushButton [Kick Out] -> " + Tsc1 + "TX/Kout",
@@ -135,7 +135,7 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
 
                 Layout layout = host.Layout("rx_0x100_EngineData_Powertrain#1");
                 Assert.NotNull(layout);
-                List<string> rows = Rows(host, layout);
+                List<string> rows = host.Rows(layout);
                 AssertInOrder(rows,
                     "StaticText [RX Time]",
                     "Display [sec] -> " + Engine + "RX/Time",
@@ -178,7 +178,7 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
 
                 host.Views.ShowTXView(message);
 
-                List<string> rows = Rows(host, host.Layout("tx_0x100_EngineData_Powertrain#1"));
+                List<string> rows = host.Rows(host.Layout("tx_0x100_EngineData_Powertrain#1"));
                 Assert.DoesNotContain(rows, row => row.Contains("Delay"));
                 AssertInOrder(rows,
                     "NumericInput [] -> " + Engine + "TX/CycleTime",
@@ -205,7 +205,7 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
 
                     Assert.Equal(new[] { "Powertrain_EngineData#1" }, host.OpenLayouts.Select(layout => layout.Name).ToArray());
                     Assert.Equal("MultiStateLED [MESSAGE : EngineData    ID : 0x100] -> " + Engine + "TX/CEn",
-                        Rows(host, host.Layout("Powertrain_EngineData#1")).Last());
+                        host.Rows(host.Layout("Powertrain_EngineData#1")).Last());
                     Assert.Single(Directory.GetFiles(host.Folder, "Powertrain_EngineData#1.lay", SearchOption.AllDirectories));
 
                     host.Views.HideTXView(message);
@@ -225,19 +225,6 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
                 .Single(message => (string)message.Attribute("Name") == name);
         }
 
-        /// <summary>Per instrument: kind, visible texts and the TRC variable it is connected to.</summary>
-        private static List<string> Rows(TestHost host, Layout layout)
-        {
-            List<RecordedConnection> connections = host.Application.Instrumentation.ConnectionRecorder.GetConnections(layout.Name);
-            return host.Instruments(layout).Select(instrument =>
-            {
-                string variable = connections
-                    .Where(c => c.DestinationElement.StartsWith(instrument.Name + ":", StringComparison.OrdinalIgnoreCase))
-                    .Select(c => c.SourceElement).FirstOrDefault();
-                return instrument.Kind.Substring(instrument.Kind.LastIndexOf(':') + 1) + " [" + string.Join(" | ", instrument.GetTexts()) + "]"
-                       + (string.IsNullOrEmpty(variable) ? string.Empty : " -> " + variable);
-            }).ToList();
-        }
 
         /// <summary>The expected rows come in this order (others may lie between); a row may be given by its end.</summary>
         private static void AssertInOrder(List<string> rows, params string[] expected)

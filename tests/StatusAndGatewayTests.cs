@@ -23,7 +23,7 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
 
                 Layout layout = host.Layout("_all_msg_Powertrain");
                 Assert.NotNull(layout);
-                List<string> rows = Rows(host, layout);
+                List<string> rows = host.Rows(layout);
                 Assert.Subset(new HashSet<string>(rows), new HashSet<string>
                 {
                     "MultiStateLED [Powertrain] -> " + root + "Variation",
@@ -120,7 +120,7 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
                 "CheckButton [] -> " + two + "BrakeData/Enable",
                 "NumericInput [] -> " + two + "BrakeData/ID",
                 "NumericInput [] -> " + two + "BrakeData/Mask",
-            }, Rows(host, layout));
+            }, host.Rows(layout));
             Assert.All(host.Instruments(layout), instrument => Assert.Contains(layoutType, instrument.Name));
             Assert.True(File.Exists(Path.Combine(host.Folder, "temp", "powertraingateway.lay")));
             Assert.Empty(TestHost.Errors.Messages);
@@ -130,19 +130,6 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
             Assert.Null(host.Layout("powertraingateway"));
         }
 
-        /// <summary>Each instrument of the layout as "Kind [texts] -> connected TRC path", in layout order.</summary>
-        private static List<string> Rows(TestHost host, Layout layout)
-        {
-            List<RecordedConnection> connections = host.Application.Instrumentation.ConnectionRecorder.GetConnections(layout.Name);
-            return host.Instruments(layout).Select(instrument =>
-            {
-                string variable = connections
-                    .Where(c => c.DestinationElement.StartsWith(instrument.Name + ":", StringComparison.OrdinalIgnoreCase))
-                    .Select(c => c.SourceElement).FirstOrDefault();
-                return instrument.Kind.Substring(instrument.Kind.LastIndexOf(':') + 1) + " [" + string.Join(" | ", instrument.GetTexts()) + "]"
-                       + (string.IsNullOrEmpty(variable) ? string.Empty : " -> " + variable);
-            }).ToList();
-        }
 
         private static void AssertContainsInOrder(List<string> rows, params string[] expected)
         {

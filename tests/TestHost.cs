@@ -89,6 +89,20 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
             return Application.Instrumentation.ConnectionRecorder.GetConnections(layout.Name).Select(c => c.SourceElement).ToList();
         }
 
+        /// <summary>Each instrument of the layout as "Kind [texts] -> connected TRC path", in layout order.</summary>
+        internal List<string> Rows(Layout layout)
+        {
+            List<RecordedConnection> connections = Application.Instrumentation.ConnectionRecorder.GetConnections(layout.Name);
+            return Instruments(layout).Select(instrument =>
+            {
+                string variable = connections
+                    .Where(c => c.DestinationElement.StartsWith(instrument.Name + ":", StringComparison.OrdinalIgnoreCase))
+                    .Select(c => c.SourceElement).FirstOrDefault();
+                return instrument.Kind.Substring(instrument.Kind.LastIndexOf(':') + 1) + " [" + string.Join(" | ", instrument.GetTexts()) + "]"
+                       + (string.IsNullOrEmpty(variable) ? string.Empty : " -> " + variable);
+            }).ToList();
+        }
+
         /// <summary>Runs the host's message loop for a while, so that the poll timer ticks.</summary>
         internal static void Wait(int milliseconds)
         {
