@@ -1,6 +1,4 @@
-using System;
 using System.Collections;
-using dSPACE.InstrumentationAutomation;
 
 namespace ControlDesk.BusNavigatorInterfacesCD
 {
