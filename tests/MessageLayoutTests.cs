@@ -219,6 +219,29 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
             }
         }
 
+        [Fact]
+        public void TheRxNameMacroNamesTheRxLayoutByControllerAndId()
+        {
+            using (TestHost host = new TestHost())
+            {
+                BnMessage message = host.Message("Powertrain/EngineData");
+                try
+                {
+                    host.Generator.RXNameMacro = "%controller%msgid";
+
+                    host.Views.ShowRXView(message);
+
+                    Assert.Equal(new[] { "CAN1_0x100#1" }, host.OpenLayouts.Select(layout => layout.Name).ToArray());
+                    host.Views.HideRXView(message);
+                }
+                finally
+                {
+                    // The macro is kept in static state and cannot be emptied again: this one names layouts as the default does.
+                    host.Generator.RXNameMacro = "rx%msgid%msgname%bus";
+                }
+            }
+        }
+
         private static XElement MessageElement(string name)
         {
             return XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bus.xml")).Descendants("Message")
