@@ -4,7 +4,346 @@
 // the plug-in sets; the kinds the plug-in listens to raise UserInteraction from InstrumentBase.ChangeValue.
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using dSPACE.InstrumentationAutomation;
+
+namespace dSPACE.InstrumentationAutomation
+{
+    // The parts the instrument libraries have in common. The plug-in never names these types, it only reaches them
+    // through the instruments' members. They carry the prefix Vi because the plug-in's files import System.Drawing
+    // and System.Windows.Forms together with this namespace.
+
+    /// <summary>
+    /// One side of a border.
+    /// </summary>
+    public class ViBorderSide
+    {
+        public int Size { get; set; }
+    }
+
+    /// <summary>
+    /// The borders of an element: one per side.
+    /// </summary>
+    public class ViBorders
+    {
+        private ViBorderSide m_Left = new ViBorderSide();
+        private ViBorderSide m_Right = new ViBorderSide();
+        private ViBorderSide m_Top = new ViBorderSide();
+        private ViBorderSide m_Bottom = new ViBorderSide();
+
+        public ViBorderSide Left
+        {
+            get
+            {
+                return m_Left;
+            }
+        }
+
+        public ViBorderSide Right
+        {
+            get
+            {
+                return m_Right;
+            }
+        }
+
+        public ViBorderSide Top
+        {
+            get
+            {
+                return m_Top;
+            }
+        }
+
+        public ViBorderSide Bottom
+        {
+            get
+            {
+                return m_Bottom;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The borders of an element: one per side and one per border kind of the library.
+    /// </summary>
+    public class ViBorders<TBorderType> : ViBorders
+    {
+        private Dictionary<TBorderType, ViBorderSide> m_Types = new Dictionary<TBorderType, ViBorderSide>();
+
+        public ViBorderSide Item(TBorderType index)
+        {
+            ViBorderSide side;
+            if (!m_Types.TryGetValue(index, out side))
+            {
+                side = new ViBorderSide();
+                m_Types.Add(index, side);
+            }
+            return side;
+        }
+    }
+
+    /// <summary>
+    /// The operating element.
+    /// </summary>
+    public class ViOpElt<TBorders>
+        where TBorders : ViBorders, new()
+    {
+        private TBorders m_Borders = new TBorders();
+
+        public TBorders Borders
+        {
+            get
+            {
+                return m_Borders;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The background.
+    /// </summary>
+    public class ViBackground
+    {
+        public uint Color { get; set; }
+    }
+
+    /// <summary>
+    /// The instrument's border, with the bevel styles of its library.
+    /// </summary>
+    public class ViBevelBorder<TBevelStyle>
+    {
+        public TBevelStyle BevelInnerStyle { get; set; }
+
+        public TBevelStyle BevelOuterStyle { get; set; }
+    }
+
+    /// <summary>
+    /// The number format.
+    /// </summary>
+    public class ViFormat
+    {
+        public string SourceValue { get; set; }
+
+        public string ConvertedValue { get; set; }
+    }
+
+    /// <summary>
+    /// An element that shows a text (a caption, a button).
+    /// </summary>
+    public class ViTextItem
+    {
+        public string Text { get; set; }
+    }
+
+    /// <summary>
+    /// A caption.
+    /// </summary>
+    public class ViCaption : ViTextItem
+    {
+        private stdole.StdFont m_Font = new stdole.StdFont();
+        private ViBorders m_Borders = new ViBorders();
+
+        public bool AutoSizeEnabled { get; set; }
+
+        public stdole.Font Font
+        {
+            get
+            {
+                return m_Font;
+            }
+        }
+
+        public ViBorders Borders
+        {
+            get
+            {
+                return m_Borders;
+            }
+        }
+    }
+
+    /// <summary>
+    /// A collection of an instrument's elements, reached by index.
+    /// </summary>
+    public class ViCollection<T>
+        where T : new()
+    {
+        private List<T> m_Elements = new List<T>();
+
+        /// <summary>
+        /// Creates the collection with the given number of new elements.
+        /// </summary>
+        public ViCollection(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                m_Elements.Add(new T());
+            }
+        }
+
+        public int Count
+        {
+            get
+            {
+                return m_Elements.Count;
+            }
+        }
+
+        public T Item(int index)
+        {
+            return m_Elements[index];
+        }
+
+        /// <summary>
+        /// Appends a new element; it is then reached with Item.
+        /// </summary>
+        public void Add()
+        {
+            m_Elements.Add(new T());
+        }
+
+        public void Remove(int index)
+        {
+            m_Elements.RemoveAt(index);
+        }
+
+        /// <summary>
+        /// The elements themselves.
+        /// </summary>
+        protected List<T> Elements
+        {
+            get
+            {
+                return m_Elements;
+            }
+        }
+    }
+
+    /// <summary>
+    /// A collection of elements that show a text; the texts are what is saved and read back.
+    /// </summary>
+    public class ViTextCollection<T> : ViCollection<T>
+        where T : ViTextItem, new()
+    {
+        public ViTextCollection(int count)
+            : base(count)
+        {
+        }
+
+        internal List<string> GetTexts()
+        {
+            return Elements.ConvertAll(e => e.Text ?? string.Empty);
+        }
+
+        /// <summary>
+        /// Replaces the elements by new ones with the given texts.
+        /// </summary>
+        internal void SetTexts(List<string> texts)
+        {
+            Elements.Clear();
+            foreach (string text in texts)
+            {
+                T element = new T();
+                element.Text = text;
+                Elements.Add(element);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The captions (one, empty, at first).
+    /// </summary>
+    public class ViCaptions : ViTextCollection<ViCaption>
+    {
+        public ViCaptions()
+            : base(1)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Base of the stand-in instruments with captions. The captions are saved first, as texts of role "Caption";
+    /// a kind with more texts adds them in AddOtherTextEntries and reads them in SetOtherTextEntries.
+    /// </summary>
+    public abstract class ViCaptionedInstrument : InstrumentBase
+    {
+        private ViCaptions m_Captions = new ViCaptions();
+
+        protected ViCaptionedInstrument(string kind)
+            : base(kind)
+        {
+        }
+
+        public ViCaptions Captions
+        {
+            get
+            {
+                return m_Captions;
+            }
+        }
+
+        protected internal override List<KeyValuePair<string, string>> GetTextEntries()
+        {
+            List<KeyValuePair<string, string>> entries = new List<KeyValuePair<string, string>>();
+            AddTexts(entries, "Caption", m_Captions.GetTexts());
+            AddOtherTextEntries(entries);
+            return entries;
+        }
+
+        protected internal override void SetTextEntries(List<KeyValuePair<string, string>> entries)
+        {
+            m_Captions.SetTexts(SelectTexts(entries, "Caption"));
+            SetOtherTextEntries(entries);
+        }
+
+        /// <summary>
+        /// Adds the texts after the captions (none by default).
+        /// </summary>
+        protected virtual void AddOtherTextEntries(List<KeyValuePair<string, string>> entries)
+        {
+        }
+
+        /// <summary>
+        /// Reads the texts after the captions (none by default).
+        /// </summary>
+        protected virtual void SetOtherTextEntries(List<KeyValuePair<string, string>> entries)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Base of the stand-in instruments with captions, an operating element and a border of their library's types.
+    /// </summary>
+    public abstract class ViFramedInstrument<TBorders, TBorder> : ViCaptionedInstrument
+        where TBorders : ViBorders, new()
+        where TBorder : new()
+    {
+        private ViOpElt<TBorders> m_OpElt = new ViOpElt<TBorders>();
+        private TBorder m_Border = new TBorder();
+
+        protected ViFramedInstrument(string kind)
+            : base(kind)
+        {
+        }
+
+        public ViOpElt<TBorders> OpElt
+        {
+            get
+            {
+                return m_OpElt;
+            }
+        }
+
+        public TBorder Border
+        {
+            get
+            {
+                return m_Border;
+            }
+        }
+    }
+}
 
 namespace StaticTextLib
 {
@@ -34,24 +373,6 @@ namespace StaticTextLib
     }
 
     /// <summary>
-    /// A static text's background.
-    /// </summary>
-    public class StBackground
-    {
-        public uint Color { get; set; }
-    }
-
-    /// <summary>
-    /// A static text's border.
-    /// </summary>
-    public class StBorder
-    {
-        public BevelStyleConstants BevelInnerStyle { get; set; }
-
-        public BevelStyleConstants BevelOuterStyle { get; set; }
-    }
-
-    /// <summary>
     /// The static text instrument.
     /// </summary>
     public interface StaticText
@@ -66,9 +387,9 @@ namespace StaticTextLib
 
         uint Color { get; set; }
 
-        StBackground Background { get; }
+        ViBackground Background { get; }
 
-        StBorder Border { get; }
+        ViBevelBorder<BevelStyleConstants> Border { get; }
     }
 
     /// <summary>
@@ -77,8 +398,8 @@ namespace StaticTextLib
     public class VirtualStaticText : InstrumentBase, StaticText
     {
         private stdole.StdFont m_Font = new stdole.StdFont();
-        private StBackground m_Background = new StBackground();
-        private StBorder m_Border = new StBorder();
+        private ViBackground m_Background = new ViBackground();
+        private ViBevelBorder<BevelStyleConstants> m_Border = new ViBevelBorder<BevelStyleConstants>();
 
         public VirtualStaticText()
             : base("StaticText")
@@ -107,7 +428,7 @@ namespace StaticTextLib
 
         public uint Color { get; set; }
 
-        public StBackground Background
+        public ViBackground Background
         {
             get
             {
@@ -115,7 +436,7 @@ namespace StaticTextLib
             }
         }
 
-        public StBorder Border
+        public ViBevelBorder<BevelStyleConstants> Border
         {
             get
             {
@@ -173,85 +494,6 @@ namespace NumericInputLib
     }
 
     /// <summary>
-    /// One side of a border.
-    /// </summary>
-    public class NiBorderSide
-    {
-        public int Size { get; set; }
-    }
-
-    /// <summary>
-    /// The borders of an element.
-    /// </summary>
-    public class NiBorders
-    {
-        private Dictionary<BorderTypeConstants, NiBorderSide> m_Types = new Dictionary<BorderTypeConstants, NiBorderSide>();
-        private NiBorderSide m_Left = new NiBorderSide();
-        private NiBorderSide m_Right = new NiBorderSide();
-        private NiBorderSide m_Top = new NiBorderSide();
-        private NiBorderSide m_Bottom = new NiBorderSide();
-
-        public NiBorderSide Left
-        {
-            get
-            {
-                return m_Left;
-            }
-        }
-
-        public NiBorderSide Right
-        {
-            get
-            {
-                return m_Right;
-            }
-        }
-
-        public NiBorderSide Top
-        {
-            get
-            {
-                return m_Top;
-            }
-        }
-
-        public NiBorderSide Bottom
-        {
-            get
-            {
-                return m_Bottom;
-            }
-        }
-
-        public NiBorderSide Item(BorderTypeConstants index)
-        {
-            NiBorderSide side;
-            if (!m_Types.TryGetValue(index, out side))
-            {
-                side = new NiBorderSide();
-                m_Types.Add(index, side);
-            }
-            return side;
-        }
-    }
-
-    /// <summary>
-    /// The operating element.
-    /// </summary>
-    public class NiOpElt
-    {
-        private NiBorders m_Borders = new NiBorders();
-
-        public NiBorders Borders
-        {
-            get
-            {
-                return m_Borders;
-            }
-        }
-    }
-
-    /// <summary>
     /// The value range.
     /// </summary>
     public class NiRange
@@ -274,117 +516,13 @@ namespace NumericInputLib
     }
 
     /// <summary>
-    /// The background.
-    /// </summary>
-    public class NiBackground
-    {
-        public uint Color { get; set; }
-    }
-
-    /// <summary>
-    /// The number format.
-    /// </summary>
-    public class NiFormat
-    {
-        public string SourceValue { get; set; }
-
-        public string ConvertedValue { get; set; }
-    }
-
-    /// <summary>
-    /// The instrument's border.
-    /// </summary>
-    public class NiBorder
-    {
-        public BevelStyleConstants BevelInnerStyle { get; set; }
-
-        public BevelStyleConstants BevelOuterStyle { get; set; }
-    }
-
-    /// <summary>
-    /// A caption.
-    /// </summary>
-    public class NiCaption
-    {
-        private stdole.StdFont m_Font = new stdole.StdFont();
-        private NiBorders m_Borders = new NiBorders();
-
-        public string Text { get; set; }
-
-        public bool AutoSizeEnabled { get; set; }
-
-        public stdole.Font Font
-        {
-            get
-            {
-                return m_Font;
-            }
-        }
-
-        public NiBorders Borders
-        {
-            get
-            {
-                return m_Borders;
-            }
-        }
-    }
-
-    /// <summary>
-    /// The captions (one, empty, at first).
-    /// </summary>
-    public class NiCaptions
-    {
-        private List<NiCaption> m_Captions = new List<NiCaption>();
-
-        public NiCaptions()
-        {
-            m_Captions.Add(new NiCaption());
-        }
-
-        public int Count
-        {
-            get
-            {
-                return m_Captions.Count;
-            }
-        }
-
-        public NiCaption Item(int index)
-        {
-            return m_Captions[index];
-        }
-
-        public void Remove(int index)
-        {
-            m_Captions.RemoveAt(index);
-        }
-
-        internal List<string> GetTexts()
-        {
-            return m_Captions.ConvertAll(c => c.Text ?? string.Empty);
-        }
-
-        internal void SetTexts(List<string> texts)
-        {
-            m_Captions.Clear();
-            foreach (string text in texts)
-            {
-                NiCaption caption = new NiCaption();
-                caption.Text = text;
-                m_Captions.Add(caption);
-            }
-        }
-    }
-
-    /// <summary>
     /// The numeric input instrument.
     /// </summary>
     public interface NumericInput
     {
         event UserInteractionEventHandler UserInteraction;
 
-        NiOpElt OpElt { get; }
+        ViOpElt<ViBorders<BorderTypeConstants>> OpElt { get; }
 
         NiRange Range { get; }
 
@@ -392,13 +530,13 @@ namespace NumericInputLib
 
         NiSpinButton SpinButton { get; }
 
-        NiBackground Background { get; }
+        ViBackground Background { get; }
 
-        NiCaptions Captions { get; }
+        ViCaptions Captions { get; }
 
-        NiFormat Format { get; }
+        ViFormat Format { get; }
 
-        NiBorder Border { get; }
+        ViBevelBorder<BevelStyleConstants> Border { get; }
 
         bool ReadOnly { get; set; }
     }
@@ -406,15 +544,12 @@ namespace NumericInputLib
     /// <summary>
     /// Stand-in numeric input ("Virtual Instruments:NumericInput").
     /// </summary>
-    public class VirtualNumericInput : InstrumentBase, NumericInput
+    public class VirtualNumericInput : ViFramedInstrument<ViBorders<BorderTypeConstants>, ViBevelBorder<BevelStyleConstants>>, NumericInput
     {
-        private NiOpElt m_OpElt = new NiOpElt();
         private NiRange m_Range = new NiRange();
         private NiSpinButton m_SpinButton = new NiSpinButton();
-        private NiBackground m_Background = new NiBackground();
-        private NiCaptions m_Captions = new NiCaptions();
-        private NiFormat m_Format = new NiFormat();
-        private NiBorder m_Border = new NiBorder();
+        private ViBackground m_Background = new ViBackground();
+        private ViFormat m_Format = new ViFormat();
 
         public VirtualNumericInput()
             : base("NumericInput")
@@ -422,14 +557,6 @@ namespace NumericInputLib
         }
 
         public event UserInteractionEventHandler UserInteraction;
-
-        public NiOpElt OpElt
-        {
-            get
-            {
-                return m_OpElt;
-            }
-        }
 
         public NiRange Range
         {
@@ -447,7 +574,7 @@ namespace NumericInputLib
             }
         }
 
-        public NiBackground Background
+        public ViBackground Background
         {
             get
             {
@@ -455,15 +582,7 @@ namespace NumericInputLib
             }
         }
 
-        public NiCaptions Captions
-        {
-            get
-            {
-                return m_Captions;
-            }
-        }
-
-        public NiFormat Format
+        public ViFormat Format
         {
             get
             {
@@ -471,35 +590,11 @@ namespace NumericInputLib
             }
         }
 
-        public NiBorder Border
-        {
-            get
-            {
-                return m_Border;
-            }
-        }
-
         public bool ReadOnly { get; set; }
 
         protected override void OnUserInteraction(object value)
         {
-            UserInteractionEventHandler handler = UserInteraction;
-            if (handler != null)
-            {
-                handler(0, value, 0);
-            }
-        }
-
-        protected internal override List<KeyValuePair<string, string>> GetTextEntries()
-        {
-            List<KeyValuePair<string, string>> entries = new List<KeyValuePair<string, string>>();
-            AddTexts(entries, "Caption", m_Captions.GetTexts());
-            return entries;
-        }
-
-        protected internal override void SetTextEntries(List<KeyValuePair<string, string>> entries)
-        {
-            m_Captions.SetTexts(SelectTexts(entries, "Caption"));
+            UserInteraction?.Invoke(0, value, 0);
         }
     }
 }
@@ -512,172 +607,6 @@ namespace DisplayLib
     public enum BevelStyleConstants
     {
         BevelStyleNoBorder
-    }
-
-    /// <summary>
-    /// The background.
-    /// </summary>
-    public class DiBackground
-    {
-        public uint Color { get; set; }
-    }
-
-    /// <summary>
-    /// One side of a border.
-    /// </summary>
-    public class DiBorderSide
-    {
-        public int Size { get; set; }
-    }
-
-    /// <summary>
-    /// The borders of an element.
-    /// </summary>
-    public class DiBorders
-    {
-        private DiBorderSide m_Left = new DiBorderSide();
-        private DiBorderSide m_Right = new DiBorderSide();
-        private DiBorderSide m_Top = new DiBorderSide();
-        private DiBorderSide m_Bottom = new DiBorderSide();
-
-        public DiBorderSide Left
-        {
-            get
-            {
-                return m_Left;
-            }
-        }
-
-        public DiBorderSide Right
-        {
-            get
-            {
-                return m_Right;
-            }
-        }
-
-        public DiBorderSide Top
-        {
-            get
-            {
-                return m_Top;
-            }
-        }
-
-        public DiBorderSide Bottom
-        {
-            get
-            {
-                return m_Bottom;
-            }
-        }
-    }
-
-    /// <summary>
-    /// A caption.
-    /// </summary>
-    public class DiCaption
-    {
-        private stdole.StdFont m_Font = new stdole.StdFont();
-        private DiBorders m_Borders = new DiBorders();
-
-        public string Text { get; set; }
-
-        public bool AutoSizeEnabled { get; set; }
-
-        public stdole.Font Font
-        {
-            get
-            {
-                return m_Font;
-            }
-        }
-
-        public DiBorders Borders
-        {
-            get
-            {
-                return m_Borders;
-            }
-        }
-    }
-
-    /// <summary>
-    /// The captions (one, empty, at first).
-    /// </summary>
-    public class DiCaptions
-    {
-        private List<DiCaption> m_Captions = new List<DiCaption>();
-
-        public DiCaptions()
-        {
-            m_Captions.Add(new DiCaption());
-        }
-
-        public int Count
-        {
-            get
-            {
-                return m_Captions.Count;
-            }
-        }
-
-        public DiCaption Item(int index)
-        {
-            return m_Captions[index];
-        }
-
-        internal List<string> GetTexts()
-        {
-            return m_Captions.ConvertAll(c => c.Text ?? string.Empty);
-        }
-
-        internal void SetTexts(List<string> texts)
-        {
-            m_Captions.Clear();
-            foreach (string text in texts)
-            {
-                DiCaption caption = new DiCaption();
-                caption.Text = text;
-                m_Captions.Add(caption);
-            }
-        }
-    }
-
-    /// <summary>
-    /// The operating element.
-    /// </summary>
-    public class DiOpElt
-    {
-        private DiBorders m_Borders = new DiBorders();
-
-        public DiBorders Borders
-        {
-            get
-            {
-                return m_Borders;
-            }
-        }
-    }
-
-    /// <summary>
-    /// The number format.
-    /// </summary>
-    public class DiFormat
-    {
-        public string SourceValue { get; set; }
-
-        public string ConvertedValue { get; set; }
-    }
-
-    /// <summary>
-    /// The instrument's border.
-    /// </summary>
-    public class DiBorder
-    {
-        public BevelStyleConstants BevelInnerStyle { get; set; }
-
-        public BevelStyleConstants BevelOuterStyle { get; set; }
     }
 
     /// <summary>
@@ -695,32 +624,29 @@ namespace DisplayLib
     {
         bool OffSegmentsVisible { get; set; }
 
-        DiBackground Background { get; }
+        ViBackground Background { get; }
 
-        DiCaptions Captions { get; }
+        ViCaptions Captions { get; }
 
-        DiOpElt OpElt { get; }
+        ViOpElt<ViBorders> OpElt { get; }
 
-        DiBorder Border { get; }
+        ViBevelBorder<BevelStyleConstants> Border { get; }
 
         object Font { get; }
 
         int DigitCount { get; set; }
 
-        DiFormat Format { get; }
+        ViFormat Format { get; }
     }
 
     /// <summary>
     /// Stand-in display ("Virtual Instruments:Display"); also a DSIDisplay.
     /// </summary>
-    public class VirtualDisplay : InstrumentBase, Display, DSIDisplay
+    public class VirtualDisplay : ViFramedInstrument<ViBorders, ViBevelBorder<BevelStyleConstants>>, Display, DSIDisplay
     {
-        private DiBackground m_Background = new DiBackground();
-        private DiCaptions m_Captions = new DiCaptions();
-        private DiOpElt m_OpElt = new DiOpElt();
-        private DiBorder m_Border = new DiBorder();
+        private ViBackground m_Background = new ViBackground();
         private stdole.StdFont m_Font = new stdole.StdFont();
-        private DiFormat m_Format = new DiFormat();
+        private ViFormat m_Format = new ViFormat();
 
         public VirtualDisplay()
             : base("Display")
@@ -729,35 +655,11 @@ namespace DisplayLib
 
         public bool OffSegmentsVisible { get; set; }
 
-        public DiBackground Background
+        public ViBackground Background
         {
             get
             {
                 return m_Background;
-            }
-        }
-
-        public DiCaptions Captions
-        {
-            get
-            {
-                return m_Captions;
-            }
-        }
-
-        public DiOpElt OpElt
-        {
-            get
-            {
-                return m_OpElt;
-            }
-        }
-
-        public DiBorder Border
-        {
-            get
-            {
-                return m_Border;
             }
         }
 
@@ -771,24 +673,12 @@ namespace DisplayLib
 
         public int DigitCount { get; set; }
 
-        public DiFormat Format
+        public ViFormat Format
         {
             get
             {
                 return m_Format;
             }
-        }
-
-        protected internal override List<KeyValuePair<string, string>> GetTextEntries()
-        {
-            List<KeyValuePair<string, string>> entries = new List<KeyValuePair<string, string>>();
-            AddTexts(entries, "Caption", m_Captions.GetTexts());
-            return entries;
-        }
-
-        protected internal override void SetTextEntries(List<KeyValuePair<string, string>> entries)
-        {
-            m_Captions.SetTexts(SelectTexts(entries, "Caption"));
         }
     }
 }
@@ -817,85 +707,6 @@ namespace SelectionBoxLib
     }
 
     /// <summary>
-    /// The captions (one, empty, at first).
-    /// </summary>
-    public class SbCaptions
-    {
-        private List<string> m_Texts = new List<string>();
-
-        public SbCaptions()
-        {
-            m_Texts.Add(string.Empty);
-        }
-
-        public int Count
-        {
-            get
-            {
-                return m_Texts.Count;
-            }
-        }
-
-        public void Remove(int index)
-        {
-            m_Texts.RemoveAt(index);
-        }
-
-        internal List<string> GetTexts()
-        {
-            return new List<string>(m_Texts);
-        }
-
-        internal void SetTexts(List<string> texts)
-        {
-            m_Texts = new List<string>(texts);
-        }
-    }
-
-    /// <summary>
-    /// One side of a border.
-    /// </summary>
-    public class SbBorderSide
-    {
-        public int Size { get; set; }
-    }
-
-    /// <summary>
-    /// The borders of an element.
-    /// </summary>
-    public class SbBorders
-    {
-        private Dictionary<BorderTypeConstants, SbBorderSide> m_Types = new Dictionary<BorderTypeConstants, SbBorderSide>();
-
-        public SbBorderSide Item(BorderTypeConstants index)
-        {
-            SbBorderSide side;
-            if (!m_Types.TryGetValue(index, out side))
-            {
-                side = new SbBorderSide();
-                m_Types.Add(index, side);
-            }
-            return side;
-        }
-    }
-
-    /// <summary>
-    /// The operating element.
-    /// </summary>
-    public class SbOpElt
-    {
-        private SbBorders m_Borders = new SbBorders();
-
-        public SbBorders Borders
-        {
-            get
-            {
-                return m_Borders;
-            }
-        }
-    }
-
-    /// <summary>
     /// One entry of the selection box.
     /// </summary>
     public class SbItem
@@ -915,31 +726,16 @@ namespace SelectionBoxLib
     /// <summary>
     /// The entries (none at first).
     /// </summary>
-    public class SbItems
+    public class SbItems : ViCollection<SbItem>
     {
-        private List<SbItem> m_Items = new List<SbItem>();
-
-        public int Count
+        public SbItems()
+            : base(0)
         {
-            get
-            {
-                return m_Items.Count;
-            }
-        }
-
-        public void Add()
-        {
-            m_Items.Add(new SbItem());
-        }
-
-        public SbItem Item(int index)
-        {
-            return m_Items[index];
         }
 
         internal void AddTextEntries(List<KeyValuePair<string, string>> entries)
         {
-            foreach (SbItem item in m_Items)
+            foreach (SbItem item in Elements)
             {
                 entries.Add(new KeyValuePair<string, string>("Item", item.Text ?? string.Empty));
                 entries.Add(new KeyValuePair<string, string>("ItemValue", InstrumentBase.FormatValue(item.Value)));
@@ -948,31 +744,21 @@ namespace SelectionBoxLib
 
         internal void SetTextEntries(List<KeyValuePair<string, string>> entries)
         {
-            m_Items.Clear();
+            Elements.Clear();
             foreach (KeyValuePair<string, string> entry in entries)
             {
                 if (entry.Key == "Item")
                 {
                     SbItem item = new SbItem();
                     item.Text = entry.Value;
-                    m_Items.Add(item);
+                    Elements.Add(item);
                 }
-                else if (entry.Key == "ItemValue" && m_Items.Count > 0 && entry.Value.Length > 0)
+                else if (entry.Key == "ItemValue" && Elements.Count > 0 && entry.Value.Length > 0)
                 {
-                    m_Items[m_Items.Count - 1].Value = InstrumentBase.ParseValue(typeof(double).FullName, entry.Value);
+                    Elements[Elements.Count - 1].Value = InstrumentBase.ParseValue(typeof(double).FullName, entry.Value);
                 }
             }
         }
-    }
-
-    /// <summary>
-    /// The instrument's border.
-    /// </summary>
-    public class SbBorder
-    {
-        public BevelStyleConstants BevelInnerStyle { get; set; }
-
-        public BevelStyleConstants BevelOuterStyle { get; set; }
     }
 
     /// <summary>
@@ -982,15 +768,15 @@ namespace SelectionBoxLib
     {
         event UserInteractionEventHandler UserInteraction;
 
-        SbCaptions Captions { get; }
+        ViCaptions Captions { get; }
 
-        SbOpElt OpElt { get; }
+        ViOpElt<ViBorders<BorderTypeConstants>> OpElt { get; }
 
         object Value { get; set; }
 
         SbItems Items { get; }
 
-        SbBorder Border { get; }
+        ViBevelBorder<BevelStyleConstants> Border { get; }
 
         bool ReadOnly { get; set; }
     }
@@ -998,12 +784,9 @@ namespace SelectionBoxLib
     /// <summary>
     /// Stand-in selection box ("Virtual Instruments:SelectionBox"); also serves as the message instrument.
     /// </summary>
-    public class VirtualSelectionBox : InstrumentBase, SelectionBox, MessageLib.Message
+    public class VirtualSelectionBox : ViFramedInstrument<ViBorders<BorderTypeConstants>, ViBevelBorder<BevelStyleConstants>>, SelectionBox, MessageLib.Message
     {
-        private SbCaptions m_Captions = new SbCaptions();
-        private SbOpElt m_OpElt = new SbOpElt();
         private SbItems m_Items = new SbItems();
-        private SbBorder m_Border = new SbBorder();
 
         public VirtualSelectionBox()
             : base("SelectionBox")
@@ -1011,22 +794,6 @@ namespace SelectionBoxLib
         }
 
         public event UserInteractionEventHandler UserInteraction;
-
-        public SbCaptions Captions
-        {
-            get
-            {
-                return m_Captions;
-            }
-        }
-
-        public SbOpElt OpElt
-        {
-            get
-            {
-                return m_OpElt;
-            }
-        }
 
         public SbItems Items
         {
@@ -1036,36 +803,20 @@ namespace SelectionBoxLib
             }
         }
 
-        public SbBorder Border
-        {
-            get
-            {
-                return m_Border;
-            }
-        }
-
         public bool ReadOnly { get; set; }
 
         protected override void OnUserInteraction(object value)
         {
-            UserInteractionEventHandler handler = UserInteraction;
-            if (handler != null)
-            {
-                handler(0, value, 0);
-            }
+            UserInteraction?.Invoke(0, value, 0);
         }
 
-        protected internal override List<KeyValuePair<string, string>> GetTextEntries()
+        protected override void AddOtherTextEntries(List<KeyValuePair<string, string>> entries)
         {
-            List<KeyValuePair<string, string>> entries = new List<KeyValuePair<string, string>>();
-            AddTexts(entries, "Caption", m_Captions.GetTexts());
             m_Items.AddTextEntries(entries);
-            return entries;
         }
 
-        protected internal override void SetTextEntries(List<KeyValuePair<string, string>> entries)
+        protected override void SetOtherTextEntries(List<KeyValuePair<string, string>> entries)
         {
-            m_Captions.SetTexts(SelectTexts(entries, "Caption"));
             m_Items.SetTextEntries(entries);
         }
     }
@@ -1098,180 +849,6 @@ namespace MultiStateLEDLib
     }
 
     /// <summary>
-    /// The LED states (one at first).
-    /// </summary>
-    public class MlLEDStates
-    {
-        private List<MlLEDState> m_States = new List<MlLEDState>();
-
-        public MlLEDStates()
-        {
-            m_States.Add(new MlLEDState());
-        }
-
-        public int Count
-        {
-            get
-            {
-                return m_States.Count;
-            }
-        }
-
-        public MlLEDState Item(int index)
-        {
-            return m_States[index];
-        }
-
-        public void Add()
-        {
-            m_States.Add(new MlLEDState());
-        }
-    }
-
-    /// <summary>
-    /// One side of a border.
-    /// </summary>
-    public class MlBorderSide
-    {
-        public int Size { get; set; }
-    }
-
-    /// <summary>
-    /// The borders of an element.
-    /// </summary>
-    public class MlBorders
-    {
-        private MlBorderSide m_Left = new MlBorderSide();
-        private MlBorderSide m_Right = new MlBorderSide();
-        private MlBorderSide m_Top = new MlBorderSide();
-        private MlBorderSide m_Bottom = new MlBorderSide();
-
-        public MlBorderSide Left
-        {
-            get
-            {
-                return m_Left;
-            }
-        }
-
-        public MlBorderSide Right
-        {
-            get
-            {
-                return m_Right;
-            }
-        }
-
-        public MlBorderSide Top
-        {
-            get
-            {
-                return m_Top;
-            }
-        }
-
-        public MlBorderSide Bottom
-        {
-            get
-            {
-                return m_Bottom;
-            }
-        }
-    }
-
-    /// <summary>
-    /// A caption.
-    /// </summary>
-    public class MlCaption
-    {
-        private stdole.StdFont m_Font = new stdole.StdFont();
-        private MlBorders m_Borders = new MlBorders();
-
-        public string Text { get; set; }
-
-        public bool AutoSizeEnabled { get; set; }
-
-        public stdole.Font Font
-        {
-            get
-            {
-                return m_Font;
-            }
-        }
-
-        public MlBorders Borders
-        {
-            get
-            {
-                return m_Borders;
-            }
-        }
-    }
-
-    /// <summary>
-    /// The captions (one, empty, at first).
-    /// </summary>
-    public class MlCaptions
-    {
-        private List<MlCaption> m_Captions = new List<MlCaption>();
-
-        public MlCaptions()
-        {
-            m_Captions.Add(new MlCaption());
-        }
-
-        public int Count
-        {
-            get
-            {
-                return m_Captions.Count;
-            }
-        }
-
-        public MlCaption Item(int index)
-        {
-            return m_Captions[index];
-        }
-
-        public void Remove(int index)
-        {
-            m_Captions.RemoveAt(index);
-        }
-
-        internal List<string> GetTexts()
-        {
-            return m_Captions.ConvertAll(c => c.Text ?? string.Empty);
-        }
-
-        internal void SetTexts(List<string> texts)
-        {
-            m_Captions.Clear();
-            foreach (string text in texts)
-            {
-                MlCaption caption = new MlCaption();
-                caption.Text = text;
-                m_Captions.Add(caption);
-            }
-        }
-    }
-
-    /// <summary>
-    /// The operating element.
-    /// </summary>
-    public class MlOpElt
-    {
-        private MlBorders m_Borders = new MlBorders();
-
-        public MlBorders Borders
-        {
-            get
-            {
-                return m_Borders;
-            }
-        }
-    }
-
-    /// <summary>
     /// The instrument's border.
     /// </summary>
     public class MlBorder
@@ -1280,23 +857,15 @@ namespace MultiStateLEDLib
     }
 
     /// <summary>
-    /// The background.
-    /// </summary>
-    public class MlBackground
-    {
-        public uint Color { get; set; }
-    }
-
-    /// <summary>
     /// The multi-state LED instrument.
     /// </summary>
     public interface MultiStateLED
     {
-        MlLEDStates LEDStates { get; }
+        ViCollection<MlLEDState> LEDStates { get; }
 
-        MlCaptions Captions { get; }
+        ViCaptions Captions { get; }
 
-        MlOpElt OpElt { get; }
+        ViOpElt<ViBorders> OpElt { get; }
 
         MlBorder Border { get; }
 
@@ -1304,26 +873,23 @@ namespace MultiStateLEDLib
 
         bool ShowReflection { get; set; }
 
-        MlBackground Background { get; }
+        ViBackground Background { get; }
     }
 
     /// <summary>
-    /// Stand-in multi-state LED ("Virtual Instruments:MultiStateLED").
+    /// Stand-in multi-state LED ("Virtual Instruments:MultiStateLED"); it has one LED state at first.
     /// </summary>
-    public class VirtualMultiStateLED : InstrumentBase, MultiStateLED
+    public class VirtualMultiStateLED : ViFramedInstrument<ViBorders, MlBorder>, MultiStateLED
     {
-        private MlLEDStates m_LEDStates = new MlLEDStates();
-        private MlCaptions m_Captions = new MlCaptions();
-        private MlOpElt m_OpElt = new MlOpElt();
-        private MlBorder m_Border = new MlBorder();
-        private MlBackground m_Background = new MlBackground();
+        private ViCollection<MlLEDState> m_LEDStates = new ViCollection<MlLEDState>(1);
+        private ViBackground m_Background = new ViBackground();
 
         public VirtualMultiStateLED()
             : base("MultiStateLED")
         {
         }
 
-        public MlLEDStates LEDStates
+        public ViCollection<MlLEDState> LEDStates
         {
             get
             {
@@ -1331,52 +897,16 @@ namespace MultiStateLEDLib
             }
         }
 
-        public MlCaptions Captions
-        {
-            get
-            {
-                return m_Captions;
-            }
-        }
-
-        public MlOpElt OpElt
-        {
-            get
-            {
-                return m_OpElt;
-            }
-        }
-
-        public MlBorder Border
-        {
-            get
-            {
-                return m_Border;
-            }
-        }
-
         public LEDStyleConstants LedStyle { get; set; }
 
         public bool ShowReflection { get; set; }
 
-        public MlBackground Background
+        public ViBackground Background
         {
             get
             {
                 return m_Background;
             }
-        }
-
-        protected internal override List<KeyValuePair<string, string>> GetTextEntries()
-        {
-            List<KeyValuePair<string, string>> entries = new List<KeyValuePair<string, string>>();
-            AddTexts(entries, "Caption", m_Captions.GetTexts());
-            return entries;
-        }
-
-        protected internal override void SetTextEntries(List<KeyValuePair<string, string>> entries)
-        {
-            m_Captions.SetTexts(SelectTexts(entries, "Caption"));
         }
     }
 }
@@ -1414,118 +944,21 @@ namespace CheckButtonLib
     }
 
     /// <summary>
-    /// The captions (one, empty, at first).
-    /// </summary>
-    public class CbCaptions
-    {
-        private List<string> m_Texts = new List<string>();
-
-        public CbCaptions()
-        {
-            m_Texts.Add(string.Empty);
-        }
-
-        public int Count
-        {
-            get
-            {
-                return m_Texts.Count;
-            }
-        }
-
-        public void Remove(int index)
-        {
-            m_Texts.RemoveAt(index);
-        }
-
-        internal List<string> GetTexts()
-        {
-            return new List<string>(m_Texts);
-        }
-
-        internal void SetTexts(List<string> texts)
-        {
-            m_Texts = new List<string>(texts);
-        }
-    }
-
-    /// <summary>
-    /// One side of a border.
-    /// </summary>
-    public class CbBorderSide
-    {
-        public int Size { get; set; }
-    }
-
-    /// <summary>
-    /// The borders of an element.
-    /// </summary>
-    public class CbBorders
-    {
-        private Dictionary<BorderTypeConstants, CbBorderSide> m_Types = new Dictionary<BorderTypeConstants, CbBorderSide>();
-
-        public CbBorderSide Item(BorderTypeConstants index)
-        {
-            CbBorderSide side;
-            if (!m_Types.TryGetValue(index, out side))
-            {
-                side = new CbBorderSide();
-                m_Types.Add(index, side);
-            }
-            return side;
-        }
-    }
-
-    /// <summary>
-    /// The operating element.
-    /// </summary>
-    public class CbOpElt
-    {
-        private CbBorders m_Borders = new CbBorders();
-
-        public CbBorders Borders
-        {
-            get
-            {
-                return m_Borders;
-            }
-        }
-    }
-
-    /// <summary>
-    /// The background.
-    /// </summary>
-    public class CbBackground
-    {
-        public uint Color { get; set; }
-    }
-
-    /// <summary>
-    /// The instrument's border.
-    /// </summary>
-    public class CbBorder
-    {
-        public BevelStyleConstants BevelInnerStyle { get; set; }
-
-        public BevelStyleConstants BevelOuterStyle { get; set; }
-    }
-
-    /// <summary>
     /// The check button instrument.
     /// </summary>
     public interface CheckButton
     {
         event UserInteractionEventHandler UserInteraction;
 
-        CbCaptions Captions { get; }
+        ViCaptions Captions { get; }
 
-        CbOpElt OpElt { get; }
+        ViOpElt<ViBorders<BorderTypeConstants>> OpElt { get; }
 
         string Text { get; set; }
 
-        CbBackground Background { get; }
+        ViBackground Background { get; }
 
-        CbBorder Border { get; }
+        ViBevelBorder<BevelStyleConstants> Border { get; }
 
         CheckStateConstants CheckState { get; set; }
 
@@ -1535,12 +968,9 @@ namespace CheckButtonLib
     /// <summary>
     /// Stand-in check button ("Virtual Instruments:CheckButton"); CheckState follows Value (1 = Checked).
     /// </summary>
-    public class VirtualCheckButton : InstrumentBase, CheckButton
+    public class VirtualCheckButton : ViFramedInstrument<ViBorders<BorderTypeConstants>, ViBevelBorder<BevelStyleConstants>>, CheckButton
     {
-        private CbCaptions m_Captions = new CbCaptions();
-        private CbOpElt m_OpElt = new CbOpElt();
-        private CbBackground m_Background = new CbBackground();
-        private CbBorder m_Border = new CbBorder();
+        private ViBackground m_Background = new ViBackground();
 
         public VirtualCheckButton()
             : base("CheckButton")
@@ -1549,37 +979,13 @@ namespace CheckButtonLib
 
         public event UserInteractionEventHandler UserInteraction;
 
-        public CbCaptions Captions
-        {
-            get
-            {
-                return m_Captions;
-            }
-        }
-
-        public CbOpElt OpElt
-        {
-            get
-            {
-                return m_OpElt;
-            }
-        }
-
         public string Text { get; set; }
 
-        public CbBackground Background
+        public ViBackground Background
         {
             get
             {
                 return m_Background;
-            }
-        }
-
-        public CbBorder Border
-        {
-            get
-            {
-                return m_Border;
             }
         }
 
@@ -1601,24 +1007,16 @@ namespace CheckButtonLib
 
         protected override void OnUserInteraction(object value)
         {
-            UserInteractionEventHandler handler = UserInteraction;
-            if (handler != null)
-            {
-                handler(0, value, 0);
-            }
+            UserInteraction?.Invoke(0, value, 0);
         }
 
-        protected internal override List<KeyValuePair<string, string>> GetTextEntries()
+        protected override void AddOtherTextEntries(List<KeyValuePair<string, string>> entries)
         {
-            List<KeyValuePair<string, string>> entries = new List<KeyValuePair<string, string>>();
-            AddTexts(entries, "Caption", m_Captions.GetTexts());
             entries.Add(new KeyValuePair<string, string>("Text", Text ?? string.Empty));
-            return entries;
         }
 
-        protected internal override void SetTextEntries(List<KeyValuePair<string, string>> entries)
+        protected override void SetOtherTextEntries(List<KeyValuePair<string, string>> entries)
         {
-            m_Captions.SetTexts(SelectTexts(entries, "Caption"));
             List<string> texts = SelectTexts(entries, "Text");
             Text = texts.Count > 0 ? texts[0] : null;
         }
@@ -1638,194 +1036,31 @@ namespace ButtonInstrumentsLib
     /// <summary>
     /// One button of a push or radio button instrument.
     /// </summary>
-    public class BiButton
+    public class BiButton : ViTextItem
     {
-        public string Text { get; set; }
-
         public object Value { get; set; }
     }
 
     /// <summary>
-    /// The buttons of a push button instrument (two at first).
+    /// The buttons of a push or radio button instrument (two at first).
     /// </summary>
-    public class BiPushButtons
+    public class BiButtons : ViTextCollection<BiButton>
     {
-        private List<BiButton> m_Buttons = new List<BiButton>();
-
-        public BiPushButtons()
+        public BiButtons()
+            : base(2)
         {
-            m_Buttons.Add(new BiButton());
-            m_Buttons.Add(new BiButton());
-        }
-
-        public int Count
-        {
-            get
-            {
-                return m_Buttons.Count;
-            }
-        }
-
-        public BiButton Item(int index)
-        {
-            return m_Buttons[index];
-        }
-
-        public void Remove(int index)
-        {
-            m_Buttons.RemoveAt(index);
-        }
-
-        internal List<string> GetTexts()
-        {
-            return m_Buttons.ConvertAll(b => b.Text ?? string.Empty);
-        }
-
-        internal void SetTexts(List<string> texts)
-        {
-            m_Buttons.Clear();
-            foreach (string text in texts)
-            {
-                BiButton button = new BiButton();
-                button.Text = text;
-                m_Buttons.Add(button);
-            }
-        }
-    }
-
-    /// <summary>
-    /// The buttons of a radio button instrument (two at first).
-    /// </summary>
-    public class BiRadioButtons
-    {
-        private List<BiButton> m_Buttons = new List<BiButton>();
-
-        public BiRadioButtons()
-        {
-            m_Buttons.Add(new BiButton());
-            m_Buttons.Add(new BiButton());
         }
 
         public bool AlignVertical { get; set; }
 
-        public int Count
-        {
-            get
-            {
-                return m_Buttons.Count;
-            }
-        }
-
+        [IndexerName("ItemIndexer")]
         public BiButton this[int index]
         {
             get
             {
-                return m_Buttons[index];
+                return Item(index);
             }
         }
-
-        internal List<string> GetTexts()
-        {
-            return m_Buttons.ConvertAll(b => b.Text ?? string.Empty);
-        }
-
-        internal void SetTexts(List<string> texts)
-        {
-            m_Buttons.Clear();
-            foreach (string text in texts)
-            {
-                BiButton button = new BiButton();
-                button.Text = text;
-                m_Buttons.Add(button);
-            }
-        }
-    }
-
-    /// <summary>
-    /// The captions (one, empty, at first).
-    /// </summary>
-    public class BiCaptions
-    {
-        private List<string> m_Texts = new List<string>();
-
-        public BiCaptions()
-        {
-            m_Texts.Add(string.Empty);
-        }
-
-        public int Count
-        {
-            get
-            {
-                return m_Texts.Count;
-            }
-        }
-
-        public void Remove(int index)
-        {
-            m_Texts.RemoveAt(index);
-        }
-
-        internal List<string> GetTexts()
-        {
-            return new List<string>(m_Texts);
-        }
-
-        internal void SetTexts(List<string> texts)
-        {
-            m_Texts = new List<string>(texts);
-        }
-    }
-
-    /// <summary>
-    /// One side of a border.
-    /// </summary>
-    public class BiBorderSide
-    {
-        public int Size { get; set; }
-    }
-
-    /// <summary>
-    /// The borders of an element.
-    /// </summary>
-    public class BiBorders
-    {
-        private Dictionary<BorderTypeConstants, BiBorderSide> m_Types = new Dictionary<BorderTypeConstants, BiBorderSide>();
-
-        public BiBorderSide Item(BorderTypeConstants index)
-        {
-            BiBorderSide side;
-            if (!m_Types.TryGetValue(index, out side))
-            {
-                side = new BiBorderSide();
-                m_Types.Add(index, side);
-            }
-            return side;
-        }
-    }
-
-    /// <summary>
-    /// The operating element.
-    /// </summary>
-    public class BiOpElt
-    {
-        private BiBorders m_Borders = new BiBorders();
-
-        public BiBorders Borders
-        {
-            get
-            {
-                return m_Borders;
-            }
-        }
-    }
-
-    /// <summary>
-    /// The background.
-    /// </summary>
-    public class BiBackground
-    {
-        public uint Color { get; set; }
     }
 
     /// <summary>
@@ -1833,11 +1068,11 @@ namespace ButtonInstrumentsLib
     /// </summary>
     public interface DSIPushButton
     {
-        BiCaptions Captions { get; }
+        ViCaptions Captions { get; }
 
-        BiPushButtons Buttons { get; }
+        BiButtons Buttons { get; }
 
-        BiOpElt OpElt { get; }
+        ViOpElt<ViBorders<BorderTypeConstants>> OpElt { get; }
     }
 
     /// <summary>
@@ -1845,116 +1080,83 @@ namespace ButtonInstrumentsLib
     /// </summary>
     public interface DSIRadioButton
     {
-        BiRadioButtons Buttons { get; }
+        BiButtons Buttons { get; }
 
-        BiCaptions Captions { get; }
+        ViCaptions Captions { get; }
 
-        BiBackground Background { get; }
+        ViBackground Background { get; }
+    }
+
+    /// <summary>
+    /// Base of the stand-in push and radio buttons: captions, then the buttons' texts (role "Button").
+    /// </summary>
+    public abstract class VirtualButtonInstrument : ViCaptionedInstrument
+    {
+        private BiButtons m_Buttons = new BiButtons();
+
+        protected VirtualButtonInstrument(string kind)
+            : base(kind)
+        {
+        }
+
+        public BiButtons Buttons
+        {
+            get
+            {
+                return m_Buttons;
+            }
+        }
+
+        protected override void AddOtherTextEntries(List<KeyValuePair<string, string>> entries)
+        {
+            AddTexts(entries, "Button", m_Buttons.GetTexts());
+        }
+
+        protected override void SetOtherTextEntries(List<KeyValuePair<string, string>> entries)
+        {
+            m_Buttons.SetTexts(SelectTexts(entries, "Button"));
+        }
     }
 
     /// <summary>
     /// Stand-in push button ("Virtual Instruments:PushButton").
     /// </summary>
-    public class VirtualPushButton : InstrumentBase, DSIPushButton
+    public class VirtualPushButton : VirtualButtonInstrument, DSIPushButton
     {
-        private BiCaptions m_Captions = new BiCaptions();
-        private BiPushButtons m_Buttons = new BiPushButtons();
-        private BiOpElt m_OpElt = new BiOpElt();
+        private ViOpElt<ViBorders<BorderTypeConstants>> m_OpElt = new ViOpElt<ViBorders<BorderTypeConstants>>();
 
         public VirtualPushButton()
             : base("PushButton")
         {
         }
 
-        public BiCaptions Captions
-        {
-            get
-            {
-                return m_Captions;
-            }
-        }
-
-        public BiPushButtons Buttons
-        {
-            get
-            {
-                return m_Buttons;
-            }
-        }
-
-        public BiOpElt OpElt
+        public ViOpElt<ViBorders<BorderTypeConstants>> OpElt
         {
             get
             {
                 return m_OpElt;
             }
         }
-
-        protected internal override List<KeyValuePair<string, string>> GetTextEntries()
-        {
-            List<KeyValuePair<string, string>> entries = new List<KeyValuePair<string, string>>();
-            AddTexts(entries, "Caption", m_Captions.GetTexts());
-            AddTexts(entries, "Button", m_Buttons.GetTexts());
-            return entries;
-        }
-
-        protected internal override void SetTextEntries(List<KeyValuePair<string, string>> entries)
-        {
-            m_Captions.SetTexts(SelectTexts(entries, "Caption"));
-            m_Buttons.SetTexts(SelectTexts(entries, "Button"));
-        }
     }
 
     /// <summary>
     /// Stand-in radio button ("Virtual Instruments:RadioButton").
     /// </summary>
-    public class VirtualRadioButton : InstrumentBase, DSIRadioButton
+    public class VirtualRadioButton : VirtualButtonInstrument, DSIRadioButton
     {
-        private BiRadioButtons m_Buttons = new BiRadioButtons();
-        private BiCaptions m_Captions = new BiCaptions();
-        private BiBackground m_Background = new BiBackground();
+        private ViBackground m_Background = new ViBackground();
 
         public VirtualRadioButton()
             : base("RadioButton")
         {
         }
 
-        public BiRadioButtons Buttons
-        {
-            get
-            {
-                return m_Buttons;
-            }
-        }
-
-        public BiCaptions Captions
-        {
-            get
-            {
-                return m_Captions;
-            }
-        }
-
-        public BiBackground Background
+        public ViBackground Background
         {
             get
             {
                 return m_Background;
             }
-        }
-
-        protected internal override List<KeyValuePair<string, string>> GetTextEntries()
-        {
-            List<KeyValuePair<string, string>> entries = new List<KeyValuePair<string, string>>();
-            AddTexts(entries, "Caption", m_Captions.GetTexts());
-            AddTexts(entries, "Button", m_Buttons.GetTexts());
-            return entries;
-        }
-
-        protected internal override void SetTextEntries(List<KeyValuePair<string, string>> entries)
-        {
-            m_Captions.SetTexts(SelectTexts(entries, "Caption"));
-            m_Buttons.SetTexts(SelectTexts(entries, "Button"));
         }
     }
 }
