@@ -82,10 +82,15 @@ namespace HostStandIns.BusModel
                     signal.Parent = message;
                 }
                 BnCANMessage canMessage = message as BnCANMessage;
-                if (canMessage != null && !string.IsNullOrEmpty(canMessage.ModeSignalName) &&
-                    ((IBnCANMessage)canMessage).ModeSignal == null)
+                if (canMessage != null && !string.IsNullOrEmpty(canMessage.ModeSignalName))
                 {
-                    throw new InvalidDataException("Message " + message.Name + ": no signal named " + canMessage.ModeSignalName);
+                    BnPhysicalSignal modeSignal = (BnPhysicalSignal)((IBnCANMessage)canMessage).ModeSignal;
+                    if (modeSignal == null)
+                    {
+                        throw new InvalidDataException("Message " + message.Name + ": no signal named " + canMessage.ModeSignalName);
+                    }
+                    // Type 1 marks the mode signal for the signal coder (see CanCodingLib.cs).
+                    modeSignal.Type = 1;
                 }
             }
         }

@@ -14,8 +14,10 @@
 // - dataType is IBnCANPhysicalSignal.DataType: 1 = signed (two's complement), anything else unsigned.
 // - raw = round((PhysicalValue - offset) / factor), away from zero, saturated to the signal's range;
 //   PhysicalValue = raw * factor + offset. A factor of 0 counts as 1.
-// - type and modeIndex are accepted and not used: every signal is packed, in the order given (a later signal
-//   overwrites the bits it shares with an earlier one), and every signal is decoded.
+// - type 1 marks the message's mode signal (the multiplexer), any other type a plain signal; the bus description
+//   stand-in gives the signal named by a message's ModeSignalName that type. modeIndex is -1 for a signal that does
+//   not depend on the mode. Encode packs a signal of modeIndex -1 always and one of modeIndex 0 or more only when it
+//   equals the raw value of the mode signal, in the order given. Every signal is decoded.
 
 using System;
 using System.Collections.Generic;
@@ -66,13 +68,17 @@ namespace dSPACE.CanCodingLib
             return message;
         }
 
-        /// <summary>Packs every signal's PhysicalValue into the frame.</summary>
+        /// <summary>Packs the PhysicalValue of each signal of the active mode into the frame.</summary>
         public ulong Encode()
         {
+            DBCSignals modeSignal = m_signalList.Find(signal => signal.IsModeSignal);
             ulong frame = 0;
             foreach (DBCSignals signal in m_signalList)
             {
-                frame = signal.Pack(frame);
+                if (signal.ModeIndex < 0 || (modeSignal != null && (ulong)signal.ModeIndex == modeSignal.ToRaw()))
+                {
+                    frame = signal.Pack(frame);
+                }
             }
             return frame;
         }
@@ -90,6 +96,8 @@ namespace dSPACE.CanCodingLib
     /// <summary>A signal: where it lies in the frame and how its raw value scales.</summary>
     public class DBCSignals
     {
+        private const byte ModeSignalType = 1;
+
         private readonly int[] m_frameBits;
         private readonly bool m_signed;
         private readonly double m_factor;
@@ -103,6 +111,8 @@ namespace dSPACE.CanCodingLib
                 throw new ArgumentOutOfRangeException("length", "A signal has 1 to 64 bits.");
             }
             Name = name;
+            IsModeSignal = type == ModeSignalType;
+            ModeIndex = modeIndex;
             m_signed = dataType == 1;
             m_factor = factor == 0 ? 1.0 : factor;
             m_offset = offset;
@@ -133,6 +143,10 @@ namespace dSPACE.CanCodingLib
         public double PhysicalValue { get; set; }
 
         internal string Name { get; }
+
+        internal bool IsModeSignal { get; }
+
+        internal int ModeIndex { get; }
 
         internal void CheckFits(int messageLength)
         {
@@ -185,7 +199,7 @@ namespace dSPACE.CanCodingLib
             return (7 - dbcBit / 8) * 8 + dbcBit % 8;
         }
 
-        private ulong ToRaw()
+        internal ulong ToRaw()
         {
             int length = m_frameBits.Length;
             double scaled = Math.Round((PhysicalValue - m_offset) / m_factor, MidpointRounding.AwayFromZero);

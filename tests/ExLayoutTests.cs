@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using dSPACE.InstrumentationAutomation;
 using HostStandIns.BusModel;
+using MultiStateLEDLib;
 using Xunit;
 
 namespace BusNavigatorLayoutGeneratorCD.Tests
@@ -10,12 +11,15 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
     /// <summary>
     /// The EX message Powertrain/ExData: Pressure (start bit 7, 16 bits, Motorola, factor 0.5) in data bytes 0 and 1,
     /// Temperature (start bit 16, 8 bits, Intel, offset -40) in data byte 2; initial values 1000 bar and 20 degC.
+    /// The multiplexed EX message Powertrain/Diag: Mux in byte 0 selects SigA (mode 0, initial value 5) or SigB
+    /// (mode 1, initial value 9), both in byte 1.
     /// </summary>
     public class ExLayoutTests
     {
         private const string TxLayout = "tx_0x200_ExData_Powertrain#1";
         private const string RxLayout = "rx_0x200_ExData_Powertrain#1";
         private const string FreeRaw = "Model Root/CAN1/Powertrain/ExData/FreeRaw";
+        private const string DiagFreeRaw = "Model Root/CAN1/Powertrain/Diag/FreeRaw";
 
         [Fact]
         public void TxLayoutWritesTheEncodedInitialValuesAndEachConstantChangeWhileEnabled()
@@ -38,6 +42,30 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
                 // -5 degC = raw 35 = 0x23: only byte 2 changes.
                 Assert.Equal(new[] { "11", "184", "35", "0", "0", "0", "0", "0" }, RawBytes(host, "TX"));
                 Assert.Empty(TestHost.Errors.Messages);
+
+                host.Views.HideTXView(message);
+            }
+        }
+
+        [Fact]
+        public void TxFrameOfAMultiplexedMessageCarriesOnlyTheSignalsOfTheActiveMode()
+        {
+            using (TestHost host = new TestHost())
+            {
+                BnMessage message = host.Message("Powertrain/Diag");
+                host.Views.ShowTXView(message);
+                Layout layout = host.Layout("tx_0x3B0_Diag_Powertrain#1");
+
+                // Mux = 0: byte 1 carries SigA (5), not SigB (9).
+                Assert.Equal(new[] { "0", "5", "0", "0", "0", "0", "0", "0" }, RawBytes(host, "TX", DiagFreeRaw));
+
+                CheckButton(host, layout, "Enable").ChangeValue(1.0);
+                SignalInstrument(host, layout, "Mux", 1).ChangeValue(1.0);
+                Assert.Equal(new[] { "1", "9", "0", "0", "0", "0", "0", "0" }, RawBytes(host, "TX", DiagFreeRaw));
+
+                RawSwitch(host, layout).ChangeValue(1.0);
+                Assert.Equal(0x80C080u, ModeLed(host, layout, "SigB").LEDStates.Item(0).Color);
+                Assert.Equal(0x8080C0u, ModeLed(host, layout, "SigA").LEDStates.Item(0).Color);
 
                 host.Views.HideTXView(message);
             }
@@ -139,14 +167,14 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
             }
         }
 
-        private static string RawBytePath(string direction, int index)
+        private static string RawBytePath(string direction, int index, string freeRaw = FreeRaw)
         {
-            return FreeRaw + "/\"" + direction + "\"/\"RAW_Byte_" + index + "\"";
+            return freeRaw + "/\"" + direction + "\"/\"RAW_Byte_" + index + "\"";
         }
 
-        private static string[] RawBytes(TestHost host, string direction)
+        private static string[] RawBytes(TestHost host, string direction, string freeRaw = FreeRaw)
         {
-            return Enumerable.Range(1, 8).Select(i => Convert.ToString(host.Target.GetValue(RawBytePath(direction, i)))).ToArray();
+            return Enumerable.Range(1, 8).Select(i => Convert.ToString(host.Target.GetValue(RawBytePath(direction, i, freeRaw)))).ToArray();
         }
 
         private static InstrumentBase CheckButton(TestHost host, Layout layout, string text)
@@ -169,6 +197,12 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
             List<InstrumentBase> instruments = host.Instruments(layout);
             int index = instruments.FindIndex(i => i.Kind.EndsWith("StaticText") && i.GetValueText() == signal);
             return instruments[index + offset];
+        }
+
+        /// <summary>The LED that shows the name of a mode-dependent signal.</summary>
+        private static MultiStateLED ModeLed(TestHost host, Layout layout, string signal)
+        {
+            return (MultiStateLED)host.Instruments(layout).Single(i => i.Kind.EndsWith("MultiStateLED") && i.GetTexts().SequenceEqual(new[] { signal }));
         }
     }
 }

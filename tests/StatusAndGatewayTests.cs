@@ -44,6 +44,7 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
                     "StaticText [Cycle Time]",
                     "NumericInput [] -> " + root + "ExData/TX/CycleTime",
                     "CheckButton [Cyclic] -> " + root + "ExData/TX/Cyclic",
+                    "CheckButton [0X3B0_Diag] -> " + root + "Diag/TX/En",
                     "CheckButton [0XC000003_TSC1] -> " + root + "TSC1/TX/En",
                     "StaticText [Cycle Time]",
                     "NumericInput [] -> " + root + "TSC1/TX/CycleTime",
