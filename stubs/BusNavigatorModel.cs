@@ -89,8 +89,7 @@ namespace HostStandIns.BusModel
                     {
                         throw new InvalidDataException("Message " + message.Name + ": no signal named " + canMessage.ModeSignalName);
                     }
-                    // Type 1 marks the mode signal for the signal coder (see CanCodingLib.cs).
-                    modeSignal.Type = 1;
+                    modeSignal.Type = dSPACE.CanCodingLib.DBCSignals.ModeSignalType;
                 }
             }
         }

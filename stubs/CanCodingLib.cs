@@ -72,10 +72,11 @@ namespace dSPACE.CanCodingLib
         public ulong Encode()
         {
             DBCSignals modeSignal = m_signalList.Find(signal => signal.IsModeSignal);
+            long activeMode = modeSignal == null ? -1 : (long)modeSignal.ToRaw();
             ulong frame = 0;
             foreach (DBCSignals signal in m_signalList)
             {
-                if (signal.ModeIndex < 0 || (modeSignal != null && (ulong)signal.ModeIndex == modeSignal.ToRaw()))
+                if (signal.ModeIndex < 0 || signal.ModeIndex == activeMode)
                 {
                     frame = signal.Pack(frame);
                 }
@@ -96,7 +97,8 @@ namespace dSPACE.CanCodingLib
     /// <summary>A signal: where it lies in the frame and how its raw value scales.</summary>
     public class DBCSignals
     {
-        private const byte ModeSignalType = 1;
+        /// <summary>The type that marks a message's mode signal.</summary>
+        internal const byte ModeSignalType = 1;
 
         private readonly int[] m_frameBits;
         private readonly bool m_signed;
