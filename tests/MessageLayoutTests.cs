@@ -192,6 +192,50 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
         }
 
         [Fact]
+        public void ASignalWithoutTxVariablesGetsNoConstantWhileTheRestOfTheTxLayoutIsGenerated()
+        {
+            using (TestHost host = new TestHost())
+            {
+                BnMessage message = host.Message("Powertrain/EngineData");
+                message.PhysicalSignals.Single(signal => signal.Name == "EngineSpeed").TXVariableInfo = null;
+
+                host.Views.ShowTXView(message);
+
+                Layout layout = host.Layout("tx_0x100_EngineData_Powertrain#1");
+                AssertInOrder(host.Rows(layout),
+                    "StaticText [EngineSpeed]",
+                    "Display [rpm] -> " + Engine + "RX/EngineSpeed",
+                    "SelectionBox [Off | On] -> " + Engine + "TX/BrakeActive/Constant",
+                    "MultiStateLED [MESSAGE : EngineData    ID : 0x100] -> " + Engine + "TX/CEn");
+                Assert.DoesNotContain(Engine + "TX/EngineSpeed/Constant", host.ConnectedVariables(layout));
+
+                host.Views.HideTXView(message);
+            }
+        }
+
+        [Fact]
+        public void AMessageWithoutTxVariablesGetsATxLayoutOfItsSignalsWithoutTheNameStrip()
+        {
+            using (TestHost host = new TestHost())
+            {
+                BnMessage message = host.Message("Powertrain/EngineData");
+                message.TXVariableInfo = null;
+
+                host.Views.ShowTXView(message);
+
+                List<string> rows = host.Rows(host.Layout("tx_0x100_EngineData_Powertrain#1"));
+                AssertInOrder(rows,
+                    "CheckButton [Global Enable] -> " + Matrix + "GlobalEnable",
+                    "StaticText [EngineSpeed]",
+                    "NumericInput [] -> " + Engine + "TX/EngineSpeed/Constant",
+                    "Display [%] -> " + Engine + "RX/ThrottlePos");
+                Assert.DoesNotContain(rows, row => row.EndsWith(Engine + "TX/CEn"));
+
+                host.Views.HideTXView(message);
+            }
+        }
+
+        [Fact]
         public void TheTxNameMacroNamesTheTxLayout()
         {
             using (TestHost host = new TestHost())

@@ -1825,7 +1825,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     string trcPath = rxTimeVariable.TrcPath;
                     if (!string.IsNullOrEmpty(trcPath))
                     {
-                        AddInstrument(rxTimeVariable.DisplayName, "RXTime_Text");
+                        AddInstrument(rxTimeVariable, "RXTime_Text");
 
                         AddDispalyInstrWithUnit(rxTimeVariable, TimeInSecond, rxTimeVariable.TrcPath, "RXTime_Display");
                     }
@@ -2049,8 +2049,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             bool isVNPValid = GetVNPDetails(phySignal, out vnpTitles, out vnpValues);
             //Constant + VNP
             //Create VNP
-            IBnVariable instTrcPath = (phySignal.TXVariableInfo as IBnPhysicalSignalVariableInfo).Constant as IBnVariable;
-            string trcPath = instTrcPath.TrcPath;
+            IBnVariable instTrcPath = (phySignal.TXVariableInfo != null) ? (phySignal.TXVariableInfo as IBnPhysicalSignalVariableInfo).Constant as IBnVariable : null;
+            string trcPath = (instTrcPath != null) ? instTrcPath.TrcPath : string.Empty;
             try
             {
                 if (m_IsConstant)
@@ -2498,7 +2498,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         #region Layout Strip Instrument
         private void CreateLayoutNameStrip()
         {
-            if (m_TXVariableInfo.CEn != null)
+            if ((m_TXVariableInfo != null) && (m_TXVariableInfo.CEn != null))
             {
                 try
                 {
