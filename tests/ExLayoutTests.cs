@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using ControlDesk.BusNavigatorInterfacesCD;
 using dSPACE.InstrumentationAutomation;
 using HostStandIns.BusModel;
 using MultiStateLEDLib;
@@ -163,6 +165,39 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
                 Assert.Equal("7", Convert.ToString(host.Target.GetValue(RawBytePath("TX", 1))));
                 Assert.Empty(TestHost.Errors.Messages);
 
+                host.Views.HideTXView(message);
+            }
+        }
+
+        [Fact]
+        public void ShowingTheTxLayoutReportsItAsShown()
+        {
+            using (TestHost host = new TestHost())
+            {
+                BnMessage message = host.Message("Powertrain/ExData");
+                MethodInfo openView = typeof(ControlDesk.BusNavigatorInterfacesCD.BusNavigatorLayoutGeneratorCD).GetMethod("OpenView",
+                    BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(object), typeof(LayoutType) }, null);
+
+                Assert.True((bool)openView.Invoke(host.Generator, new object[] { message, LayoutType.TXLayout }));
+
+                Assert.NotNull(host.Layout(TxLayout));
+                host.Views.HideTXView(message);
+            }
+        }
+
+        [Fact]
+        public void AMessageWithoutTxVariablesGetsATxLayoutOfItsSignals()
+        {
+            using (TestHost host = new TestHost())
+            {
+                BnMessage message = host.Message("Powertrain/ExData");
+                message.TXVariableInfo = null;
+
+                host.Views.ShowTXView(message);
+
+                Layout layout = host.Layout(TxLayout);
+                Assert.EndsWith("NumericInput", SignalInstrument(host, layout, "Pressure", 1).Kind);
+                Assert.EndsWith("NumericInput", SignalInstrument(host, layout, "Temperature", 1).Kind);
                 host.Views.HideTXView(message);
             }
         }

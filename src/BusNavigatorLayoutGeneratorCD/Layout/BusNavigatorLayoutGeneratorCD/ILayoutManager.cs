@@ -67,6 +67,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 CreateTXLayout();
                 LayoutHelper.ShowMessageLayoutError(bnMessage as IBnMessage, dSPACE.BusNavigator.Automation.Direction.Direction_Tx);
                 SignalProcess.instance.AddLayoutDetails(m_DynMessageDetails);
+                bResult = true;
             }
             catch
             {
@@ -847,6 +848,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         private void CreateLayoutNameStrip()
         {
+            if (m_TXVariableInfo == null)
+                return;
             string trcPath = m_TXVariableInfo.CEn.TrcPath;
             Instruments.InstrumentRow instRow = null;
             string name = LayoutHelper.GetMssageLayoutCaptionName((m_BnMessage as IBnMessage).Name, (m_BnMessage as IBnMessage).ID);
