@@ -421,7 +421,7 @@ namespace HostStandIns.BusModel
         [XmlElement("Signal")]
         public List<BnPhysicalSignal> PhysicalSignals { get; set; } = new List<BnPhysicalSignal>();
 
-        IBnPhysicalSignals IBnMessage.PhysicalSignals => new BnItems<BnPhysicalSignal>(PhysicalSignals);
+        IBnPhysicalSignals IBnMessage.PhysicalSignals => PhysicalSignals == null ? null : new BnItems<BnPhysicalSignal>(PhysicalSignals);
 
         IBnStrings IBnMessage.SendECU => new BnStringItems(SendECU);
 

@@ -202,6 +202,27 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
             }
         }
 
+        [Fact]
+        public void AMessageWithoutASignalCollectionGetsAnRxLayoutWithoutError()
+        {
+            using (TestHost host = new TestHost())
+            {
+                BnMessage message = host.Message("Powertrain/ExData");
+                message.PhysicalSignals = null;
+                BnMessage canMessage = host.Message("Powertrain/EngineData");
+                canMessage.PhysicalSignals = null;
+
+                host.Views.ShowRXView(message);
+                host.Views.ShowRXView(canMessage);
+
+                Assert.Contains(host.Instruments(host.Layout(RxLayout)), i => i.GetTexts().Contains("MESSAGE : ExData    ID : 0x200"));
+                Assert.Contains(host.Instruments(host.Layout("rx_0x100_EngineData_Powertrain#1")), i => i.GetTexts().Contains("MESSAGE : EngineData    ID : 0x100"));
+                Assert.Empty(TestHost.Errors.Messages);
+                host.Views.HideRXView(message);
+                host.Views.HideRXView(canMessage);
+            }
+        }
+
         private static string RawBytePath(string direction, int index, string freeRaw = FreeRaw)
         {
             return freeRaw + "/\"" + direction + "\"/\"RAW_Byte_" + index + "\"";

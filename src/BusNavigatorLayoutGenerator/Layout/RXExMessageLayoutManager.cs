@@ -388,7 +388,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// </summary>
         private void CreateSignalInstruments()
         {
-            if ((((IBnMessage)m_BnMessage).PhysicalSignals != null) &&
+            if ((((IBnMessage)m_BnMessage).PhysicalSignals == null) ||
                (((IBnMessage)m_BnMessage).PhysicalSignals.Count < 1))
             {
                 return;

@@ -949,8 +949,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// </summary>
         private void CreateSignalInstruments()
         {
-            if ((m_BnMessage as IBnMessage).PhysicalSignals != null 
-                && (m_BnMessage as IBnMessage).PhysicalSignals.Count < 1)
+            if ((m_BnMessage as IBnMessage).PhysicalSignals == null 
+                || (m_BnMessage as IBnMessage).PhysicalSignals.Count < 1)
             {
                 return;
             }
