@@ -26,8 +26,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
 	    bool ILayoutManager.CreateLayout()
 	    {
-	        CreateLayout();
-	        return true;
+	        return CreateLayout();
 	    }
 
 	    bool ILayoutManager.CloseLayout()

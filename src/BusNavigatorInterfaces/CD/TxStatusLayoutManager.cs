@@ -38,8 +38,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         bool ILayoutManager.CreateLayout()
         {
-            CreateLayout(m_BnCommunicationMatrix);
-            return true;
+            return CreateLayout(m_BnCommunicationMatrix);
         }
 
         bool ILayoutManager.UpdateLayout()

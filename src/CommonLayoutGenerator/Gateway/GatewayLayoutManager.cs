@@ -23,8 +23,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <returns></returns>
         bool ILayoutManager.CreateLayout()
         {
-            CreateLayout();
-            return true;
+            return CreateLayout();
         }
 
         /// <summary>

@@ -80,12 +80,12 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             bool result = false;
             try
             {
-                CreateLayout(m_BnMessage);
-                result = true;
+                result = CreateLayout(m_BnMessage);
             }
             catch (Exception)
             {
-               
+                result = false;
+                throw;
             }
             return result;
         }
