@@ -61,7 +61,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 return LayoutHelper.ActivateLayout(sLayoutName);
             }
             CreateRXLayout();
-            LayoutHelper.ShowMessageLayoutError(m_BnMessage, BNDirection.Tx);
+            LayoutHelper.ShowMessageLayoutError(m_BnMessage, BNDirection.Rx);
 
             return true;
         }

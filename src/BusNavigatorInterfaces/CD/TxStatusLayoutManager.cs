@@ -498,12 +498,14 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 for (int chanIndex = 0; chanIndex < networkNode.Channels.Count; chanIndex++)
                 {
                     IBnChannel channel = networkNode.Channels.Item(chanIndex);
+                    int channelFirstRow = m_lastRow;
                     for (int busMsgIndex = 0; busMsgIndex < channel.BusMessages.Count; busMsgIndex++)
                     {
                         IBnMessage message = channel.BusMessages.Item(busMsgIndex) as IBnMessage;
 
                         if (message != null && message.Direction != dSPACE.BusNavigator.Automation.Direction.RX
-                            && (message.MessageType != dSPACE.BusNavigator.Automation.MessageType.On_Line))
+                            && (message.MessageType != dSPACE.BusNavigator.Automation.MessageType.On_Line)
+                            && ((message as IBnCANMessage).TXVariableInfo != null))
                         {
                             IBnVariable enVarInfo = ((message as IBnCANMessage).TXVariableInfo as IBnMessageVariableInfo).En;
 
@@ -523,7 +525,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                         }
                     }
 
-                    if (isMsgInstCreated)
+                    if (m_lastRow > channelFirstRow)
                         m_lastColumn++;
                 }
 

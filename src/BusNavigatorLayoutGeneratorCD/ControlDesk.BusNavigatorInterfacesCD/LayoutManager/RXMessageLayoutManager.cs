@@ -550,7 +550,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
                         AddInstrument(counterVar, "RXCounterStaticText");
 
-                        AddDispalyInstrWithUnit(counterVar, "RXCounterDisplay", STR_SECOND);
+                        AddDispalyInstrWithUnit(counterVar, "RXCounterDisplay", string.Empty);
                     }
                     else
                     {
