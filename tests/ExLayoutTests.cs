@@ -48,6 +48,27 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
         }
 
         [Fact]
+        public void TxConstantStartsAtAFractionalInitialValueAndKeepsItInTheFrame()
+        {
+            using (TestHost host = new TestHost())
+            {
+                BnMessage message = host.Message("Powertrain/ExData");
+                message.PhysicalSignals.Single(s => s.Name == "Pressure").IniVal = 1000.5;
+                host.Views.ShowTXView(message);
+                Layout layout = host.Layout(TxLayout);
+
+                Assert.Equal("1000.5", SignalInstrument(host, layout, "Pressure", 1).GetValueText());
+
+                CheckButton(host, layout, "Enable").ChangeValue(1.0);
+                SignalInstrument(host, layout, "Temperature", 1).ChangeValue(-5.0);
+                // 1000.5 bar = raw 2001 = 0x07D1 stays in bytes 0 and 1.
+                Assert.Equal(new[] { "7", "209", "35", "0", "0", "0", "0", "0" }, RawBytes(host, "TX"));
+
+                host.Views.HideTXView(message);
+            }
+        }
+
+        [Fact]
         public void TxFrameOfAMultiplexedMessageCarriesOnlyTheSignalsOfTheActiveMode()
         {
             using (TestHost host = new TestHost())

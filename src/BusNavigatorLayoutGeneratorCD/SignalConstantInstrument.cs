@@ -70,10 +70,10 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         }
 
         /// <summary>
-        /// Set the initial value of the signal constant by the given int value parameter
+        /// Set the initial value of the signal constant by the given value parameter
         /// </summary>
         /// <param name="value"> initial value </param>
-        public void SetIntialValue(int value)
+        public void SetIntialValue(double value)
         {
             if (numericInputInstrument == null && checkButton == null)
                 return;

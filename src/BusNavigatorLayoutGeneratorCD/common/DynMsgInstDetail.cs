@@ -557,8 +557,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 {
                     return;
                 }
-                int boolValue = 0;                
-                Int32.TryParse(physicalValue, NumberStyles.Any, NumberFormatInfo.InvariantInfo, out boolValue); 
+                double boolValue = 0;                
+                Double.TryParse(physicalValue, NumberStyles.Any, NumberFormatInfo.InvariantInfo, out boolValue); 
                 instDetail.SignalConstInstrument.SetIntialValue(boolValue);
                 
             }
