@@ -123,6 +123,13 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
                 "NumericInput [] -> " + two + "BrakeData/Mask",
             }, host.Rows(layout));
             Assert.All(host.Instruments(layout), instrument => Assert.Contains(layoutType, instrument.Name));
+            // Each filter's message name stands level with its hit counter, above its enable check button.
+            List<InstrumentBase> instruments = host.Instruments(layout);
+            Assert.All(new[] { 3, 10, 21 }, name =>
+            {
+                Assert.Equal(instruments[name + 1].Top, instruments[name].Top);
+                Assert.Equal(instruments[name + 2].Left, instruments[name].Left);
+            });
             Assert.True(File.Exists(Path.Combine(host.Folder, "temp", "powertraingateway.lay")));
             Assert.Empty(TestHost.Errors.Messages);
 

@@ -71,7 +71,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             try
             {
                 string textInstName = layout.Instruments.Add("Virtual Instruments:StaticText",
-                "Text" + instID, LayoutHelper.InstPositionH, LayoutHelper.InstPositionV, (short)instDetails.Width, (short)instDetails.Height);
+                "Text" + instID, custPosH, custPosV, (short)instDetails.Width, (short)instDetails.Height);
                 m_StaticText = (StaticTextLib.StaticText)layout.Instruments.Item(textInstName);
                 m_StaticText.HAlignment = StaticTextLib.AlignmentHorizontalConstants.AlignmentHorizontalLeft;
                 m_StaticText.VAlignment = StaticTextLib.AlignmentVerticalConstants.AlignmentVerticalCenter;
