@@ -207,10 +207,10 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 case "statictext":
                     AddStaticText(layout, instDetails);
                     break;
-                case "Display":
+                case "display":
                     AddDisplay(layout, instDetails);
                     break;
-                case "Checkbutton":
+                case "checkbutton":
                     AddCheckButton(layout, instDetails);
                     break;
                 case "NumericInput":
