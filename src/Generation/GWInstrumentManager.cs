@@ -129,6 +129,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             }
             catch
             {
+                // rethrow
+                throw;
             }
         }
 
