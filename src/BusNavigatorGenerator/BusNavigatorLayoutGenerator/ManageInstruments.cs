@@ -72,7 +72,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             }
             catch
         {
-
+                throw;
             }
 
         }
