@@ -36,7 +36,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             DBCMessage dbcMessage = null;
             try
             {
-                dbcMessage = DBCMessage.GetDBCMessage(rtiMessage.ID, rtiMessage.Name, 8, arrDbcSignals.ToArray());
+                dbcMessage = DBCMessage.GetDBCMessage(rtiMessage.ID, rtiMessage.Name, System.Convert.ToInt32(rtiMessage.Length), arrDbcSignals.ToArray());
             }
             catch (Exception)
             {
@@ -88,7 +88,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                                         System.Convert.ToInt32(rtiSignal.DataType),
                                         System.Convert.ToDouble(rtiSignal.Factor, numberFormatInfo),
                                         System.Convert.ToDouble(((IBnPhysicalSignal)rtiSignal).Offset, numberFormatInfo),
-                                        8
+                                        msgLength
                                         );
             }
             catch (Exception)
