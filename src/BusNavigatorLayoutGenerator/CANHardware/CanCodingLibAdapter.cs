@@ -40,6 +40,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             }
             catch (Exception)
             {
+                throw;
             }
            
             return dbcMessage;
