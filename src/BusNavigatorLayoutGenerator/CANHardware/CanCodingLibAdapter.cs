@@ -92,8 +92,9 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                                         msgLength
                                         );
             }
-            catch (Exception)
+            catch (Exception exception)
             {
+                System.Diagnostics.Trace.WriteLine(exception.Message);
             }
 
             return signal;
