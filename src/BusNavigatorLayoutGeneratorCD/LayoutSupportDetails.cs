@@ -228,6 +228,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 if (m_bnValueAccess != null)
                 {
                     m_bnValueAccess.WriteValue(value, variablePath);
+                    ret = true;
                 }
 
 
