@@ -64,8 +64,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             {
                 if (m_Application == null)
                 {
+                    InitLayoutSupportDetails(application);
                     m_Application = application;
-                    InitLayoutSupportDetails(m_Application);
                 }
 
                 if(m_bnValueAccess == null)
@@ -88,7 +88,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             try
             {
 
-                m_DsiComponent = (DSIComponent)m_Application.get_GetComponent("Instrumentation.Component");
+                m_DsiComponent = (DSIComponent)application.get_GetComponent("Instrumentation.Component");
                 m_Instrumentation = (dSPACE.InstrumentationAutomation.Instrumentation)m_DsiComponent.GetComponentInterfaceByString("{E9014B14-91C0-11D3-9BB5-00104B6A208F}");
 
                 if (m_DsiConnectionController == null)
