@@ -101,6 +101,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             }
             catch (Exception )
             {
+                throw;
             }
             return dataRow;
         }
