@@ -51,7 +51,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         public bool IsChanged()
         {
             m_CurrentValue = GetCurrentValue();
-            bool bIsChanged = (m_CurrentValue > m_LastValue);
+            bool bIsChanged = (m_CurrentValue != m_LastValue);
 
             m_LastValue = m_CurrentValue;
 
