@@ -314,8 +314,9 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             {
                 LayoutSupportDetails.instance.UpdateTXRawBytes(m_freeRAWPath, IsRawSwitchEnabled, rawBytes);
             }
-            catch
+            catch (Exception exception)
             {
+                System.Diagnostics.Trace.WriteLine(exception.Message);
             }
         }
 
