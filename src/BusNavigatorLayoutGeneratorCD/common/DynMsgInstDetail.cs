@@ -526,7 +526,10 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     SetByteReadOnlyState (true);
                 }
             }
-            catch { }
+            catch (Exception exception)
+            {
+                System.Diagnostics.Trace.WriteLine(exception.Message);
+            }
         }
 
         /// <summary>
