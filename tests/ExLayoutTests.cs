@@ -135,7 +135,7 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
         }
 
         [Fact]
-        public void RxValueDisplaysShowTheDecodedRawBytesOnlyWhenTheRxCounterHasGrown()
+        public void RxValueDisplaysShowTheDecodedRawBytesOnlyWhenTheRxCounterHasChanged()
         {
             using (TestHost host = new TestHost())
             {
