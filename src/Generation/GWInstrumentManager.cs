@@ -129,6 +129,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             }
             catch
             {
+                // rethrow
+                throw;
             }
         }
 
@@ -207,10 +209,10 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 case "statictext":
                     AddStaticText(layout, instDetails);
                     break;
-                case "Display":
+                case "display":
                     AddDisplay(layout, instDetails);
                     break;
-                case "Checkbutton":
+                case "checkbutton":
                     AddCheckButton(layout, instDetails);
                     break;
                 case "NumericInput":

@@ -36,10 +36,11 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             DBCMessage dbcMessage = null;
             try
             {
-                dbcMessage = DBCMessage.GetDBCMessage(rtiMessage.ID, rtiMessage.Name, 8, arrDbcSignals.ToArray());
+                dbcMessage = DBCMessage.GetDBCMessage(rtiMessage.ID, rtiMessage.Name, System.Convert.ToInt32(rtiMessage.Length), arrDbcSignals.ToArray());
             }
             catch (Exception)
             {
+                throw;
             }
            
             return dbcMessage;
@@ -88,11 +89,12 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                                         System.Convert.ToInt32(rtiSignal.DataType),
                                         System.Convert.ToDouble(rtiSignal.Factor, numberFormatInfo),
                                         System.Convert.ToDouble(((IBnPhysicalSignal)rtiSignal).Offset, numberFormatInfo),
-                                        8
+                                        msgLength
                                         );
             }
-            catch (Exception)
+            catch (Exception exception)
             {
+                System.Diagnostics.Trace.WriteLine(exception.Message);
             }
 
             return signal;

@@ -314,8 +314,9 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             {
                 LayoutSupportDetails.instance.UpdateTXRawBytes(m_freeRAWPath, IsRawSwitchEnabled, rawBytes);
             }
-            catch
+            catch (Exception exception)
             {
+                System.Diagnostics.Trace.WriteLine(exception.Message);
             }
         }
 
@@ -525,7 +526,10 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     SetByteReadOnlyState (true);
                 }
             }
-            catch { }
+            catch (Exception exception)
+            {
+                System.Diagnostics.Trace.WriteLine(exception.Message);
+            }
         }
 
         /// <summary>
@@ -557,8 +561,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 {
                     return;
                 }
-                int boolValue = 0;                
-                Int32.TryParse(physicalValue, NumberStyles.Any, NumberFormatInfo.InvariantInfo, out boolValue); 
+                double boolValue = 0;                
+                Double.TryParse(physicalValue, NumberStyles.Any, NumberFormatInfo.InvariantInfo, out boolValue); 
                 instDetail.SignalConstInstrument.SetIntialValue(boolValue);
                 
             }
