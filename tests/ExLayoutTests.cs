@@ -167,6 +167,24 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
             }
         }
 
+        [Fact]
+        public void RxLayoutOfAMessageWhoseChannelHasNoNodeIsGeneratedWithoutAnError()
+        {
+            using (TestHost host = new TestHost())
+            {
+                BnMessage message = host.Message("Powertrain/ExData");
+                // No communication matrix is found: the layout has no name strip and its name no matrix.
+                message.Parent = new BnChannel();
+
+                host.Views.ShowRXView(message);
+
+                Assert.NotNull(host.Layout("rx_0x200_ExData#1"));
+                Assert.Empty(TestHost.Errors.Messages);
+
+                host.Views.HideRXView(message);
+            }
+        }
+
         private static string RawBytePath(string direction, int index, string freeRaw = FreeRaw)
         {
             return freeRaw + "/\"" + direction + "\"/\"RAW_Byte_" + index + "\"";

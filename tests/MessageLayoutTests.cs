@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
+using dSPACE.BusNavigator.Automation;
 using dSPACE.InstrumentationAutomation;
 using dSPACE.Swamp;
 using HostStandIns.BusModel;
@@ -238,6 +239,30 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
                 {
                     // The macro is kept in static state and cannot be emptied again: this one names layouts as the default does.
                     host.Generator.RXNameMacro = "rx%msgid%msgname%bus";
+                }
+            }
+        }
+
+        [Fact]
+        public void ACaptureMessageBelowAChannelGetsATxLayoutNamedWithoutAMatrix()
+        {
+            using (TestHost host = new TestHost())
+            {
+                BnMessage message = host.Message("Powertrain/EngineData");
+                message.MessageType = MessageType.Capture;
+                try
+                {
+                    // A capture message finds its matrix only as its parent: this macro names nothing, the default name is taken.
+                    host.Generator.TXNameMacro = "%bus";
+
+                    host.Views.ShowTXView(message);
+
+                    Assert.Equal(new[] { "tx_0x100_EngineData#1" }, host.OpenLayouts.Select(layout => layout.Name).ToArray());
+                    host.Views.HideTXView(message);
+                }
+                finally
+                {
+                    host.Generator.TXNameMacro = "tx%msgid%msgname%bus";
                 }
             }
         }

@@ -262,7 +262,10 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             IBnCommunicationMatrix bnCommMatrix = null;
 
             bnCommMatrix = GetMessageCommMatrix(bnMessage);
-            trcPath = Convert.ToDouble((object)bnCommMatrix.VariationValue, CultureInfo.InvariantCulture);
+            if (bnCommMatrix != null)
+            {
+                trcPath = Convert.ToDouble((object)bnCommMatrix.VariationValue, CultureInfo.InvariantCulture);
+            }
 
             return trcPath;
         }
@@ -608,8 +611,10 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             remString = remString + UnderScore + Utils.GetMessageIdentifierString(bnMessage.Name, bnMessage.ID);
             remString = remString + UnderScore + bnMessage.Name;
             commMatrix = GetMessageCommMatrix(bnMessage);
-
-            remString = remString + UnderScore + commMatrix.Name;
+            if (commMatrix != null)
+            {
+                remString = remString + UnderScore + commMatrix.Name;
+            }
 
             return remString;
         }
