@@ -180,6 +180,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             catch (Exception ex)
             {
                 Trace.WriteLine("Error...: Error closing layout." + Environment.NewLine + ex.StackTrace);
+                throw;
             }
             return IsCloseViewSuccess;
         }
@@ -194,8 +195,10 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
                 m_LastClosedView = LayFileManager.instance.GetLayoutCaptionNameWithPath(layoutObject);
             }
-            catch
+            catch (Exception ex)
             {
+                Trace.WriteLine("Error...: Error closing layout." + Environment.NewLine + ex.StackTrace);
+                throw;
             }
             return IsCloseViewSuccess;
         }
@@ -251,8 +254,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
             try
             {
-                CloseView(Item);
-                IsHideViewSuccess = true;
+                IsHideViewSuccess = CloseView(Item);
             }
             catch
             {
@@ -423,8 +425,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             if (Item == null)
                 throw new LayoutException("Error...:Invalid Item.");
             (this as IBnLayoutGenerator).HideView(Item);
-            UpdateView(Item);
-            return true;
+            return UpdateView(Item);
         }
 
         void IControlDeskLayoutGenerator.SaveExistingLayouts(string BusConfigurationName)
