@@ -151,6 +151,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             try
             {
                 String tempFolderPath = m_SDFFodlerPath + "\\" + STR_TEMPFOLDERNAME;
+                m_TempFolderPath = tempFolderPath;
                 if (!Directory.Exists(tempFolderPath))
                 {
                     Directory.CreateDirectory(tempFolderPath);
@@ -159,10 +160,10 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 {
                     AddExistingLayoutsToDictionary(tempFolderPath);
                 }
-                m_TempFolderPath = tempFolderPath;
             }
-            catch
+            catch (Exception e)
             {
+                System.Diagnostics.Trace.WriteLine("Exception occured while setting the temp folder " + e.ToString());
             }
         }
 
@@ -509,6 +510,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 {
                     Directory.Delete(tempFolder, true);
                 }
+                InitLayLookUp();
 
                 if (!String.IsNullOrEmpty(BusConfigName))
                 {
@@ -517,6 +519,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     String configLayoutFolder = m_SDFFodlerPath + "\\" + BusConfigName + STR_LAYOUTFOLDERSUFFIX;
                     if (!Directory.Exists(configLayoutFolder))
                     {
+                        SetTempFolder();
                         return;
                     }
 
@@ -527,6 +530,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             }
             catch
             {
+                SetTempFolder();
+                throw;
             }
         }
 
