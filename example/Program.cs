@@ -196,7 +196,7 @@ namespace BusNavigatorHost
         /// </summary>
         private void SetInstrument(string[] words)
         {
-            string[] parts = string.Join(" ", words.Skip(1)).Split(' ');
+            string[] parts = string.Join(" ", words.Skip(1)).Split(new[] { ' ' }, 3);
             InstrumentBase instrument = FindLayout(parts[0]).Instruments.Item(parts[1]) as InstrumentBase;
             if (instrument == null)
             {
