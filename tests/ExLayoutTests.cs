@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using ControlDesk.BusNavigatorInterfacesCD;
 using dSPACE.InstrumentationAutomation;
 using HostStandIns.BusModel;
 using MultiStateLEDLib;
@@ -191,18 +189,20 @@ namespace BusNavigatorLayoutGeneratorCD.Tests
         }
 
         [Fact]
-        public void ShowingTheTxLayoutReportsItAsShown()
+        public void RxLayoutOfAMessageWhoseChannelHasNoNodeIsGeneratedWithoutAnError()
         {
             using (TestHost host = new TestHost())
             {
                 BnMessage message = host.Message("Powertrain/ExData");
-                MethodInfo openView = typeof(ControlDesk.BusNavigatorInterfacesCD.BusNavigatorLayoutGeneratorCD).GetMethod("OpenView",
-                    BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(object), typeof(LayoutType) }, null);
+                // No communication matrix is found: the layout has no name strip and its name no matrix.
+                message.Parent = new BnChannel();
 
-                Assert.True((bool)openView.Invoke(host.Generator, new object[] { message, LayoutType.TXLayout }));
+                host.Views.ShowRXView(message);
 
-                Assert.NotNull(host.Layout(TxLayout));
-                host.Views.HideTXView(message);
+                Assert.NotNull(host.Layout("rx_0x200_ExData#1"));
+                Assert.Empty(TestHost.Errors.Messages);
+
+                host.Views.HideRXView(message);
             }
         }
 
