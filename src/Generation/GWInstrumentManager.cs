@@ -129,7 +129,6 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             }
             catch
             {
-                // rethrow
                 throw;
             }
         }

@@ -384,8 +384,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 if (Item == null)
                     throw new LayoutException("Error...:Invalid Item.");
 
-                OpenView(Item);
-                IsOpenViewSuccess = true;
+                IsOpenViewSuccess = OpenView(Item);
             }
             catch (LayoutException)
             {
