@@ -70,11 +70,3 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         ERRORID_SCALABILITY_GW_CREATE_LAYOUT_FAILED = 14003
     }
 }
-
-namespace ControlDesk.BusNavigatorErrorHandlerCD
-{
-}
-
-namespace BusNavigatorErrorHandlerCD
-{
-}

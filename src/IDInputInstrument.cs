@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using dSPACE.InstrumentationAutomation;
 using System.Windows.Forms;
-using BusNavigatorErrorHandlerCD;
 using System.Drawing;
 
 namespace ControlDesk.BusNavigatorInterfacesCD

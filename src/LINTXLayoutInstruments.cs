@@ -7,12 +7,12 @@ namespace ControlDesk.BusNavigatorInterfacesCD
     /// <summary>
     /// Singleton class to to have the LIN-TX layout instruments defintion
     /// </summary>
-    internal sealed class LINTXLayoutInsturments
+    internal sealed class LINTXLayoutInstruments
     {
         /// <summary>
         /// Constructor
         /// </summary>
-        private LINTXLayoutInsturments()
+        private LINTXLayoutInstruments()
         {
             InitTXLayoutInstruments();
         }
@@ -139,6 +139,6 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         #endregion
 
         //Singleton class
-        public static readonly LINTXLayoutInsturments instance = new LINTXLayoutInsturments();
+        public static readonly LINTXLayoutInstruments instance = new LINTXLayoutInstruments();
     }
 }

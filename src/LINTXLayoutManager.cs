@@ -127,7 +127,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <returns></returns>
         private Instruments.InstrumentRow GetInstDetails(String instUniqueName)
         {
-            return LINTXLayoutInsturments.instance.GetInstrumentDetail(instUniqueName);
+            return LINTXLayoutInstruments.instance.GetInstrumentDetail(instUniqueName);
         }
 
         #endregion

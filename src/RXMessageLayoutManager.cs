@@ -5,7 +5,6 @@ using System.Globalization;
 
 using System.Text;
 
-using ControlDesk.BusNavigatorErrorHandlerCD;
 using dSPACE.BusNavigator.Automation;
 using dSPACE.BusNavigator.Automation.Internal;
 using static ControlDesk.BusNavigatorInterfacesCD.Instruments;

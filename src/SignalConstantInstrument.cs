@@ -1,5 +1,4 @@
 using dSPACE.Swamp;
-using BusNavigatorErrorHandlerCD;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 

@@ -1,6 +1,5 @@
 using dSPACE.Swamp;
 using System;
-using BusNavigatorErrorHandlerCD;
 using System.Globalization;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using dSPACE.InstrumentationAutomation;
 using dSPACE.BusNavigator.Automation.Internal;
 using dSPACE.BusNavigator.Automation;
-using ControlDesk.BusNavigatorErrorHandlerCD;
 
 namespace ControlDesk.BusNavigatorInterfacesCD
 {
