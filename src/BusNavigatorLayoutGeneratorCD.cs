@@ -149,22 +149,22 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         private bool UpdateView(object layoutObject)
         {
-            bool IsOpenViewSuccess = false;
+            bool IsUpdateViewSuccess = false;
             try
             {
                 ILayoutManager layoutManager = LayoutFactory.GetLayoutManager(layoutObject);
                 if (layoutManager == null)
                     throw new LayoutException("Error...:Error getting layout manager");
-                IsOpenViewSuccess = layoutManager.UpdateLayout();
+                IsUpdateViewSuccess = layoutManager.UpdateLayout();
                 m_LastUpdatedView = LayFileManager.instance.AddUpdatedLayout(layoutObject);
             }
             catch (Exception ex)
             {
                 Trace.WriteLine("Error...: Error generating layout." + Environment.NewLine + ex.StackTrace);
-                IsOpenViewSuccess = false;
+                IsUpdateViewSuccess = false;
                 throw;
             }
-            return IsOpenViewSuccess;
+            return IsUpdateViewSuccess;
         }
 
 
@@ -203,11 +203,9 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             return IsCloseViewSuccess;
         }
 
-        private bool IsMessageViewAvailable(IBnMessage bnMessage, Direction direction)
+        private bool IsMessageViewVisible(IBnMessage bnMessage, Direction direction)
         {
-            bool IsLayoutOpen = false;
-            IsLayoutOpen = LayoutHelper.IsMessageViewVisible(bnMessage, direction);
-            return IsLayoutOpen;
+            return LayoutHelper.IsMessageViewVisible(bnMessage, direction);
         }
 
         #region IBnLayoutGenerator Members
@@ -286,16 +284,16 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         bool IBnLayoutGenerator.IsTXViewAvailable(object Item)
         {
-            bool IsViewAvailble = false;
+            bool IsViewAvailable = false;
             try
             {
                 string txLayoutName = LayoutUniqueIDGenerator.instance.GetMessageLayoutID(Item as IBnMessage, Direction.TX, false);
-                IsViewAvailble = LayFileManager.instance.IsValidLayExist(Item as IBnMessage, Direction.TX, txLayoutName);
+                IsViewAvailable = LayFileManager.instance.IsValidLayExist(Item as IBnMessage, Direction.TX, txLayoutName);
             }
             catch
             {
             }
-            return IsViewAvailble;
+            return IsViewAvailable;
         }
 
 
@@ -304,7 +302,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             bool IsVisible = false;
             try
             {
-                IsVisible = IsMessageViewAvailable(Item as IBnMessage, Direction.TX);
+                IsVisible = IsMessageViewVisible(Item as IBnMessage, Direction.TX);
             }
             catch
             {
@@ -315,16 +313,16 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         bool IBnLayoutGenerator.IsRXViewAvailable(object Item)
         {
-            bool IsViewAvailble = false;
+            bool IsViewAvailable = false;
             try
             {
                 string rxLayoutName = LayoutUniqueIDGenerator.instance.GetMessageLayoutID(Item as IBnMessage, Direction.RX, false);
-                IsViewAvailble = LayFileManager.instance.IsValidLayExist(Item as IBnMessage, Direction.RX, rxLayoutName);
+                IsViewAvailable = LayFileManager.instance.IsValidLayExist(Item as IBnMessage, Direction.RX, rxLayoutName);
             }
             catch
             {
             }
-            return IsViewAvailble;
+            return IsViewAvailable;
         }
 
         bool IBnLayoutGenerator.IsRXViewVisible(object Item)
@@ -332,7 +330,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             bool IsVisible = false;
             try
             {
-                IsVisible = IsMessageViewAvailable(Item as IBnMessage, Direction.RX);
+                IsVisible = IsMessageViewVisible(Item as IBnMessage, Direction.RX);
             }
             catch
             {
@@ -342,25 +340,25 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         bool IBnLayoutGenerator.IsViewAvailable(object Item)
         {
-            bool IsViewAvailble = false;
+            bool IsViewAvailable = false;
             try
             {
-                string statusLayoutName = string.Empty;
+                string layoutName = string.Empty;
                 if (Item is IBnCommunicationMatrix)
                 {
-                    statusLayoutName = LayoutHelper.GetTXStatusLayoutCaptionName((Item as IBnCommunicationMatrix).Name);
-                    IsViewAvailble = LayFileManager.instance.IsValidLayExist(Item as IBnCommunicationMatrix, statusLayoutName);
+                    layoutName = LayoutHelper.GetTXStatusLayoutCaptionName((Item as IBnCommunicationMatrix).Name);
+                    IsViewAvailable = LayFileManager.instance.IsValidLayExist(Item as IBnCommunicationMatrix, layoutName);
                 }
                 else if (Item is IBnGateway)
                 {
-                    statusLayoutName = (Item as IBnGateway).Name.ToLower();
-                    IsViewAvailble = LayFileManager.instance.IsValidLayExist(Item as IBnGateway, statusLayoutName);
+                    layoutName = (Item as IBnGateway).Name.ToLower();
+                    IsViewAvailable = LayFileManager.instance.IsValidLayExist(Item as IBnGateway, layoutName);
                 }
             }
             catch
             {
             }
-            return IsViewAvailble;
+            return IsViewAvailable;
         }
 
         bool IBnLayoutGenerator.IsViewVisible(object Item)

@@ -102,7 +102,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 LayoutHelper.InitCoOrdinateDetails();
                 if (IsFilterPresentOnDirection(GatewayDirection.One, m_BnGateway))
                 {
-                    LayoutHelper.UpdateHorizontalPosition(Convert.ToInt16(InstumentWidth.TwoSeventyFive));
+                    LayoutHelper.UpdateHorizontalPosition(Convert.ToInt16(InstrumentWidth.TwoSeventyFive));
                 }
                 m_RefPosH = LayoutHelper.InstPositionH;
                 LayoutHelper.SetVerticalPosition(Convert.ToInt16(VerticalOffset.Twenty));

@@ -401,8 +401,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         private byte[] GetUpdatedRawBytes(DBCMessage dbcMessage)
         {
             ulong rawDataLng = GetEncodedRawData(dbcMessage);
-            byte[] bRaw = BitConverter.GetBytes(rawDataLng);
-            return bRaw;
+            return BitConverter.GetBytes(rawDataLng);
         }
 
 
@@ -413,10 +412,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <returns>UInt64 value of bytes encoded for the physical values</returns>
         private ulong GetEncodedRawData(DBCMessage dbcMessage)
         {
-            ulong rawData64;
             //encode the raw bytes from Signals in DBC message
-            rawData64 = dbcMessage.Encode();
-            return rawData64;
+            return dbcMessage.Encode();
         }
 
 
@@ -477,9 +474,9 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <param name="freeRawPath"></param>
         private void SetRXCounterInfo (string freeRawPath)
         {
-            string rxMesssagePath = GetFreeRawMsgPath(freeRawPath, MsgInstName.RX);
+            string rxMessagePath = GetFreeRawMsgPath(freeRawPath, MsgInstName.RX);
             //Set the path for RX Counter
-            string rxCounterPath = GetFreeRawMsgPath(rxMesssagePath, MsgInstName.RXCounter);
+            string rxCounterPath = GetFreeRawMsgPath(rxMessagePath, MsgInstName.RXCounter);
 
             m_RXCounterVarInfo = new RXCounterVarInfo(rxCounterPath);
         }
@@ -508,7 +505,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <summary>
         /// Intializes all instruments on load
         /// </summary>
-        public void IntializeInstruments()
+        public void InitializeInstruments()
         {
             ulong lngRawData = 0UL;
             try
@@ -521,7 +518,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     //get the updated value in the message
                     CanUpdateDBCMessage (out lngRawData);
                     //intialize the input instruments with the default values in the DBC
-                    IntializeDisplayInstruments();
+                    InitializeDisplayInstruments();
                     //Disable raw byte editing if raw is switched off
                     SetByteReadOnlyState (true);
                 }
@@ -547,7 +544,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// </summary>
         /// <param name="signalName">Signal name of the signal</param>
         /// <param name="physicalValue">Physical Value in the DBC</param>
-        private void IntializeConstants(string signalName, string physicalValue)
+        private void InitializeConstants(string signalName, string physicalValue)
         {
             try
             {
@@ -561,9 +558,9 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 {
                     return;
                 }
-                double boolValue = 0;                
-                Double.TryParse(physicalValue, NumberStyles.Any, NumberFormatInfo.InvariantInfo, out boolValue); 
-                instDetail.SignalConstInstrument.SetIntialValue(boolValue);
+                double initialValue = 0;                
+                Double.TryParse(physicalValue, NumberStyles.Any, NumberFormatInfo.InvariantInfo, out initialValue); 
+                instDetail.SignalConstInstrument.SetInitialValue(initialValue);
                 
             }
             catch
@@ -574,7 +571,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <summary>
         /// Intialize the value of the layout as per the Physical values in the 
         /// </summary>
-        private void IntializeDisplayInstruments()
+        private void InitializeDisplayInstruments()
         {
             try
             {
@@ -587,7 +584,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 foreach (string signalName in physicalValue.Keys)
                 {
                     //Intialize inputs first
-                    IntializeConstants(signalName, physicalValue[signalName]);
+                    InitializeConstants(signalName, physicalValue[signalName]);
                     //intialize displays
                     UpdateDisplayInstrument(signalName, physicalValue[signalName]);
                 }
@@ -779,9 +776,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <returns>Dictionary holding signalName and physical value</returns>
         private Dictionary<string, string> GetPhysicalValueForRX()
         {
-            Dictionary<string, string> physicalValue = null;
-            physicalValue = GetPhysicalValFromDBCMessage(m_dbcMessage);
-            return physicalValue;
+            return GetPhysicalValFromDBCMessage(m_dbcMessage);
         }
 
         /// <summary>
@@ -820,14 +815,14 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 }
                 // Get physical value
                 signalDict = new Dictionary<string, string>();
-                DBCSignals signalValue;
+                DBCSignals dbcSignal;
                 //Create a dictionary in the required format from the dbc message foir updation in the Display instruments
                 foreach (string signalName in dbcMessage.Signals.Keys)
                 {
-                    signalValue = dbcMessage.Signals[signalName];
-                    if (!signalDict.ContainsKey (signalName) && signalValue != null)
+                    dbcSignal = dbcMessage.Signals[signalName];
+                    if (!signalDict.ContainsKey (signalName) && dbcSignal != null)
                     {
-                        signalDict.Add(signalName, Convert.ToString(signalValue.PhysicalValue,NumberFormatInfo.InvariantInfo));
+                        signalDict.Add(signalName, Convert.ToString(dbcSignal.PhysicalValue,NumberFormatInfo.InvariantInfo));
                     }
                 }
             }
@@ -931,7 +926,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             int i = 7;
             foreach (NumericInput rawByteInst in m_rawByteInstruments)
             {
-                bytesTSData[i] = (byte)Convert.ToByte (rawByteInst.Value);  
+                bytesTSData[i] = Convert.ToByte (rawByteInst.Value);  
                 i--;
             }
             return bytesTSData;
@@ -1135,12 +1130,10 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <returns>String holding the value</returns>
         private string GetModeMgrInstValue()
         {
-            string modeMgrInstVal = string.Empty;
             string modeMgrInstSgnName = m_modeManagerInstDetails.SignalNameInstrument.SignalName;
             DBCSignals dbcSignal = m_dbcMessage.Signals[modeMgrInstSgnName];
 
-            modeMgrInstVal = Convert.ToString(dbcSignal.PhysicalValue, NumberFormatInfo.InvariantInfo);          
-            return modeMgrInstVal;
+            return Convert.ToString(dbcSignal.PhysicalValue, NumberFormatInfo.InvariantInfo);
         }
 
         /// <summary>

@@ -78,7 +78,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             {
                 AddInstrument(layout, instDetails);
 
-                UpdateHorizontalPostion(instDetails.Width);
+                UpdateHorizontalPosition(instDetails.Width);
 
             }
             catch (LayoutException)
@@ -91,26 +91,26 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <summary>
         /// Creates a Instrument.
         /// </summary>
-        /// <param name="m_Layout">Layout to which the instrument has to be added.</param>
+        /// <param name="layout">Layout to which the instrument has to be added.</param>
         /// <param name="instDetails">Instrument detail row.</param>
         /// <param name="custPosH">H position value for the instrument to be added.</param>
         /// <param name="custPosV">V position value for the instrument to be added.</param>
-        internal void CreateInstrument(dSPACE.InstrumentationAutomation.Layout m_Layout,
+        internal void CreateInstrument(dSPACE.InstrumentationAutomation.Layout layout,
             GWInstruments.GWInstrumentRow instDetails, short custPosH, short custPosV)
         {
-            AddCustInstrument(m_Layout, instDetails, custPosH, custPosV);
+            AddCustInstrument(layout, instDetails, custPosH, custPosV);
         }
 
         /// <summary>
         /// Creates a Instrument.
         /// </summary>
-        /// <param name="m_Layout">Layout to which the instrument has to be added.</param>
+        /// <param name="layout">Layout to which the instrument has to be added.</param>
         /// <param name="instDetails">Instrument detail row.</param>
         /// <param name="custPosH">H position value for the instrument to be added.</param>
         /// <param name="custPosV">V position value for the instrument to be added.</param>
         /// <param name="arrListECUName">List of ECU Names.</param>
         /// <param name="arrListECUAddress">List of ECU Addresses.</param>
-        internal void CreateInstrument(dSPACE.InstrumentationAutomation.Layout m_Layout,
+        internal void CreateInstrument(dSPACE.InstrumentationAutomation.Layout layout,
             GWInstruments.GWInstrumentRow instDetails, short custPosH, short custPosV,
             ArrayList arrListECUName, ArrayList arrListECUAddress)
         {
@@ -123,7 +123,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 if ((false == string.IsNullOrEmpty(instAbbreviatedName)) &&
                     (0 == string.Compare(instAbbreviatedName, Selectionbox, true)))
                 {
-                    CreateSelectionBoxInstrument(m_Layout, instDetails, arrListECUName, arrListECUAddress,
+                    CreateSelectionBoxInstrument(layout, instDetails, arrListECUName, arrListECUAddress,
                         instDetails.EnableStatus, custPosH, custPosV);
                 }
             }
@@ -149,10 +149,10 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         {
             try
             {
-                AddCustSelectioBoxInstrument(layout, instDetails, arrListECUName, arrListECUAddress,
+                AddCustSelectionBoxInstrument(layout, instDetails, arrListECUName, arrListECUAddress,
                     enableStatus, custPosH, custPosV);
 
-                UpdateHorizontalPostion(instDetails.Width);
+                UpdateHorizontalPosition(instDetails.Width);
             }
             catch
             {
@@ -172,18 +172,14 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <returns>Returns the instrument type.</returns>
         private string GetInstrumentType(GWInstruments.GWInstrumentRow instDetails)
         {
-            string instType = string.Empty;
-
-            instType = instDetails.InstrumentType;
-
-            return instType;
+            return instDetails.InstrumentType;
         }
 
         /// <summary>
         /// Update instrument position in layout.
         /// </summary>
         /// <param name="newPosition">current position of instrument.</param>
-        private void UpdateHorizontalPostion(short newPosition)
+        private void UpdateHorizontalPosition(short newPosition)
         {
             // Check instrument alignment horizontal/vertical
             LayoutHelper.UpdateHorizontalPosition(newPosition);
@@ -422,7 +418,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <param name="enableStatus">Enable status for selection box.</param>
         /// <param name="custPosH">H position value for the instrument to be added.</param>
         /// <param name="custPosV">V position value for the instrument to be added.</param>
-        private void AddCustSelectioBoxInstrument(dSPACE.InstrumentationAutomation.Layout layout,
+        private void AddCustSelectionBoxInstrument(dSPACE.InstrumentationAutomation.Layout layout,
             GWInstruments.GWInstrumentRow instDetails, ArrayList arrListECUName, ArrayList arrListECUAddress,
             bool enableStatus, short custPosH, short custPosV)
         {

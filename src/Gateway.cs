@@ -43,7 +43,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         private ArrayList m_ArrListECUNames = null;
 
         // Contains the ECU Address
-        private ArrayList m_AttListECUAddress = null;
+        private ArrayList m_ArrListECUAddress = null;
 
         // Represents the instruments horizontal position after added to layout.
         protected short m_RefPosH = 0;
@@ -131,7 +131,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             gwInsManager.CreateInstrument(m_Layout, instRow, custPosH, custPosV);
         }
 
-        internal void AddInstCustomPosition(string trcPath, string instUniqueName, string instrumentText, short custPosH, short custPosV, ArrayList m_ArrListECUNames, ArrayList m_AttListECUAddress)
+        internal void AddInstCustomPosition(string trcPath, string instUniqueName, string instrumentText, short custPosH, short custPosV, ArrayList arrListECUName, ArrayList arrListECUAddress)
         {
             GWInstruments.GWInstrumentRow instRow = GatewayLayoutInstrument.gatewayInstance.GetInstrumentDetail(instUniqueName);
 
@@ -139,7 +139,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
             GWInstrumentManager gwInsManager = GetGWInstrumentManager(instID, trcPath, instrumentText);
 
-            gwInsManager.CreateInstrument(m_Layout, instRow, custPosH, custPosV, m_ArrListECUNames, m_AttListECUAddress);
+            gwInsManager.CreateInstrument(m_Layout, instRow, custPosH, custPosV, arrListECUName, arrListECUAddress);
         }
 
         private string GetInstrumentID(String instText)
@@ -211,16 +211,14 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
             // DEFAULT
 
-            dsLay.AmbientBackColor = (uint)14215660;
+            dsLay.AmbientBackColor = Utils.GWBackGroundColor;
 
             return dsLay;
         }
 
         private string GetLayoutName(IBnGateway bnGateway)
         {
-            string layoutName = bnGateway.Name.ToLower();
-
-            return layoutName;
+            return bnGateway.Name.ToLower();
         }
 
         protected virtual void CreateDirectionInstrument(GatewayDirection direction)
@@ -574,14 +572,14 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             if (networkNodes != null)
             {
                 m_ArrListECUNames = new ArrayList();
-                m_AttListECUAddress = new ArrayList();
+                m_ArrListECUAddress = new ArrayList();
 
                 foreach (IBnGWNetworkNode gWNetworkItem in networkNodes)
                 {
                     if (gWNetworkItem.Name.ToLower() != "unspecified")
                     {
                         m_ArrListECUNames.Add(gWNetworkItem.Name);
-                        m_AttListECUAddress.Add(gWNetworkItem.Address);
+                        m_ArrListECUAddress.Add(gWNetworkItem.Address);
                     }
                 }
             }
@@ -692,7 +690,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                    instPositionH,
                    LayoutHelper.InstPositionV,
                     m_ArrListECUNames,
-                    m_AttListECUAddress
+                    m_ArrListECUAddress
                    );
             }
             catch
@@ -711,7 +709,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                    instPositionH,
                    LayoutHelper.InstPositionV,
                     m_ArrListECUNames,
-                    m_AttListECUAddress
+                    m_ArrListECUAddress
                    );
             }
             catch

@@ -41,7 +41,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 return;
             }
             InitData();
-            FillInstrumenRow();
+            FillInstrumentRows();
         }
 
         private bool CanInitInstData()
@@ -59,7 +59,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             m_GWInstrumentCollection = new Dictionary<string, GWInstruments.GWInstrumentRow>();
         }
 
-        private void FillInstrumenRow()
+        private void FillInstrumentRows()
         {
             foreach (GWInstruments.GWInstrumentRow instRow in m_GWInstrumentsTable.Rows)
             {
@@ -73,12 +73,12 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         private void AddInstrumentRow(GWInstruments.GWInstrumentRow instRow)
         {
-            string instUniqeName = instRow.UniqueName;
-            if (m_GWInstrumentCollection.ContainsKey(instUniqeName))
+            string instUniqueName = instRow.UniqueName;
+            if (m_GWInstrumentCollection.ContainsKey(instUniqueName))
             {
-                m_GWInstrumentCollection.Remove(instUniqeName);
+                m_GWInstrumentCollection.Remove(instUniqueName);
             }
-            m_GWInstrumentCollection.Add(instUniqeName, instRow);
+            m_GWInstrumentCollection.Add(instUniqueName, instRow);
         }
 
         private GWInstruments.GWInstrumentRow GetInstrumentRow(string uniqueName)
@@ -87,9 +87,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             {
                 return null;
             }
-            GWInstruments.GWInstrumentRow instRow = null;
-            instRow = m_GWInstrumentCollection[uniqueName];
-            return instRow;
+            return m_GWInstrumentCollection[uniqueName];
         }
 
         internal GWInstruments.GWInstrumentRow GetInstrumentDetail(string instrumentName)

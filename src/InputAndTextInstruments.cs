@@ -38,22 +38,22 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             return m_StaticText;
         }
 
-        internal static StaticTextLib.StaticText GetStaticTextInstrument(string disaplayText, Layout layout, string trcPath, GWInstruments.GWInstrumentRow instDetails, string instID, bool hasWhiteColor)
+        internal static StaticTextLib.StaticText GetStaticTextInstrument(string displayText, Layout layout, string trcPath, GWInstruments.GWInstrumentRow instDetails, string instID, bool hasWhiteColor)
         {
 
             try
             {
                 string textInstName = layout.Instruments.Add("Virtual Instruments:StaticText",
-                "Text" + instID, LayoutHelper.InstPositionH, LayoutHelper.InstPositionV, (short)instDetails.Width, (short)instDetails.Height);
+                "Text" + instID, LayoutHelper.InstPositionH, LayoutHelper.InstPositionV, instDetails.Width, instDetails.Height);
                 m_StaticText = (StaticTextLib.StaticText)layout.Instruments.Item(textInstName);
                 m_StaticText.HAlignment = StaticTextLib.AlignmentHorizontalConstants.AlignmentHorizontalCenter;
                 m_StaticText.VAlignment = StaticTextLib.AlignmentVerticalConstants.AlignmentVerticalCenter;
-                m_StaticText.Value = disaplayText;
+                m_StaticText.Value = displayText;
                 m_StaticText.Font.Bold = instDetails.InstBoldCheck;
                 m_StaticText.Font.Size = 8;
                 if (hasWhiteColor)
                 {
-                    m_StaticText.Color = 0xFFFFFF;
+                    m_StaticText.Color = Utils.GWFontWhiteColor;
                 }
                 m_StaticText.Background.Color = instDetails.Color;
                 m_StaticText.Border.BevelInnerStyle = StaticTextLib.BevelStyleConstants.BevelStyleNone;
@@ -65,22 +65,22 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             }
             return m_StaticText;
         }
-        internal static StaticTextLib.StaticText GetStaticTextInstrument(string disaplayText, Layout layout,string m_TRCPath, GWInstruments.GWInstrumentRow instDetails, string instID, bool hasWhiteColor, short custPosH,short custPosV)
+        internal static StaticTextLib.StaticText GetStaticTextInstrument(string displayText, Layout layout,string trcPath, GWInstruments.GWInstrumentRow instDetails, string instID, bool hasWhiteColor, short custPosH,short custPosV)
         {
 
             try
             {
                 string textInstName = layout.Instruments.Add("Virtual Instruments:StaticText",
-                "Text" + instID, custPosH, custPosV, (short)instDetails.Width, (short)instDetails.Height);
+                "Text" + instID, custPosH, custPosV, instDetails.Width, instDetails.Height);
                 m_StaticText = (StaticTextLib.StaticText)layout.Instruments.Item(textInstName);
                 m_StaticText.HAlignment = StaticTextLib.AlignmentHorizontalConstants.AlignmentHorizontalLeft;
                 m_StaticText.VAlignment = StaticTextLib.AlignmentVerticalConstants.AlignmentVerticalCenter;
-                m_StaticText.Value = disaplayText;
+                m_StaticText.Value = displayText;
                 m_StaticText.Font.Bold = instDetails.InstBoldCheck;
                 m_StaticText.Font.Size = 8;
                 if (hasWhiteColor)
                 {
-                    m_StaticText.Color =0xFFFFFF;
+                    m_StaticText.Color =Utils.GWFontWhiteColor;
                 }
                 m_StaticText.Background.Color = instDetails.Color;
                 m_StaticText.Border.BevelInnerStyle = StaticTextLib.BevelStyleConstants.BevelStyleNone;
@@ -438,11 +438,11 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         private string GetUpdateMsgLayoutNameOnLength(string messageLayoutName)
         {
             string strResult = String.Empty;
-            if (messageLayoutName.Length > 128)
+            if (messageLayoutName.Length > Utils.LayoutNameMaxLength)
             {
                 int dIndex = messageLayoutName.IndexOf("#");
                 string strSegmentTwo = messageLayoutName.Substring(dIndex);
-                strResult = messageLayoutName.Substring(0, 128 - strSegmentTwo.Length);
+                strResult = messageLayoutName.Substring(0, Utils.LayoutNameMaxLength - strSegmentTwo.Length);
                 strResult += strSegmentTwo;
             }
             else

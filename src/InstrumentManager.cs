@@ -40,7 +40,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             try
             {
                 AddInstrument(layout, instDetails);
-                UpdateHorizontalPostion(instDetails.Width);
+                UpdateHorizontalPosition(instDetails.Width);
             }
             catch
             {
@@ -54,7 +54,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             try
             {
                 AddSelectionInstrument(layout, instDetails, sourceNames, sourceValues);
-                UpdateHorizontalPostion(instDetails.Width);
+                UpdateHorizontalPosition(instDetails.Width);
             }
             catch
             {
@@ -68,7 +68,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             {
                 m_SelectionBox = ControlDesk.BusNavigatorInterfacesCD.SelectionBoxInstrument.GetSelectionBoxInstrument(layout, m_TRCPath, instDetails, m_InstrumentID, sourceNames, sourceValues);
                 m_SelectionBox = null;
-                UpdateHorizontalPostion(instDetails.Width);
+                UpdateHorizontalPosition(instDetails.Width);
             }
             catch
         {
@@ -82,7 +82,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             try
             {
                 AddMultiStateLED(layout, instDetails, instActive, mode);
-                UpdateHorizontalPostion(instDetails.Width);
+                UpdateHorizontalPosition(instDetails.Width);
             }
             catch
             {
@@ -95,7 +95,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             try
             {
                 AddNumericInput(layout, instDetails,  min,  max,  isRangeRequired, stepsize);
-                UpdateHorizontalPostion(instDetails.Width);
+                UpdateHorizontalPosition(instDetails.Width);
             }
             catch
             {
@@ -108,7 +108,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             try
             {
                 AddByteInput(layout, instDetails, min, max);
-                UpdateHorizontalPostion(instDetails.Width);
+                UpdateHorizontalPosition(instDetails.Width);
             }
             catch
             {
@@ -125,7 +125,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 if (null != numInput)
                 {
                     dynMsgInstDetails.AddRawByteInstruments( numInput);
-                    UpdateHorizontalPostion(instDetails.Width);
+                    UpdateHorizontalPosition(instDetails.Width);
                 }
             }
             catch
@@ -135,10 +135,10 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             return numInput;
         }
 
-        internal void CreateDispalyInstrWithUnit(dSPACE.InstrumentationAutomation.Layout layout, Instruments.InstrumentRow instDetails, string unit)
+        internal void CreateDisplayInstrWithUnit(dSPACE.InstrumentationAutomation.Layout layout, Instruments.InstrumentRow instDetails, string unit)
         {
             AddDisplayWithUnit(layout, instDetails, unit);
-            UpdateHorizontalPostion(instDetails.Width);
+            UpdateHorizontalPosition(instDetails.Width);
         }
 
         internal void CreateLayoutStrip(dSPACE.InstrumentationAutomation.Layout layout, Instruments.InstrumentRow instDetails)
@@ -146,7 +146,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             try
             {
                 AddLayoutStrip(layout, instDetails);
-                UpdateHorizontalPostion(instDetails.Width);
+                UpdateHorizontalPosition(instDetails.Width);
             }
             catch
             {
@@ -159,7 +159,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             try
             {
                 AddStaticTextLayoutStrip(layout, instDetails);
-                UpdateHorizontalPostion(instDetails.Width);
+                UpdateHorizontalPosition(instDetails.Width);
             }
             catch
             {
@@ -173,7 +173,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             try
             {
                 AddLayoutStrip(layout, instDetails, instActive, mode);
-                UpdateHorizontalPostion(instDetails.Width);
+                UpdateHorizontalPosition(instDetails.Width);
             }
             catch
             {
@@ -181,7 +181,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             }
         }
 
-        private void UpdateHorizontalPostion(short newPosition)
+        private void UpdateHorizontalPosition(short newPosition)
         {
             LayoutHelper.UpdateHorizontalPosition(newPosition);
         }
@@ -199,7 +199,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             {
                 NumericInputLib.NumericInput numInput = AddExpNumericInput(layout, instDetails, min, max,isRangeRequired ,stepsize );
                 expInstDetails.SignalConstInstrument.NumericInputInstrument = numInput;
-                UpdateHorizontalPostion(instDetails.Width);
+                UpdateHorizontalPosition(instDetails.Width);
             }
             catch
             {
@@ -214,7 +214,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             {
                 CheckButtonLib.CheckButton checkBoxInstrument = AddExpCheckBox(layout, instDetails);
                 expInstDetails.SignalConstInstrument.CheckButtonInstrument = checkBoxInstrument;
-                UpdateHorizontalPostion(instDetails.Width);
+                UpdateHorizontalPosition(instDetails.Width);
             }
             catch
             {
@@ -228,7 +228,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             {
                 CheckButtonLib.CheckButton rawSwitch = AddExpRawSwitch(layout, instDetails);
                 dynMsgInstDetails.RawSwitch = rawSwitch;
-                UpdateHorizontalPostion(instDetails.Width);
+                UpdateHorizontalPosition(instDetails.Width);
             }
             catch
             {
@@ -243,7 +243,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             {
                 CheckButtonLib.CheckButton msgEnable = AddExpMessageEnable(layout, instDetails);
                 dynMsgInstDetails.MessageEnable = msgEnable;
-                UpdateHorizontalPostion(instDetails.Width);
+                UpdateHorizontalPosition(instDetails.Width);
             }
             catch
             {
@@ -256,21 +256,21 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         {
             DisplayLib.Display physicalValue = AddExpDisplay(layout, instDetails);
             expInstDetails.SignalPhysicalInstrument.DisplayInstrument = physicalValue;
-            UpdateHorizontalPostion(instDetails.Width);
+            UpdateHorizontalPosition(instDetails.Width);
         }
 
         internal void CreateExpMultiStateLED(dSPACE.InstrumentationAutomation.Layout layout, Instruments.InstrumentRow instDetails, double instActive, uint mode, InstrumentDetails expInstDetails)
         {
             MultiStateLEDLib.MultiStateLED signalName = AddExpMultiStateLED(layout, instDetails, instActive, mode);
             expInstDetails.SignalNameInstrument.MultiStateLEDInstrument = signalName;
-            UpdateHorizontalPostion(instDetails.Width); 
+            UpdateHorizontalPosition(instDetails.Width); 
         }
 
         internal void CreateExpStaticText(dSPACE.InstrumentationAutomation.Layout layout, Instruments.InstrumentRow instDetails, InstrumentDetails expInstDetails)
         {
             StaticTextLib.StaticText staticText= AddExpStaticText(layout, instDetails);
             expInstDetails.SignalNameInstrument.StaticTextInstrument = staticText;
-            UpdateHorizontalPostion(instDetails.Width);
+            UpdateHorizontalPosition(instDetails.Width);
         }
 
         private DisplayLib.Display AddExpDisplay(dSPACE.InstrumentationAutomation.Layout layout, Instruments.InstrumentRow instDetails)

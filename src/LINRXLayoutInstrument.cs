@@ -70,7 +70,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
                 m_RXLayoutInstruments.ReadXml(reader);
 
-                IntializeInstData();
+                InitializeInstData();
             }
             catch (Exception exception)
             {
@@ -81,7 +81,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <summary>
         /// Populates the instrument structures.
         /// </summary>
-        private void IntializeInstData()
+        private void InitializeInstData()
         {
             if (CanInitInstData())
             {

@@ -139,11 +139,11 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             instrumentManager.CreateInstrument(m_RxLayout, instDetails);
         }
 
-        private void AddDispalyInstrWithUnit(string trcPath, String instUniqueName, String unit)
+        private void AddDisplayInstrWithUnit(string trcPath, String instUniqueName, String unit)
         {
             Instruments.InstrumentRow instDetails = GetInstrumentDetails(instUniqueName);
             InstrumentManager instrumentManager = GetInstrumentManager(trcPath);
-            instrumentManager.CreateDispalyInstrWithUnit(m_RxLayout, instDetails, unit);
+            instrumentManager.CreateDisplayInstrWithUnit(m_RxLayout, instDetails, unit);
         }
 
 
@@ -201,7 +201,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     if (!string.IsNullOrEmpty(variablePath))
                     {
                         AddInstrument(RXVariableInfo.Time,"Timeline_RX");
-                        AddDispalyInstrWithUnit(variablePath,"Time_RX",STR_SECOND);
+                        AddDisplayInstrWithUnit(variablePath,"Time_RX",STR_SECOND);
                         CreateNewLine(VerticalOffset.ThirtyFive);
                     }
                     else
@@ -226,7 +226,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     if (!string.IsNullOrEmpty(variablePath))
                     {
                         AddInstrument(RXVariableInfo.DeltaTime, "Timeline_delta");
-                        AddDispalyInstrWithUnit(variablePath, "DTime", STR_SECOND);
+                        AddDisplayInstrWithUnit(variablePath, "DTime", STR_SECOND);
                         CreateNewLine(VerticalOffset.ThirtyFive);
                     }
                     else
@@ -406,7 +406,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     if (!string.IsNullOrEmpty(constPath))
                     {
                         instrumentManager = GetInstrumentManager(phySignal.Name, constPath);
-                        instrumentManager.CreateDispalyInstrWithUnit(m_RxLayout, instDetails,phySignal.Unit);
+                        instrumentManager.CreateDisplayInstrWithUnit(m_RxLayout, instDetails,phySignal.Unit);
                     }
                     else
                     {

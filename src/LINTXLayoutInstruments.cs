@@ -56,7 +56,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 StringReader instReader = new StringReader(Messages.LINTXInstrument);
                 m_TXLayoutInstruments = new Instruments();
                 m_TXLayoutInstruments.ReadXml(instReader);
-                IntializeInstData();
+                InitializeInstData();
             }
             catch (Exception)
             {
@@ -66,7 +66,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <summary>
         /// Intialize instrument data.
         /// </summary>
-        private void IntializeInstData()
+        private void InitializeInstData()
         {
             if (CanInitInstData())
             {

@@ -149,25 +149,25 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// </summary>
         private void CreateECUEnable()
         {
-            IBnNetworkNode sendinNetworkNode = LayoutHelper.GetSendingNetworkNode(m_BnLINMessage);
-            if (sendinNetworkNode != null && sendinNetworkNode.VariableInfo != null && sendinNetworkNode.VariableInfo.ECUEnable != null)
+            IBnNetworkNode sendingNetworkNode = LayoutHelper.GetSendingNetworkNode(m_BnLINMessage);
+            if (sendingNetworkNode != null && sendingNetworkNode.VariableInfo != null && sendingNetworkNode.VariableInfo.ECUEnable != null)
             {
                 try
                 {
-                    if (!String.IsNullOrEmpty(sendinNetworkNode.VariableInfo.ECUEnable.TrcPath))
+                    if (!String.IsNullOrEmpty(sendingNetworkNode.VariableInfo.ECUEnable.TrcPath))
                     {
-                        AddInstrument(sendinNetworkNode.VariableInfo.ECUEnable, "MsgECUEnable");
+                        AddInstrument(sendingNetworkNode.VariableInfo.ECUEnable, "MsgECUEnable");
                         m_IsGlobalCreated = true;
                     }
                     else
                     {
-                        LayoutHelper.AppendMessageTRCError(sendinNetworkNode.VariableInfo.ECUEnable);
+                        LayoutHelper.AppendMessageTRCError(sendingNetworkNode.VariableInfo.ECUEnable);
                     }
 
                 }
                 catch
                 {
-                    LayoutHelper.AppendInstError(sendinNetworkNode.VariableInfo.ECUEnable);
+                    LayoutHelper.AppendInstError(sendingNetworkNode.VariableInfo.ECUEnable);
                 }
             }
         }
@@ -242,20 +242,20 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                         IBnDataSources wObjDataSources = m_BnLINMessage.CheckSumAlgorithm;
                         if (wObjDataSources != null && wObjDataSources.Count > 0)
                         {
-                            ArrayList wValueList = new ArrayList();
-                            ArrayList wDataSrcList = new ArrayList();
+                            ArrayList wSourceNames = new ArrayList();
+                            ArrayList wSourceValues = new ArrayList();
                             foreach (IBnDataSource wDataSrc in wObjDataSources)
                             {
                                 if (wDataSrc != null)
                                 {
-                                    wValueList.Add(wDataSrc.Name);
-                                    wDataSrcList.Add(wDataSrc.Value);
+                                    wSourceNames.Add(wDataSrc.Name);
+                                    wSourceValues.Add(wDataSrc.Value);
                                 }
                             }
 
                             Instruments.InstrumentRow wInstrumentDetail = GetInstDetails("CRCAlg_Select");
                             InstrumentManager wInstrumentManager = GetInstrumentManager(TXVariableInfo.CRCAlg.DisplayName, TXVariableInfo.CRCAlg.TrcPath);
-                            wInstrumentManager.CreateSelectionBoxInstrument(m_Layout, wInstrumentDetail, wValueList, wDataSrcList);
+                            wInstrumentManager.CreateSelectionBoxInstrument(m_Layout, wInstrumentDetail, wSourceNames, wSourceValues);
 
                         }
                         else
@@ -319,16 +319,16 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                         IBnDataSources wObjDataSource = m_BnLINMessage.DynamicAlgorithm;
                         if (wObjDataSource != null && wObjDataSource.Count > 0)
                         {
-                            ArrayList wValueList = new ArrayList();
-                            ArrayList wDataSrcList = new ArrayList();
+                            ArrayList wSourceNames = new ArrayList();
+                            ArrayList wSourceValues = new ArrayList();
                             foreach (IBnDataSource wDataSrc in wObjDataSource)
                             {
-                                wValueList.Add(wDataSrc.Name);
-                                wDataSrcList.Add(wDataSrc.Value);
+                                wSourceNames.Add(wDataSrc.Name);
+                                wSourceValues.Add(wDataSrc.Value);
                             }
                             Instruments.InstrumentRow wInstrumentDetail = GetInstDetails("CRCDyCnt_selectionbox");
                             InstrumentManager wInstrumentManager = GetInstrumentManager(TXVariableInfo.CRCDyAlg.DisplayName, TXVariableInfo.CRCDyAlg.TrcPath);
-                            wInstrumentManager.CreateSelectionBoxInstrument(m_Layout, wInstrumentDetail, wValueList, wDataSrcList);
+                            wInstrumentManager.CreateSelectionBoxInstrument(m_Layout, wInstrumentDetail, wSourceNames, wSourceValues);
                             wBoolNewLine = true;
                         }
                         else
@@ -925,28 +925,28 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 {
                     if (!String.IsNullOrEmpty(((IBnPhysicalSignalVariableInfo)phySignal.TXVariableInfo).Switch.TrcPath))
                     {
-                        ArrayList wValueList = new ArrayList();
-                        ArrayList wDataSrcList = new ArrayList();
+                        ArrayList wSourceNames = new ArrayList();
+                        ArrayList wSourceValues = new ArrayList();
                         IBnDataSources dataSources = ((IBnPhysicalSignal)phySignal).DataSources;
                         foreach (IBnDataSource dataSource in dataSources)
                         {
-                            wValueList.Add(dataSource.Name);
-                            wDataSrcList.Add(Convert.ToDouble(dataSource.Value, CultureInfo.InvariantCulture));
+                            wSourceNames.Add(dataSource.Name);
+                            wSourceValues.Add(Convert.ToDouble(dataSource.Value, CultureInfo.InvariantCulture));
                         }
 
                         Instruments.InstrumentRow wInstrumentDetail = GetInstDetails("Source_SelectionBox");
                         InstrumentManager wInstrumentManager = GetInstrumentManager(((IBnPhysicalSignal)phySignal).Name, ((IBnPhysicalSignalVariableInfo)phySignal.TXVariableInfo).Switch.TrcPath);
-                        wInstrumentManager.CreateSelectionBoxInstrument(m_Layout, wInstrumentDetail, wValueList, wDataSrcList);
+                        wInstrumentManager.CreateSelectionBoxInstrument(m_Layout, wInstrumentDetail, wSourceNames, wSourceValues);
                     }
                     else
                     {
                         LayoutHelper.AppendSignalTRCError("Signal Sources", ((IBnPhysicalSignal)phySignal).Name);
-                        UpdateHorizontalPosition(InstumentWidth.OneTwenty);
+                        UpdateHorizontalPosition(InstrumentWidth.OneTwenty);
                     }
                 }
                 else
                 {
-                    UpdateHorizontalPosition(InstumentWidth.OneTwenty);
+                    UpdateHorizontalPosition(InstrumentWidth.OneTwenty);
                 }
             }
             catch
@@ -977,12 +977,12 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     else
                     {
                         LayoutHelper.AppendSignalTRCError("Signal Constants", ((IBnPhysicalSignal)phySignal).Name);
-                        UpdateHorizontalPosition(InstumentWidth.Hundred);
+                        UpdateHorizontalPosition(InstrumentWidth.Hundred);
                     }
                 }
                 else
                 {
-                    UpdateHorizontalPosition(InstumentWidth.Hundred);
+                    UpdateHorizontalPosition(InstrumentWidth.Hundred);
                 }
             }
             catch
@@ -1005,17 +1005,17 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     {
                         Instruments.InstrumentRow wInstrumentDetail = GetInstDetails("SignalValue_Display");
                         InstrumentManager wInstrumentManager = GetInstrumentManager(((IBnPhysicalSignal)phySignal).Name, ((IBnPhysicalSignalVariableInfo)phySignal.RXVariableInfo).Constant.TrcPath);
-                        wInstrumentManager.CreateDispalyInstrWithUnit(m_Layout, wInstrumentDetail, ((IBnPhysicalSignal)phySignal).Unit);
+                        wInstrumentManager.CreateDisplayInstrWithUnit(m_Layout, wInstrumentDetail, ((IBnPhysicalSignal)phySignal).Unit);
                     }
                     else
                     {
                         LayoutHelper.AppendSignalTRCError("Signal Value", ((IBnPhysicalSignal)phySignal).Name);
-                        UpdateHorizontalPosition(InstumentWidth.TwoHundred);
+                        UpdateHorizontalPosition(InstrumentWidth.TwoHundred);
                     }
                 }
                 else
                 {
-                    UpdateHorizontalPosition(InstumentWidth.TwoHundred);
+                    UpdateHorizontalPosition(InstrumentWidth.TwoHundred);
                 }
             }
             catch
@@ -1044,13 +1044,13 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     else
                     {
                         LayoutHelper.AppendSignalTRCError("Signal Error", ((IBnPhysicalSignal)phySignal).Name);
-                        UpdateHorizontalPosition(InstumentWidth.Fourty);
+                        UpdateHorizontalPosition(InstrumentWidth.Fourty);
                     }
 
                 }
                 else
                 {
-                    UpdateHorizontalPosition(InstumentWidth.Fourty);
+                    UpdateHorizontalPosition(InstrumentWidth.Fourty);
                 }
             }
             catch
@@ -1080,13 +1080,13 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     else
                     {
                         LayoutHelper.AppendSignalTRCError("DynamicCountDown", ((IBnPhysicalSignal)phySignal).Name);
-                        UpdateHorizontalPosition(InstumentWidth.Ninety);
+                        UpdateHorizontalPosition(InstrumentWidth.Ninety);
                     }
 
                 }
                 else
                 {
-                    UpdateHorizontalPosition(InstumentWidth.Ninety);
+                    UpdateHorizontalPosition(InstrumentWidth.Ninety);
                 }
             }
             catch
@@ -1111,13 +1111,13 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     else
                     {
                         LayoutHelper.AppendSignalTRCError("DynamicValue", ((IBnPhysicalSignal)phySignal).Name);
-                        UpdateHorizontalPosition(InstumentWidth.Ninety);
+                        UpdateHorizontalPosition(InstrumentWidth.Ninety);
                     }
 
                 }
                 else
                 {
-                    UpdateHorizontalPosition(InstumentWidth.Ninety);
+                    UpdateHorizontalPosition(InstrumentWidth.Ninety);
                 }
             }
             catch

@@ -205,7 +205,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         }
 
         protected void UpdateHorizontalPosition(
-            InstumentWidth instWidth)
+            InstrumentWidth instWidth)
         {
             LayoutHelper.UpdateHorizontalPosition((short)instWidth);
         }

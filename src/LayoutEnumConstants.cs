@@ -59,7 +59,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         Two = 2
     }
 
-    internal enum InstumentWidth
+    internal enum InstrumentWidth
     {
         Fourty = 40,
         Fifty = 50,

@@ -72,7 +72,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 newLayout.Top = 0;
                 newLayout.GridHeight = 5;
                 newLayout.GridWidth = 5;
-                newLayout.AmbientBackColor = 12632256;
+                newLayout.AmbientBackColor = Utils.Layoutcolor;
             }
             catch (Exception)
             {
@@ -145,11 +145,9 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         }
 
 
-        internal static string GetMssageLayoutCaptionName(string messageName, int messageID)
+        internal static string GetMessageLayoutCaptionName(string messageName, int messageID)
         {
-            string layoutName = Utils.MsgLayoutCaptionName(messageName, messageID);
-
-            return layoutName;
+            return Utils.MsgLayoutCaptionName(messageName, messageID);
         }
 
         internal static void InitCoOrdinateDetails()
@@ -164,20 +162,17 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         internal static string GetTXStatusLayoutCaptionName(string databaseName)
         {
-            string layoutName = string.Empty;
-            layoutName = _allMsg_ + databaseName;
-
-            return layoutName;
+            return _allMsg_ + databaseName;
         }
         
         internal static void UpdateVerticalPosition(short newPosition)
         {
-            m_InstPositionV = (short)(m_InstPositionV + (short)newPosition);
+            m_InstPositionV = (short)(m_InstPositionV + newPosition);
         }
 
         internal static void UpdateHorizontalPosition(short newPosition)
         {
-            m_InstPositionH = (short)(m_InstPositionH + (short)newPosition);
+            m_InstPositionH = (short)(m_InstPositionH + newPosition);
             if (m_MaxPositionH < LayoutHelper.m_InstPositionH)
             {
                 m_MaxPositionH = LayoutHelper.m_InstPositionH;
@@ -258,27 +253,27 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         
         internal static double GetCommMatrixVarValue(IBnMessage bnMessage)
         {
-            double trcPath = -1;
+            double variationValue = -1;
             IBnCommunicationMatrix bnCommMatrix = null;
 
             bnCommMatrix = GetMessageCommMatrix(bnMessage);
             if (bnCommMatrix != null)
             {
-                trcPath = Convert.ToDouble((object)bnCommMatrix.VariationValue, CultureInfo.InvariantCulture);
+                variationValue = Convert.ToDouble((object)bnCommMatrix.VariationValue, CultureInfo.InvariantCulture);
             }
 
-            return trcPath;
+            return variationValue;
         }
 
         internal static double GetCommMatrixVarValue(IBnCommunicationMatrix bnCommunicationMatrix)
         {
-            double trcPath = -1;
+            double variationValue = -1;
             if (bnCommunicationMatrix != null)
             {
-                trcPath = Convert.ToDouble((object)bnCommunicationMatrix.VariationValue,CultureInfo.InvariantCulture);
+                variationValue = Convert.ToDouble((object)bnCommunicationMatrix.VariationValue,CultureInfo.InvariantCulture);
             }
 
-            return trcPath;
+            return variationValue;
         }
         
         internal static IBnVariable GetCommMatrixTRCPathInfo(IBnMessage bnMessage, string instName)
@@ -567,18 +562,12 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         private static string GetTXLayoutName(IBnMessage bnMessage)
         {
-            string strLayoutName = string.Empty;
-            strLayoutName = GetLayoutRemainingString(bnMessage, Direction.Tx);
-
-            return strLayoutName;
+            return GetLayoutRemainingString(bnMessage, Direction.Tx);
         }
 
         private static string GetRXLayoutName(IBnMessage bnMessage)
         {
-            string strLayoutName = string.Empty;
-            strLayoutName = GetLayoutRemainingString(bnMessage, Direction.Rx);
-
-            return strLayoutName;
+            return GetLayoutRemainingString(bnMessage, Direction.Rx);
         }
 
         private static string GetLayoutRemainingString(IBnMessage bnMessage, Direction direction)
@@ -827,14 +816,14 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         private static string GetSendECUName(IBnMessage bnMessage)
         {
-            string senECUName = string.Empty;
+            string sendECUName = string.Empty;
 
             if (bnMessage.SendECU != null &&
                 bnMessage.SendECU.Count > 0)
             {
                 if (bnMessage.SendECU.Count == 1)
                 {
-                    senECUName = bnMessage.SendECU.Item(0);
+                    sendECUName = bnMessage.SendECU.Item(0);
                 }
                 else if (bnMessage.SendECU.Count > 1 &&
                     bnMessage.ProtocolType == ProtocolType.CAN)
@@ -851,14 +840,14 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                         {
                             if (networkNode.IsMaster)
                             {
-                                senECUName = networkNode.Name;
+                                sendECUName = networkNode.Name;
                                 break;
                             }
                         }
                     }
                 }
             }
-            return senECUName;
+            return sendECUName;
         }
 
         private static bool IsMessageValidforSendECU(IBnMessage bnMessage, IBnMessage message)
@@ -914,10 +903,10 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             if (bnMessage.MessageType == MessageType.Receive ||
                 bnMessage.MessageType == MessageType.Transmit)
             {
-                IBnNetworkNode ndtwork = GetSendingNetworkNode(bnMessage);
-                if (ndtwork != null)
+                IBnNetworkNode networkNode = GetSendingNetworkNode(bnMessage);
+                if (networkNode != null)
                 {
-                    msgDetails.NWNodeName = ndtwork.Name;
+                    msgDetails.NWNodeName = networkNode.Name;
                 }
             }
 
@@ -1155,22 +1144,22 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         {
             ArrayList ecuNames = new ArrayList();
 
-            IBnStrings sylbusTx = bnMessage.SendECU;
-            IBnStrings sylbusRx = bnMessage.RECUs;
+            IBnStrings sendECUs = bnMessage.SendECU;
+            IBnStrings receiveECUs = bnMessage.RECUs;
 
-            if (sylbusTx != null || sylbusRx != null)
+            if (sendECUs != null || receiveECUs != null)
             {
-                if (sylbusTx != null)
+                if (sendECUs != null)
                 {
-                    foreach (string name in sylbusTx)
+                    foreach (string name in sendECUs)
                     {
                         ecuNames.Add(name);
                     }
                 }
 
-                if (sylbusRx != null)
+                if (receiveECUs != null)
                 {
-                    foreach (string name in sylbusRx)
+                    foreach (string name in receiveECUs)
                     {
                         ecuNames.Add(name);
                     }

@@ -112,7 +112,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 if (IsFilterPresentOnDirection(GatewayDirection.One, m_Gateway))
                 {
                     LayoutHelper.UpdateHorizontalPosition
-                                            (Convert.ToInt16(InstumentWidth.TwoSeventyFive));
+                                            (Convert.ToInt16(InstrumentWidth.TwoSeventyFive));
                 }
 
                 m_RefPosH = LayoutHelper.InstPositionH;

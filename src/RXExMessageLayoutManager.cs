@@ -576,7 +576,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             {
                 string caption = GetLayoutNamePath();
 
-                string instrumentText = LayoutHelper.GetMssageLayoutCaptionName(((IBnMessage)m_BnMessage).Name,
+                string instrumentText = LayoutHelper.GetMessageLayoutCaptionName(((IBnMessage)m_BnMessage).Name,
                                                                                 ((IBnMessage)m_BnMessage).ID);
                 double commMatrixValue = LayoutHelper.GetCommMatrixVarValue(m_BnMessage as IBnMessage);
 

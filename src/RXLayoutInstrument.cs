@@ -51,7 +51,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 TextReader reader = new StringReader(Messages.RXLayoutInstrument);
                 m_RXLayoutInstruments = new Instruments();
                 m_RXLayoutInstruments.ReadXml(reader);
-                IntializeInstData();
+                InitializeInstData();
             }
             catch (Exception ex)
             {
@@ -62,7 +62,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <summary>
         /// API to intialize the valid to tool instrument.
         /// </summary>
-        private void IntializeInstData()
+        private void InitializeInstData()
         {
             if (CanInitInstData())
             {

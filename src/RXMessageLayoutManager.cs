@@ -260,7 +260,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             {
                 string trcPath = GetLayoutNamePath();
 
-                string text = LayoutHelper.GetMssageLayoutCaptionName((m_BnMessage as
+                string text = LayoutHelper.GetMessageLayoutCaptionName((m_BnMessage as
                     IBnMessage).Name, (m_BnMessage as IBnMessage).ID);
 
                 double messageText = LayoutHelper.GetCommMatrixVarValue(m_BnMessage as IBnMessage);
@@ -330,7 +330,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     if (!string.IsNullOrEmpty(timeInfo.TrcPath))
                     {
                         AddInstrument(timeInfo, "Timeline_RX");
-                        AddDispalyInstrWithUnit(timeInfo, "Time_RX", STR_SECOND);
+                        AddDisplayInstrWithUnit(timeInfo, "Time_RX", STR_SECOND);
                     }
                     else
                     {
@@ -415,14 +415,14 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <param name="variable"></param>
         /// <param name="instUniqueName"></param>
         /// <param name="unit"></param>
-        private void AddDispalyInstrWithUnit(IBnVariable variable, string instUniqueName, string unit)
+        private void AddDisplayInstrWithUnit(IBnVariable variable, string instUniqueName, string unit)
         {
             if (variable != null)
             {
                 InstrumentRow instrDTO = RXLayoutInstrument.rxMessageInstance.GetInstrumentDetail(instUniqueName);
                 string instrId = GetInstrId(instrDTO.ID);
                 InstrumentManager instrMgr = GetInstrumentManager(instrId, variable.TrcPath);
-                instrMgr.CreateDispalyInstrWithUnit(m_RxLayout, instrDTO, unit);
+                instrMgr.CreateDisplayInstrWithUnit(m_RxLayout, instrDTO, unit);
             }
         }
 
@@ -517,7 +517,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
                             AddInstrument(dTimeVar, "Timeline_delta");
 
-                            AddDispalyInstrWithUnit(dTimeVar
+                            AddDisplayInstrWithUnit(dTimeVar
                                                     , "DTime", STR_SECOND);
                         }
                     }
@@ -549,7 +549,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
                         AddInstrument(counterVar, "RXCounterStaticText");
 
-                        AddDispalyInstrWithUnit(counterVar, "RXCounterDisplay", string.Empty);
+                        AddDisplayInstrWithUnit(counterVar, "RXCounterDisplay", string.Empty);
                     }
                     else
                     {
@@ -1047,7 +1047,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                                             , (phySignal as IBnPhysicalSignal).Name
                                             , "display_1", out instDetails);
 
-                    instMgr.CreateDispalyInstrWithUnit(m_RxLayout
+                    instMgr.CreateDisplayInstrWithUnit(m_RxLayout
                                                 , instDetails, signalUnit);
                 }
             }

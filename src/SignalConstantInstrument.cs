@@ -72,7 +72,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// Set the initial value of the signal constant by the given value parameter
         /// </summary>
         /// <param name="value"> initial value </param>
-        public void SetIntialValue(double value)
+        public void SetInitialValue(double value)
         {
             if (numericInputInstrument == null && checkButton == null)
                 return;

@@ -271,7 +271,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 //Once added, initialize instruments for this.
                 //Otherwise init will not be called, whenever RaiseLayoutModificationEvent happens
                 //i.e. NI will be shown only after another layout is opened.
-                dynMsgInstDetails.IntializeInstruments();
+                dynMsgInstDetails.InitializeInstruments();
                 m_RXCounterPollTimer.Enabled = true;
             }
         }

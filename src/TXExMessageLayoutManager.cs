@@ -123,7 +123,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         private string GetLayoutCaptionName(IBnCANMessage bnMessage)
         {
             string stLayoutCaption = string.Empty;
-            stLayoutCaption = LayoutHelper.GetMssageLayoutCaptionName((bnMessage as IBnMessage).Name, (bnMessage as IBnMessage).ID);
+            stLayoutCaption = LayoutHelper.GetMessageLayoutCaptionName((bnMessage as IBnMessage).Name, (bnMessage as IBnMessage).ID);
             return stLayoutCaption;
         }
 
@@ -851,7 +851,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 return;
             string trcPath = m_TXVariableInfo.CEn.TrcPath;
             Instruments.InstrumentRow instRow = null;
-            string name = LayoutHelper.GetMssageLayoutCaptionName((m_BnMessage as IBnMessage).Name, (m_BnMessage as IBnMessage).ID);
+            string name = LayoutHelper.GetMessageLayoutCaptionName((m_BnMessage as IBnMessage).Name, (m_BnMessage as IBnMessage).ID);
             InstrumentManager manager = GetCustomInstruments(trcPath, name, "Headline",out instRow);
             manager.CreateLayoutStrip(m_Layout, instRow);
         }

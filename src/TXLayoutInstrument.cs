@@ -63,7 +63,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 m_TXLayoutInstruments.ReadXml(stringReader);
 
                 // Initialize instrument data
-                IntializeInstData();
+                InitializeInstData();
             }
             catch
             {
@@ -73,7 +73,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <summary>
         /// Initialize the instrument table and instrument data collection.
         /// </summary>
-        private void IntializeInstData()
+        private void InitializeInstData()
         {
             // Check whether data can be intialized
             if (CanInitInstData())

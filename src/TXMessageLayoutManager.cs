@@ -774,7 +774,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             }
             if ((string.Compare(m_TXVariableInfo.Delay.Type, DisplayInstrumentType, true)) == 0)
             {
-                AddDispalyInstrWithUnit(variable, TimeInSecond, variable.TrcPath, "Delaytime_Display");
+                AddDisplayInstrWithUnit(variable, TimeInSecond, variable.TrcPath, "Delaytime_Display");
 
 
             }
@@ -784,7 +784,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         {
             if ((string.Compare(variable.Type, DisplayInstrumentType, true)) == 0)
             {
-                AddDispalyInstrWithUnit(variable, TimeInSecond, variable.TrcPath, "CycleTime_Display");
+                AddDisplayInstrWithUnit(variable, TimeInSecond, variable.TrcPath, "CycleTime_Display");
 
                 return;
             }
@@ -1798,7 +1798,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     {
                         AddInstrument(dTimeVariable, "RXDeltaTime_Text");
 
-                        AddDispalyInstrWithUnit(dTimeVariable, TimeInSecond, dTimeVariable.TrcPath, "RXTime_Display");
+                        AddDisplayInstrWithUnit(dTimeVariable, TimeInSecond, dTimeVariable.TrcPath, "RXTime_Display");
 
 
                     }
@@ -1827,7 +1827,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     {
                         AddInstrument(rxTimeVariable, "RXTime_Text");
 
-                        AddDispalyInstrWithUnit(rxTimeVariable, TimeInSecond, rxTimeVariable.TrcPath, "RXTime_Display");
+                        AddDisplayInstrWithUnit(rxTimeVariable, TimeInSecond, rxTimeVariable.TrcPath, "RXTime_Display");
                     }
                     else
                     {
@@ -2108,7 +2108,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 if (!string.IsNullOrEmpty(trcPathDisplay))
                 {
                     instMgr = GetCustomInstruments(trcPathDisplay, ((IBnPhysicalSignal)phySignal).Name, "VNPDisplay_0", out instrRow);
-                    instMgr.CreateDispalyInstrWithUnit(m_Layout, instrRow, unit);
+                    instMgr.CreateDisplayInstrWithUnit(m_Layout, instrRow, unit);
 
                     if (isVNPValid && (vnpValues.Count > 0))
                     {
@@ -2506,7 +2506,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     if (!string.IsNullOrEmpty(trcPath))
                     {
                         Instruments.InstrumentRow instrRow = null;
-                        string layoutName = LayoutHelper.GetMssageLayoutCaptionName(((IBnMessage)m_BnMessage).Name, ((IBnMessage)m_BnMessage).ID);
+                        string layoutName = LayoutHelper.GetMessageLayoutCaptionName(((IBnMessage)m_BnMessage).Name, ((IBnMessage)m_BnMessage).ID);
                         InstrumentManager instMgr = GetCustomInstruments(trcPath, layoutName, "Headline", out instrRow);
                         instMgr.CreateLayoutStrip(m_Layout, instrRow);
                     }
@@ -2587,13 +2587,13 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             instMgr.CreateInstrument(m_Layout, instDetails);
         }
 
-        void AddDispalyInstrWithUnit(IBnVariable variable, string unit, string trcPath, string instUniqueName)
+        void AddDisplayInstrWithUnit(IBnVariable variable, string unit, string trcPath, string instUniqueName)
         {
             Instruments.InstrumentRow instrRow = TXLayoutInstrument.instance.GetInstrumentDetail(instUniqueName);
 
             string instID = GetInstrumentID();
             InstrumentManager instMgr = GetInstrumentManager(instID, trcPath);
-            instMgr.CreateDispalyInstrWithUnit(m_Layout, instrRow, unit);
+            instMgr.CreateDisplayInstrWithUnit(m_Layout, instrRow, unit);
         }
 
         void AddCycleTimeNumericInstrument(IBnVariable variable, string instUniqueName)

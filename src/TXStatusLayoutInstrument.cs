@@ -77,7 +77,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 m_TXStatusLayoutInstruments.ReadXml(reader);
 
                 //fill the rows
-                IntializeInstData ();
+                InitializeInstData ();
             }
             catch
             {
@@ -88,7 +88,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <summary>
         /// Intializes the related data
         /// </summary>
-        private void IntializeInstData()
+        private void InitializeInstData()
         {
             if (CanInitInstData())
             {

@@ -154,7 +154,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
                             if (m_lastColumn > 1)
                             {
-                                short incHorizontalValue = Convert.ToInt16(Convert.ToInt16(InstumentWidth.OneEighty) * (m_lastColumn - 1));
+                                short incHorizontalValue = Convert.ToInt16(Convert.ToInt16(InstrumentWidth.OneEighty) * (m_lastColumn - 1));
                                 LayoutHelper.UpdateHorizontalPosition(incHorizontalValue);
                             }
 
@@ -169,7 +169,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         private void SetHorizontalPosition()
         {
-            short incHorizontalValue = Convert.ToInt16(Convert.ToInt16(InstumentWidth.OneEighty) * m_lastColumn);
+            short incHorizontalValue = Convert.ToInt16(Convert.ToInt16(InstrumentWidth.OneEighty) * m_lastColumn);
             LayoutHelper.UpdateHorizontalPosition(incHorizontalValue);
         }
 
@@ -320,7 +320,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     else
                     {
                         LayoutHelper.AppendMessageTRCError(varInfo);
-                        LayoutHelper.UpdateHorizontalPosition(Convert.ToInt16(InstumentWidth.OneSixteen));
+                        LayoutHelper.UpdateHorizontalPosition(Convert.ToInt16(InstrumentWidth.OneSixteen));
                     }
                 }
                 catch
@@ -352,12 +352,12 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                         }
                         else
                         {
-                            AddDispalyInstrWithUnit(TimeInSecond, varInfo.TrcPath, "Cycletime_Display");
+                            AddDisplayInstrWithUnit(TimeInSecond, varInfo.TrcPath, "Cycletime_Display");
                         }
                     }
                     else
                     {
-                        LayoutHelper.UpdateHorizontalPosition(Convert.ToInt16(InstumentWidth.OneSeventy));
+                        LayoutHelper.UpdateHorizontalPosition(Convert.ToInt16(InstrumentWidth.OneSeventy));
                         LayoutHelper.AppendMessageTRCError(varInfo);
                     }
                 }
@@ -686,12 +686,12 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             instrumentManagerInstance.CreateInstrument(m_TXStatusLayout, instDetails);
         }
 
-        private void AddDispalyInstrWithUnit(string unit, string trcPath, string instUniqueName)
+        private void AddDisplayInstrWithUnit(string unit, string trcPath, string instUniqueName)
         {
             Instruments.InstrumentRow instDetails = TXStatusLayoutInstrument.instance.GetTXStatusInstrumentDetail(instUniqueName);
             string instrumentID = GetInstrumentID(instDetails.ID);
             InstrumentManager instrumentManagerInstance = GetInstrumentManager(instrumentID, trcPath);
-            instrumentManagerInstance.CreateDispalyInstrWithUnit(m_TXStatusLayout, instDetails, unit);
+            instrumentManagerInstance.CreateDisplayInstrWithUnit(m_TXStatusLayout, instDetails, unit);
         }
 
         private string GetInstrumentID(string text)

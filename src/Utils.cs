@@ -334,18 +334,17 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         internal static string MsgLayoutCaptionName(string messageName, int messageID)
         {
-            string msgCaption = GetMessageIdentifierString(messageName, messageID);
-            return MESSAGE_ColonChar + messageName + "    ID : " + msgCaption;
+            string messageIdentifier = GetMessageIdentifierString(messageName, messageID);
+            return MESSAGE_ColonChar + messageName + "    ID : " + messageIdentifier;
         }
         internal static string LINMsgLayoutCaptionName(string messageName, int messageID)
         {
-            string msgCaption = GetMessageIdentifierString(messageName, messageID);
-            return "Frame : " + messageName + "    ID : " + msgCaption;
+            string messageIdentifier = GetMessageIdentifierString(messageName, messageID);
+            return "Frame : " + messageName + "    ID : " + messageIdentifier;
         } 
         internal static string GetMessageIdentifierString(string messageName, int messageID)
         {
-            string sMessageIdentifier = "0x" + messageID.ToString("X", NumberFormatInfo.InvariantInfo);// To Fix Id is printed as 0xFFFFFFE/0x400
-            return sMessageIdentifier;
+            return "0x" + messageID.ToString("X", NumberFormatInfo.InvariantInfo);// To Fix Id is printed as 0xFFFFFFE/0x400
         }
         #endregion Functions
     }
