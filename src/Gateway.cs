@@ -522,7 +522,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 }
                 else if (bnFilter is IBnGWCANFilter)
                 {
-                    LayoutHelper.UpdateVerticalPosition(10);
+                    LayoutHelper.UpdateVerticalPosition(Convert.ToInt16(VerticalOffset.Ten));
                 }
 
                 if (gwfilterInfo.PriorityVariable != null)
@@ -563,7 +563,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
                 LayoutHelper.SetHorizontalPosition(m_RefPosH);
 
-                LayoutHelper.UpdateVerticalPosition(40);
+                LayoutHelper.UpdateVerticalPosition(Convert.ToInt16(VerticalOffset.Fourty));
             }
         }
 

@@ -66,21 +66,18 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         protected DynMsgInstDetail CreateMessageDetails(
             Direction msgDirection)
         {
-            DynMsgInstDetail msgInstDetails = null;
             MessageDetails msgDetails = new MessageDetails();
             LayoutHelper.GetMessageDetails(m_BnMessage,
                 out msgDetails);
 
-            msgInstDetails = new DynMsgInstDetail(msgDetails.ControllerName,
+            return new DynMsgInstDetail(msgDetails.ControllerName,
                     msgDetails.MessageName, msgDetails.CommMatrixName,
                     msgDetails.DBCName, (msgDirection == Direction.TX));
-
-            return msgInstDetails;
         }
         
         protected bool IsLayoutOpenFromLay(Direction direction)
         {
-            bool bFlag = false;           
+            bool isOpenedFromLay = false;           
             try
             {                               
                 string strLayName = string.Empty;
@@ -99,14 +96,14 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     m_Layout = LayFileManager.instance.OpenLayoutFromLay(m_BnMessage,
                         direction, strLayName);
 
-                    bFlag = true;
+                    isOpenedFromLay = true;
                 }                
             }
             catch
             {
                 throw; 
             }
-            return bFlag;
+            return isOpenedFromLay;
         }
 
         protected void SaveLayFileInfo(Direction direction,
@@ -231,13 +228,13 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             int topLoc = 0;
             int leftLoc = 0;
 
-            LayoutHelper.GetFinalLayoutArea(out height, out width);
+            LayoutHelper.GetFinalLayoutArea(out width, out height);
 
             LayFileManager.instance.GetLayoutPositionDetails(
                 m_BnMessage.Name, out topLoc, out leftLoc);
 
-            m_Layout.Width = height;
-            m_Layout.Height = width;
+            m_Layout.Width = width;
+            m_Layout.Height = height;
             m_Layout.Top = topLoc;
             m_Layout.Left = leftLoc;
 
@@ -270,18 +267,18 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         protected bool CloseLayout(string layoutName)
         {
-            bool bFlag = false;
+            bool isClosed = false;
             try
             {
                 LayoutHelper.CloseMessageLayout(layoutName);
 
-                bFlag = true;
+                isClosed = true;
             }
             catch
             { 
-                bFlag = false;
+                isClosed = false;
             }
-            return bFlag;
+            return isClosed;
         }
 
         #endregion

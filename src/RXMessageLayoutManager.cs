@@ -131,11 +131,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <param name="bnMessage"></param>
         private string GetRxLayoutName(IBnCANMessage bnMessage)
         {
-            string layoutName = string.Empty;
-
-            layoutName = LayoutUniqueIDGenerator.instance.GetMessageLayoutID(bnMessage as IBnMessage
+            return LayoutUniqueIDGenerator.instance.GetMessageLayoutID(bnMessage as IBnMessage
                                 , Direction.RX, true);
-            return layoutName;
         }
 
         /// <summary>
@@ -172,7 +169,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
                 CreateRXDeltaTimeInstrument();
 
-                CreateRXCounterInstrumnet();
+                CreateRXCounterInstrument();
 
                 // For the J1939 IDs we will show Priority, PG Number, Source Addr, PDU Specific, DP
                 if ((m_BnMessage as IBnMessage).ProtocolType == ProtocolType.SAEJ1939)
@@ -260,19 +257,19 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             {
                 string trcPath = GetLayoutNamePath();
 
-                string text = LayoutHelper.GetMessageLayoutCaptionName((m_BnMessage as
+                string captionName = LayoutHelper.GetMessageLayoutCaptionName((m_BnMessage as
                     IBnMessage).Name, (m_BnMessage as IBnMessage).ID);
 
-                double messageText = LayoutHelper.GetCommMatrixVarValue(m_BnMessage as IBnMessage);
+                double variationValue = LayoutHelper.GetCommMatrixVarValue(m_BnMessage as IBnMessage);
 
                 if (!string.IsNullOrEmpty(trcPath))
                 {
                     InstrumentRow instDetail = null;
 
-                    InstrumentManager instMgr = GetCustomInstruments(trcPath, text
+                    InstrumentManager instMgr = GetCustomInstruments(trcPath, captionName
                            , "Headline", out instDetail);
 
-                    instMgr.CreateLayoutStrip(m_RxLayout, instDetail, messageText
+                    instMgr.CreateLayoutStrip(m_RxLayout, instDetail, variationValue
                                                                         , 2);
                 }
                 else
@@ -290,10 +287,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         private string GetLayoutNamePath()
         {
-            string path = string.Empty;
-
-            path = LayoutHelper.GetControllerTRCPathInfo(m_BnMessage as IBnMessage, "VAR");
-            return path;
+            return LayoutHelper.GetControllerTRCPathInfo(m_BnMessage as IBnMessage, "VAR");
         }
 
         private InstrumentManager GetCustomInstruments(string trcPath
@@ -428,11 +422,10 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         private string GetInstrId(string instrIdText)
         {
-            string id = String.Concat(STR_Layout_Type
+            return String.Concat(STR_Layout_Type
                                 , (m_BnMessage as IBnMessage).ID
                                 , Convert.ToString(m_InstrumentID = m_InstrumentID + 1
                                                 , CultureInfo.InvariantCulture));
-            return id;
         }
         
         /// <summary>
@@ -442,7 +435,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         {
             LayoutHelper.InitHorizontalPosition();
 
-            LayoutHelper.UpdateVerticalPosition(35);
+            LayoutHelper.UpdateVerticalPosition(Convert.ToInt16(VerticalOffset.ThirtyFive));
         }
 
         /// <summary>
@@ -450,7 +443,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// </summary>
         private void CreateNextLineFromFirstInstr()
         {
-            LayoutHelper.UpdateVerticalPosition(35);
+            LayoutHelper.UpdateVerticalPosition(Convert.ToInt16(VerticalOffset.ThirtyFive));
         }
 
         /// <summary>
@@ -533,7 +526,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             }
         }
 
-        private void CreateRXCounterInstrumnet()
+        private void CreateRXCounterInstrument()
         {
             IBnVariable counterVar = m_RXVarInfo.Counter;
 
@@ -938,9 +931,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         private string CreateRawByteInstrumentText(int index)
         {
-            string rawByteName = STR_BYTE + index.ToString(CultureInfo.InvariantCulture);
-
-            return rawByteName;
+            return STR_BYTE + index.ToString(CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -1369,7 +1360,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             try
             {
                 LayoutHelper.InitHorizontalPosition();
-                LayoutHelper.UpdateVerticalPosition(45);
+                LayoutHelper.UpdateVerticalPosition(Convert.ToInt16(VerticalOffset.FourtyFive));
                     
                 if ((m_BnMessage as IBnMessage).MessageType == MessageType.SAEJ1939
                     || (m_BnMessage as IBnMessage).MessageType == MessageType.FixedLength)

@@ -117,9 +117,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         private string GetLayoutName(IBnCANMessage bnMessage)
         {
-            string layoutName = string.Empty;
-            layoutName = LayoutUniqueIDGenerator.instance.GetMessageLayoutID((IBnMessage)bnMessage, Direction.TX,true);
-            return layoutName;
+            return LayoutUniqueIDGenerator.instance.GetMessageLayoutID((IBnMessage)bnMessage, Direction.TX,true);
         }
 
         #endregion
@@ -179,7 +177,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     CreateRawDataInsts();
 
                     // Create Variation instruments.
-                    CreateVaritionInsts();
+                    CreateVariationInsts();
 
                     // Crate RX and DeltaTime instruments.
                     CreateRXTimeInsts();
@@ -507,7 +505,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                         trcPath = m_CommonTXVariableInfo.CRCDyAlg.TrcPath;
                         if (!string.IsNullOrEmpty(trcPath))
                         {
-                            AddDynAlgSelectioBox(trcPath);
+                            AddDynAlgSelectionBox(trcPath);
                             m_CreateThirdLine = true;
                         }
                         else
@@ -592,7 +590,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 instMgr.CreateSelectionBoxInstrument(m_Layout, instrumentRow, sourceNames, sourceValues);
             }
         }
-        private void AddDynAlgSelectioBox(string crcDynamicCountPath)
+        private void AddDynAlgSelectionBox(string crcDynAlgTrcPath)
         {
             IBnDataSources crcDataSource = ((IBnMessage)m_BnMessage).CheckSumAlgorithm;
             if (crcDataSource != null)
@@ -600,7 +598,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 ArrayList sourceValues = GetCRCSourceValues(crcDataSource.Count);
                 ArrayList sourceNames = GetSourcesInArray(crcDataSource);
                 Instruments.InstrumentRow instrumentRow = null;
-                InstrumentManager instMgr =  GetCustomInstruments(crcDynamicCountPath, string.Empty, "CRCDyCnt_selectionbox",out instrumentRow);
+                InstrumentManager instMgr =  GetCustomInstruments(crcDynAlgTrcPath, string.Empty, "CRCDyCnt_selectionbox",out instrumentRow);
 
                 instMgr.CreateSelectionBoxInstrument(m_Layout, instrumentRow, sourceNames, sourceValues);
             }
@@ -1277,18 +1275,18 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     string trcPath = srcNumIDXVariable.TrcPath;
                     if (!string.IsNullOrEmpty(trcPath))
                     {
-                        ArrayList sendEcus;
-                        ArrayList recvEcus;
-                        LayoutHelper.GetECUInfo((IBnMessage)m_BnMessage, out sendEcus, out recvEcus);
+                        ArrayList ecuNames;
+                        ArrayList ecuValues;
+                        LayoutHelper.GetECUInfo((IBnMessage)m_BnMessage, out ecuNames, out ecuValues);
 
-                        if (sendEcus != null && recvEcus != null)
+                        if (ecuNames != null && ecuValues != null)
                         {
                             AddInstrument(srcNumIDXVariable, "AdjustPrioTRC_Text");
 
                             Instruments.InstrumentRow instDetails = null;
                             InstrumentManager instMgr = GetCustomInstruments(srcNumIDXVariable.TrcPath, string.Empty, "CRCDyCnt_selectionbox", out instDetails);
 
-                            instMgr.CreateSelectionBoxInstrument(m_Layout, instDetails, sendEcus, recvEcus);
+                            instMgr.CreateSelectionBoxInstrument(m_Layout, instDetails, ecuNames, ecuValues);
                             CreateNewLine();
                         }
                     }
@@ -1315,18 +1313,18 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     string trcPath = dstNumIDXVariable.TrcPath;
                     if (!string.IsNullOrEmpty(trcPath))
                     {
-                        ArrayList sendEcus;
-                        ArrayList recvEcus;
-                        LayoutHelper.GetECUInfo((IBnMessage)m_BnMessage, out sendEcus, out recvEcus);
+                        ArrayList ecuNames;
+                        ArrayList ecuValues;
+                        LayoutHelper.GetECUInfo((IBnMessage)m_BnMessage, out ecuNames, out ecuValues);
 
-                        if (sendEcus != null && recvEcus != null)
+                        if (ecuNames != null && ecuValues != null)
                         {
                             AddInstrument(dstNumIDXVariable, "AdjustPrioTRC_Text");
 
                             Instruments.InstrumentRow instDetails = null;
                             InstrumentManager instMgr = GetCustomInstruments(dstNumIDXVariable.TrcPath, string.Empty, "CRCDyCnt_selectionbox", out instDetails);
 
-                            instMgr.CreateSelectionBoxInstrument(m_Layout, instDetails, sendEcus, recvEcus);
+                            instMgr.CreateSelectionBoxInstrument(m_Layout, instDetails, ecuNames, ecuValues);
                             CreateNewLine();
                         }
                     }
@@ -1707,7 +1705,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         #endregion
 
         #region Variation Instruments
-        private void CreateVaritionInsts()
+        private void CreateVariationInsts()
         {
             if (m_TXVariableInfo.Var != null)
             {
@@ -1781,12 +1779,12 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             if (m_BnMessage.RXVariableInfo != null)
             {
                 CreateRXTime();
-                CreateRXDelatTime();
+                CreateRXDeltaTime();
                 CreateNewLine(VerticalOffset.ThirtyFive);
             }
         }
 
-        private void CreateRXDelatTime()
+        private void CreateRXDeltaTime()
         {
             IBnVariable dTimeVariable = (m_BnMessage.RXVariableInfo as IBnMessageVariableInfo).DeltaTime;
             if (dTimeVariable != null)
@@ -1936,8 +1934,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             if ((((IBnMessage)m_BnMessage).PhysicalSignals != null)
                 && ((IBnMessage)m_BnMessage).PhysicalSignals.Count > 0)
             {
-                IBnPhysicalSignals _BnPhySignals = ((IBnMessage)m_BnMessage).PhysicalSignals;
-                foreach (IBnPhysicalSignal phySignal in _BnPhySignals)
+                IBnPhysicalSignals phySignals = ((IBnMessage)m_BnMessage).PhysicalSignals;
+                foreach (IBnPhysicalSignal phySignal in phySignals)
                 {
                     if (IsVNPValid(phySignal as IBnCANPhysicalSignal))
                     {
@@ -2039,7 +2037,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
                     if (m_IsSource)
                     {
-                        LayoutHelper.UpdateHorizontalPosition(120);
+                        LayoutHelper.UpdateHorizontalPosition(Convert.ToInt16(InstrumentWidth.OneTwenty));
                     }
                 }
             }
@@ -2049,8 +2047,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             bool isVNPValid = GetVNPDetails(phySignal, out vnpTitles, out vnpValues);
             //Constant + VNP
             //Create VNP
-            IBnVariable instTrcPath = (phySignal.TXVariableInfo != null) ? (phySignal.TXVariableInfo as IBnPhysicalSignalVariableInfo).Constant as IBnVariable : null;
-            string trcPath = (instTrcPath != null) ? instTrcPath.TrcPath : string.Empty;
+            IBnVariable constantVariable = (phySignal.TXVariableInfo != null) ? (phySignal.TXVariableInfo as IBnPhysicalSignalVariableInfo).Constant as IBnVariable : null;
+            string trcPath = (constantVariable != null) ? constantVariable.TrcPath : string.Empty;
             try
             {
                 if (m_IsConstant)
@@ -2064,7 +2062,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                         }
                         else
                         {
-                            LayoutHelper.UpdateHorizontalPosition(100);
+                            LayoutHelper.UpdateHorizontalPosition(Convert.ToInt16(InstrumentWidth.Hundred));
                         }
                     }
 
@@ -2072,7 +2070,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     {
                         //VNP not available for the signal but available for other signals in a message
                         //So add an empty cell
-                        LayoutHelper.UpdateHorizontalPosition(100);
+                        LayoutHelper.UpdateHorizontalPosition(Convert.ToInt16(InstrumentWidth.Hundred));
                     }
 
                     //CreateConstantInstrument
@@ -2091,7 +2089,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     }
                     else
                     {
-                        LayoutHelper.UpdateHorizontalPosition(100);
+                        LayoutHelper.UpdateHorizontalPosition(Convert.ToInt16(InstrumentWidth.Hundred));
                         LayoutHelper.AppendSignalTRCError(((IBnPhysicalSignal)phySignal).Name, "Constant");
                     }
                 }
@@ -2119,7 +2117,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     {
                         //Value is present for the signal but vnp not available.
                         //So add an empty cell
-                        LayoutHelper.UpdateHorizontalPosition(200);
+                        LayoutHelper.UpdateHorizontalPosition(Convert.ToInt16(InstrumentWidth.TwoHundred));
                     }
                 }
             }
@@ -2132,7 +2130,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 //Gateway
                 if (m_IsGatewayPresent)
                 {
-                    CreategatewayInstruments(phySignal);
+                    CreateGatewayInstruments(phySignal);
                 }
 
                 //Error
@@ -2151,7 +2149,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             CreateNewLine(VerticalOffset.TwentyFive);
         }
 
-        private void CreategatewayInstruments(IBnCANPhysicalSignal phySignal)
+        private void CreateGatewayInstruments(IBnCANPhysicalSignal phySignal)
         {
             try
             {
@@ -2178,11 +2176,11 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 }
                 else if (m_IsGatewaySourcePresent)
                 {
-                    LayoutHelper.UpdateHorizontalPosition(240);
+                    LayoutHelper.UpdateHorizontalPosition(Convert.ToInt16(InstrumentWidth.TwoFourty));
                 }
                 else
                 {
-                    LayoutHelper.UpdateHorizontalPosition(120);
+                    LayoutHelper.UpdateHorizontalPosition(Convert.ToInt16(InstrumentWidth.OneTwenty));
                 }
             }
             catch
@@ -2276,7 +2274,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 {
                     if (m_IsSource)
                     {
-                        LayoutHelper.UpdateHorizontalPosition(120);
+                        LayoutHelper.UpdateHorizontalPosition(Convert.ToInt16(InstrumentWidth.OneTwenty));
                     }
                 }
             }
@@ -2320,12 +2318,12 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             bool isVNPValid = IsVNPValid(phySignal);
             if (isVNPValid)
             {
-                foreach (IBnPhysicalSignalVNPair pairs in phySignal.ValueNamePairs)
+                foreach (IBnPhysicalSignalVNPair vnPair in phySignal.ValueNamePairs)
                 {
-                    if (pairs != null)
+                    if (vnPair != null)
                     {
-                        sourceNames.Add(pairs.Name);
-                        sourceValues.Add(pairs.Value);
+                        sourceNames.Add(vnPair.Name);
+                        sourceValues.Add(vnPair.Value);
                     }
                 }
             }
@@ -2360,12 +2358,12 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     }
                     else
                     {
-                        LayoutHelper.UpdateHorizontalPosition(40);
+                        LayoutHelper.UpdateHorizontalPosition(Convert.ToInt16(InstrumentWidth.Fourty));
                     }
                 }
                 else
                 {
-                    LayoutHelper.UpdateHorizontalPosition(40);
+                    LayoutHelper.UpdateHorizontalPosition(Convert.ToInt16(InstrumentWidth.Fourty));
                     LayoutHelper.AppendError("ErrorLED: " + "TRC Information is not present in configuration file for" + ((IBnPhysicalSignal)phySignal).Name + Environment.NewLine);
                 }
             }
@@ -2441,7 +2439,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             }
             else
             {
-                LayoutHelper.UpdateHorizontalPosition(180);
+                LayoutHelper.UpdateHorizontalPosition(Convert.ToInt16(InstrumentWidth.OneEighty));
             }
         }
 
