@@ -627,10 +627,10 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             ((Document)m_RxLayout).Temporary = true;
 
 
-            if (m_RxLayout.WindowState == CDWindowState.cdWsMaximized)
+            if (m_RxLayout.WindowState == CDWindowState.cdWindowStateMaximized)
             {
-                m_RxLayout.WindowState = CDWindowState.cdWsNormal;
-                m_RxLayout.WindowState = CDWindowState.cdWsMaximized;
+                m_RxLayout.WindowState = CDWindowState.cdWindowStateNormal;
+                m_RxLayout.WindowState = CDWindowState.cdWindowStateMaximized;
             }
 
             m_RxLayout = null;

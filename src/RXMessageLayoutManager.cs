@@ -172,7 +172,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 CreateRXCounterInstrument();
 
                 // For the J1939 IDs we will show Priority, PG Number, Source Addr, PDU Specific, DP
-                if ((m_BnMessage as IBnMessage).ProtocolType == ProtocolType.SAEJ1939)
+                if ((m_BnMessage as IBnMessage).ProtocolType == ProtocolType.J1939)
                 {
                     CreateJ1939RXInstruments();
                 }
@@ -222,10 +222,10 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             Document doc = (Document)m_RxLayout;
             doc.Temporary = true;
 
-            if (m_RxLayout.WindowState == CDWindowState.Maximized)
+            if (m_RxLayout.WindowState == CDWindowState.cdWindowStateMaximized)
             {
-                m_RxLayout.WindowState = CDWindowState.Normal;
-                m_RxLayout.WindowState = CDWindowState.Maximized;
+                m_RxLayout.WindowState = CDWindowState.cdWindowStateNormal;
+                m_RxLayout.WindowState = CDWindowState.cdWindowStateMaximized;
             }
         }
 

@@ -156,7 +156,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     CreateBaseUpdateTimeInst();
 
                     //Create J1939 Intsruments.
-                    if (((IBnMessage)m_BnMessage).ProtocolType == ProtocolType.eBnJ1939)
+                    if (((IBnMessage)m_BnMessage).ProtocolType == ProtocolType.J1939)
                     {
                         CreateJ1939Instruments();
                     }
@@ -212,11 +212,11 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             doc.Temporary = true;
 
             // Forcefully refresh the layout
-            if (m_Layout.WindowState == CDWindowState.Minimized)
+            if (m_Layout.WindowState == CDWindowState.cdWindowStateMinimized)
             {
                 // Set as normal and set as minimize
-                m_Layout.WindowState = CDWindowState.Normal;
-                m_Layout.WindowState = CDWindowState.Minimized;
+                m_Layout.WindowState = CDWindowState.cdWindowStateNormal;
+                m_Layout.WindowState = CDWindowState.cdWindowStateMinimized;
             }
         }
 
@@ -1971,7 +1971,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             double stepSize = 0;
             string unit = "";
 
-            if (m_IsFreeRaw || ((IBnMessage)m_BnMessage).MessageType == MessageType.eBnRawData)
+            if (m_IsFreeRaw || ((IBnMessage)m_BnMessage).MessageType == MessageType.Raw)
             {
                 bitLength = 8;
                 minValue = 0;
@@ -2335,7 +2335,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             bool IsValidVNP = false;
             if (phySignal != null)
             {
-                IsValidVNP = (((IBnMessage)m_BnMessage).MessageType != MessageType.eBnFreeRawData) && (phySignal.ValueNamePairs != null) && phySignal.ValueNamePairs.Count > 0;
+                IsValidVNP = (((IBnMessage)m_BnMessage).MessageType != MessageType.FreeRaw) && (phySignal.ValueNamePairs != null) && phySignal.ValueNamePairs.Count > 0;
             }
 
             return IsValidVNP;
@@ -2489,7 +2489,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         private bool IsFreeRawMessage()
         {
-            return ((IBnMessage)m_BnMessage).MessageType == MessageType.eBnFreeRawData;
+            return ((IBnMessage)m_BnMessage).MessageType == MessageType.FreeRaw;
         }
         #endregion
 

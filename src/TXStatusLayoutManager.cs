@@ -643,10 +643,10 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             Document doc = (Document)m_TXStatusLayout;
             doc.Temporary = true;
 
-            if (m_TXStatusLayout.WindowState == CDWindowState.cdStateNormal)
+            if (m_TXStatusLayout.WindowState == CDWindowState.cdWindowStateNormal)
             {
-                m_TXStatusLayout.WindowState = CDWindowState.cdStateMinimized;
-                m_TXStatusLayout.WindowState = CDWindowState.cdStateNormal;
+                m_TXStatusLayout.WindowState = CDWindowState.cdWindowStateMinimized;
+                m_TXStatusLayout.WindowState = CDWindowState.cdWindowStateNormal;
             }
         }
 

@@ -114,8 +114,6 @@ namespace dSPACE.BusNavigator.Automation
     {
         CAN = 0,
         J1939 = 1,
-        SAEJ1939 = J1939,
-        eBnJ1939 = J1939,
         Lin = 2
     }
 
@@ -127,9 +125,7 @@ namespace dSPACE.BusNavigator.Automation
         StaticCAN_Error = 2,
         Spn = 3,
         FreeRaw = 4,
-        eBnFreeRawData = FreeRaw,
         Raw = 5,
-        eBnRawData = Raw,
         Receive = 6,
         Transmit = 7,
         On_Line = 8,

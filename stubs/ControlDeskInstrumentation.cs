@@ -240,15 +240,9 @@ namespace dSPACE.InstrumentationAutomation
     /// </summary>
     public enum CDWindowState
     {
-        Normal = 0,
-        cdWindowStateNormal = Normal,
-        cdWsNormal = Normal,
-        cdStateNormal = Normal,
-        Minimized = 1,
-        cdStateMinimized = Minimized,
-        Maximized = 2,
-        cdWindowStateMaximized = Maximized,
-        cdWsMaximized = Maximized
+        cdWindowStateNormal = 0,
+        cdWindowStateMinimized = 1,
+        cdWindowStateMaximized = 2
     }
 
     /// <summary>
@@ -509,7 +503,7 @@ namespace dSPACE.InstrumentationAutomation
             Height = 480;
             GridWidth = 5;
             GridHeight = 5;
-            WindowState = CDWindowState.Normal;
+            WindowState = CDWindowState.cdWindowStateNormal;
         }
 
         public string Name
