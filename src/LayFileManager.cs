@@ -40,7 +40,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         private String STR_TEMPFOLDERNAME = "temp";
         private String LAY_EXTENSION = ".lay";
         private String m_TempFolderPath = String.Empty;
-        private String m_SDFFodlerPath = String.Empty;
+        private String m_SDFFolderPath = String.Empty;
       
         private const String STR_LAYOUTFOLDERSUFFIX = "_layouts";
         // hide constructor to enforce singleton property
@@ -106,7 +106,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <param name="folderPath">The folder path.</param>
         internal void SetWorkingFolder(String folderPath)
         {
-            m_SDFFodlerPath = folderPath;
+            m_SDFFolderPath = folderPath;
             SetTempFolder();
         }
 
@@ -150,7 +150,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         {
             try
             {
-                String tempFolderPath = m_SDFFodlerPath + "\\" + STR_TEMPFOLDERNAME;
+                String tempFolderPath = m_SDFFolderPath + "\\" + STR_TEMPFOLDERNAME;
                 m_TempFolderPath = tempFolderPath;
                 if (!Directory.Exists(tempFolderPath))
                 {
@@ -253,8 +253,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
             try
             {
-                String folderHierarachy = GetMessageFoldersPath(bnMessage, direction);
-                String layoutPath = GetLayoutCaptionNameWithPath(layoutName, folderHierarachy);
+                String folderHierarchy = GetMessageFoldersPath(bnMessage, direction);
+                String layoutPath = GetLayoutCaptionNameWithPath(layoutName, folderHierarchy);
 
                 success = IsValidLayExist(layoutPath);
             }
@@ -275,18 +275,18 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         internal bool IsValidLayExist(Object item, String layoutName)
         {
             bool success = false;
-            String folderHierarachy = String.Empty;
+            String folderHierarchy = String.Empty;
             try
             {
                 if (item is IBnCommunicationMatrix)
                 {
-                    folderHierarachy = GetCommMatrixFolderPath(item as IBnCommunicationMatrix);
+                    folderHierarchy = GetCommMatrixFolderPath(item as IBnCommunicationMatrix);
                 }
                 if (item is IBnGateway)
                 {
-                    folderHierarachy = GetGatewayFolderPath();
+                    folderHierarchy = GetGatewayFolderPath();
                 }
-                String layoutPath = GetLayoutCaptionNameWithPath(layoutName, folderHierarachy);
+                String layoutPath = GetLayoutCaptionNameWithPath(layoutName, folderHierarchy);
 
                 success = IsValidLayExist(layoutPath);
             }
@@ -304,17 +304,17 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <returns>Message's temporary layout file path.</returns>
         private String GetMessageFoldersPath(IBnMessage bnMessage, Direction direction)
         {
-            StringBuilder folderHierarachy = new StringBuilder();
+            StringBuilder folderHierarchy = new StringBuilder();
             MessageDetails messageDetails = new MessageDetails();
             LayoutHelper.GetMessageDetails(bnMessage, out messageDetails);
 
-            folderHierarachy.Append(m_TempFolderPath);
-            folderHierarachy.Append("\\" + messageDetails.ControllerName);
-            folderHierarachy.Append("\\" + messageDetails.CommMatrixName);
-            folderHierarachy.Append("\\" + messageDetails.NWNodeName);
-            folderHierarachy.Append("\\" + messageDetails.MessageName);
-            folderHierarachy.Append("\\" + Convert.ToString(direction));
-            return folderHierarachy.ToString();
+            folderHierarchy.Append(m_TempFolderPath);
+            folderHierarchy.Append("\\" + messageDetails.ControllerName);
+            folderHierarchy.Append("\\" + messageDetails.CommMatrixName);
+            folderHierarchy.Append("\\" + messageDetails.NWNodeName);
+            folderHierarchy.Append("\\" + messageDetails.MessageName);
+            folderHierarchy.Append("\\" + Convert.ToString(direction));
+            return folderHierarchy.ToString();
         }
 
         /// <summary>
@@ -324,14 +324,14 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <returns>Comm Matrix cache folder path.</returns>
         private String GetCommMatrixFolderPath(IBnCommunicationMatrix bnCommMatrix)
         {
-            StringBuilder folderHierarachy = new StringBuilder();
+            StringBuilder folderHierarchy = new StringBuilder();
             
-            folderHierarachy.Append(m_TempFolderPath);
+            folderHierarchy.Append(m_TempFolderPath);
             String ControllerName = (bnCommMatrix.Parent as IBnController).Name;
-            folderHierarachy.Append("\\" + ControllerName);
-            folderHierarachy.Append("\\" + bnCommMatrix.Name);
+            folderHierarchy.Append("\\" + ControllerName);
+            folderHierarchy.Append("\\" + bnCommMatrix.Name);
 
-            return folderHierarachy.ToString(); ;
+            return folderHierarchy.ToString(); ;
         }
 
         /// <summary>
@@ -350,8 +350,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <returns>Lay file created date.</returns>
         private DateTime GetLayFileCreateTime(String layFilePath)
         {
-            DateTime createDate = File.GetCreationTime(layFilePath);
-            return createDate;
+            return File.GetCreationTime(layFilePath);
         }
 
         /// <summary>
@@ -385,14 +384,14 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         {
             try
             {
-                String folderHierarachy = GetMessageFoldersPath(bnMessage, direction);
+                String folderHierarchy = GetMessageFoldersPath(bnMessage, direction);
 
-                if (!IsFolderHierarchyExists(folderHierarachy))
+                if (!IsFolderHierarchyExists(folderHierarchy))
                 {
-                    CreateDirectory(folderHierarachy);
+                    CreateDirectory(folderHierarchy);
                 }
 
-                String layoutPath = GetLayoutCaptionNameWithPath(layoutCaptionName , folderHierarachy);
+                String layoutPath = GetLayoutCaptionNameWithPath(layoutCaptionName , folderHierarchy);
                 SaveLayFileInformation(layout, layoutPath);
             }
             catch
@@ -410,11 +409,11 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         {
             try
             {
-                String folderHierarachy = GetMessageFoldersPath(bnMessage, direction);
+                String folderHierarchy = GetMessageFoldersPath(bnMessage, direction);
 
-                if (IsFolderHierarchyExists(folderHierarachy))
+                if (IsFolderHierarchyExists(folderHierarchy))
                 {
-                    String layoutPath = GetLayoutCaptionNameWithPath(layoutCaptionName, folderHierarachy);
+                    String layoutPath = GetLayoutCaptionNameWithPath(layoutCaptionName, folderHierarchy);
                     String layKey = Path.GetFullPath(layoutPath.ToLowerInvariant());
                     if (m_LayLookUpTable.ContainsKey(layKey))
                     {
@@ -440,19 +439,19 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <param name="layoutName">Name of the layout.</param>
         internal void RemoveLayFile(Object item, String layoutName)
         {
-            String folderHierarachy = String.Empty;
+            String folderHierarchy = String.Empty;
             try
             {
                 if(item is IBnCommunicationMatrix)
                 {
-                    folderHierarachy = GetCommMatrixFolderPath(item as IBnCommunicationMatrix);
+                    folderHierarchy = GetCommMatrixFolderPath(item as IBnCommunicationMatrix);
                 }
                 if(item is IBnGateway)
                 {
-                    folderHierarachy = GetGatewayFolderPath();
+                    folderHierarchy = GetGatewayFolderPath();
                 }
 
-                    String layoutPath = GetLayoutCaptionNameWithPath(layoutName, folderHierarachy);
+                    String layoutPath = GetLayoutCaptionNameWithPath(layoutName, folderHierarchy);
                     String layKey = Path.GetFullPath(layoutPath.ToLowerInvariant());
                     if (m_LayLookUpTable.ContainsKey(layKey))
                     {
@@ -478,23 +477,23 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <param name="layoutCaptionName">Name of the layout caption.</param>
         internal void SaveLayFile(Object item, dSPACE.InstrumentationAutomation.Layout layout, String layoutCaptionName)
         {
-            String folderHierarachy = String.Empty;
+            String folderHierarchy = String.Empty;
             try
             {
                 if(item is IBnCommunicationMatrix)
                 {
-                    folderHierarachy = GetCommMatrixFolderPath(item as IBnCommunicationMatrix);
+                    folderHierarchy = GetCommMatrixFolderPath(item as IBnCommunicationMatrix);
                 }
                 if(item is IBnGateway)
                 {
-                    folderHierarachy = GetGatewayFolderPath();
+                    folderHierarchy = GetGatewayFolderPath();
                 }
-                if (!IsFolderHierarchyExists(folderHierarachy))
+                if (!IsFolderHierarchyExists(folderHierarchy))
                 {
-                    CreateDirectory(folderHierarachy);
+                    CreateDirectory(folderHierarchy);
                 }
 
-                String layoutPath = GetLayoutCaptionNameWithPath(layoutCaptionName, folderHierarachy);
+                String layoutPath = GetLayoutCaptionNameWithPath(layoutCaptionName, folderHierarchy);
                 SaveLayFileInformation(layout, layoutPath);
             }
             catch
@@ -505,7 +504,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         {
             try
             {
-                String tempFolder = m_SDFFodlerPath + "\\" + STR_TEMPFOLDERNAME;
+                String tempFolder = m_SDFFolderPath + "\\" + STR_TEMPFOLDERNAME;
                 if (Directory.Exists(tempFolder))
                 {
                     Directory.Delete(tempFolder, true);
@@ -516,7 +515,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 {
                     BusConfigName = Path.GetFileName(BusConfigName);
                     BusConfigName = BusConfigName.Substring(0, BusConfigName.LastIndexOf("."));
-                    String configLayoutFolder = m_SDFFodlerPath + "\\" + BusConfigName + STR_LAYOUTFOLDERSUFFIX;
+                    String configLayoutFolder = m_SDFFolderPath + "\\" + BusConfigName + STR_LAYOUTFOLDERSUFFIX;
                     if (!Directory.Exists(configLayoutFolder))
                     {
                         SetTempFolder();
@@ -544,7 +543,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
             try
             {
-                String configLayoutFolder = m_SDFFodlerPath + "\\" + BusConfigName + STR_LAYOUTFOLDERSUFFIX;
+                String configLayoutFolder = m_SDFFolderPath + "\\" + BusConfigName + STR_LAYOUTFOLDERSUFFIX;
                 CopyAll(new DirectoryInfo(m_TempFolderPath), new DirectoryInfo(configLayoutFolder));
             }
             catch
@@ -586,17 +585,17 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <summary>
         /// Determines whether [is folder hierarchy exists] [the specified bn message].
         /// </summary>
-        /// <param name="folderHierarachy">The folder hierarchy.</param>
+        /// <param name="folderHierarchy">The folder hierarchy.</param>
         /// <returns>
         /// 	<c>true</c> if [is folder hierarchy exists] [the specified bn message]; otherwise, <c>false</c>.
         /// </returns>
-        private bool IsFolderHierarchyExists(String folderHierarachy)
+        private bool IsFolderHierarchyExists(String folderHierarchy)
         {
             bool success = false;
 
             try
             {
-                success = Directory.Exists(folderHierarachy);
+                success = Directory.Exists(folderHierarchy);
             }
             catch
             {
@@ -643,13 +642,11 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// Gets the name of the layout caption.
         /// </summary>
         /// <param name="layoutName">Name of the layout.</param>
-        /// <param name="folderHierarachy">The folder hierarachy.</param>
+        /// <param name="folderHierarchy">The folder hierarachy.</param>
         /// <returns>Layout Caption Name.</returns>
-        private String GetLayoutCaptionNameWithPath(String layoutName, String folderHierarachy)
+        private String GetLayoutCaptionNameWithPath(String layoutName, String folderHierarchy)
         {
-            String layoutPath = folderHierarachy + "\\" + layoutName + LAY_EXTENSION;
-
-            return layoutPath;
+            return folderHierarchy + "\\" + layoutName + LAY_EXTENSION;
         }
 
         /// <summary>
@@ -660,17 +657,17 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <returns>Layout Caption Name for a message.</returns>
         internal String GetLayoutCaptionNameWithPath(IBnMessage bnMessage, LayoutType layoutType)
         {
-            String LayoutFilePath = String.Empty;
+            String LayoutName = String.Empty;
             String LayoutFolderPath = String.Empty;
             String LayoutCaptionName = String.Empty;
             if (layoutType == LayoutType.TXLayout)
             {
-                LayoutFilePath = LayoutUniqueIDGenerator.instance.GetMessageLayoutID(bnMessage, Direction.Outbound, false);
+                LayoutName = LayoutUniqueIDGenerator.instance.GetMessageLayoutID(bnMessage, Direction.Outbound, false);
                 LayoutFolderPath = GetMessageFoldersPath(bnMessage, Direction.Outbound);
             }
             else if (layoutType == LayoutType.RXLayout)
             {
-                LayoutFilePath = LayoutUniqueIDGenerator.instance.GetMessageLayoutID(bnMessage, Direction.Input, false);
+                LayoutName = LayoutUniqueIDGenerator.instance.GetMessageLayoutID(bnMessage, Direction.Input, false);
                 LayoutFolderPath = GetMessageFoldersPath(bnMessage, Direction.Input);
             }
             else
@@ -678,7 +675,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 return String.Empty;
             }
 
-            LayoutCaptionName = GetLayoutCaptionNameWithPath(LayoutFilePath, LayoutFolderPath);
+            LayoutCaptionName = GetLayoutCaptionNameWithPath(LayoutName, LayoutFolderPath);
 
             try
             {
@@ -699,22 +696,22 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <returns>Layout Caption Name</returns>
         internal String GetLayoutCaptionNameWithPath(Object item)
         {
-            String LayoutFilePath = String.Empty;
+            String LayoutName = String.Empty;
             String LayoutFolderPath = String.Empty;
             String LayoutCaptionName = String.Empty;
 
             if(item is IBnCommunicationMatrix)
             {
                 LayoutFolderPath = GetCommMatrixFolderPath(item as IBnCommunicationMatrix);
-                LayoutFilePath = (item as IBnCommunicationMatrix).StatusLayoutName;
+                LayoutName = (item as IBnCommunicationMatrix).StatusLayoutName;
             }
             if(item is IBnGateway)
             {
                 LayoutFolderPath = GetGatewayFolderPath();
-                LayoutFilePath = (item as IBnGateway).GatewayLayoutName;
+                LayoutName = (item as IBnGateway).GatewayLayoutName;
             }
 
-            LayoutCaptionName = GetLayoutCaptionNameWithPath(LayoutFilePath, LayoutFolderPath);
+            LayoutCaptionName = GetLayoutCaptionNameWithPath(LayoutName, LayoutFolderPath);
             LayoutCaptionName = Path.GetFullPath(LayoutCaptionName.ToLowerInvariant());
             return LayoutCaptionName;
         }
@@ -722,16 +719,16 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <summary>
         /// Opens the layout from lay.
         /// </summary>
-        /// <param name="m_BnMessage">The m_ bn message.</param>
+        /// <param name="bnMessage">The bn message.</param>
         /// <param name="direction">The direction.</param>
         /// <param name="layoutName">Name of the layout.</param>
         /// <returns></returns>
-        internal dSPACE.InstrumentationAutomation.Layout OpenLayoutFromLay(IBnMessage m_BnMessage, Direction direction, String layoutName)
+        internal dSPACE.InstrumentationAutomation.Layout OpenLayoutFromLay(IBnMessage bnMessage, Direction direction, String layoutName)
         {
             try
             {
-                String folderHierarachy = GetMessageFoldersPath(m_BnMessage, direction);
-                String layoutPath = GetLayoutCaptionNameWithPath(layoutName, folderHierarachy);
+                String folderHierarchy = GetMessageFoldersPath(bnMessage, direction);
+                String layoutPath = GetLayoutCaptionNameWithPath(layoutName, folderHierarchy);
 
                 return LayoutSupportDetails.instance.LayoutCollection.Open(layoutPath);
             }
@@ -748,19 +745,19 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <param name="layoutName">Name of the layout.</param>
         internal void OpenLayoutFromLay(Object item, String layoutName)
         {
-            String folderHierarachy = String.Empty;
+            String folderHierarchy = String.Empty;
             try
             {
                 if(item is IBnCommunicationMatrix)
                 {
-                    folderHierarachy = GetCommMatrixFolderPath(item as IBnCommunicationMatrix);                   
+                    folderHierarchy = GetCommMatrixFolderPath(item as IBnCommunicationMatrix);                   
                 }
                 if(item is IBnGateway)
                 {
-                    folderHierarachy = GetGatewayFolderPath();
+                    folderHierarchy = GetGatewayFolderPath();
                 }
 
-                String layoutPath = GetLayoutCaptionNameWithPath(layoutName, folderHierarachy);
+                String layoutPath = GetLayoutCaptionNameWithPath(layoutName, folderHierarchy);
                 LayoutSupportDetails.instance.LayoutCollection.Open(layoutPath);
 
 
@@ -804,22 +801,22 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         internal String AddUpdatedLayout(IBnMessage bnMessage, LayoutType layoutType)
         {
-            String LayoutName = GetLayoutCaptionNameWithPath(bnMessage, layoutType);
-            if (!String.IsNullOrEmpty(LayoutName))
+            String LayoutPath = GetLayoutCaptionNameWithPath(bnMessage, layoutType);
+            if (!String.IsNullOrEmpty(LayoutPath))
             {
-                m_UpdatedLayoutsList.Add(LayoutName);
+                m_UpdatedLayoutsList.Add(LayoutPath);
             }
-            return LayoutName;
+            return LayoutPath;
         }
 
         internal String AddUpdatedLayout(Object item)
         {
-            String LayoutName = GetLayoutCaptionNameWithPath(item);
-            if (!String.IsNullOrEmpty(LayoutName))
+            String LayoutPath = GetLayoutCaptionNameWithPath(item);
+            if (!String.IsNullOrEmpty(LayoutPath))
             {
-                m_UpdatedLayoutsList.Add(LayoutName);
+                m_UpdatedLayoutsList.Add(LayoutPath);
             }
-            return LayoutName;
+            return LayoutPath;
         }
 
         internal void DeleteUnupdatedLayouts()

@@ -197,11 +197,9 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <returns>Layout name.</returns>
         private string GetRxLayoutName(IBnCANMessage bnMessage)
         {
-            string rxLayoutName = string.Empty;
-            rxLayoutName = LayoutUniqueIDGenerator.
+            return LayoutUniqueIDGenerator.
                                 instance.GetMessageLayoutID(bnMessage as IBnMessage,
                                                             Direction.Receive, true);
-            return rxLayoutName;
         }
 
         /// <summary>
@@ -219,7 +217,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     {
                         AddInstrument(variable, "Timeline_RX");
                         AddInstrument(variable.TrcPath, "Time_RX");
-                        LayoutHelper.UpdateVerticalPosition(35);
+                        LayoutHelper.UpdateVerticalPosition(Convert.ToInt16(VerticalOffset.ThirtyFive));
                     }
                     else
                     {
@@ -250,7 +248,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     {
                         AddInstrument(variable, "Timeline_delta");
                         AddInstrument(variable.TrcPath, "DTime");
-                        LayoutHelper.UpdateVerticalPosition(35);
+                        LayoutHelper.UpdateVerticalPosition(Convert.ToInt16(VerticalOffset.ThirtyFive));
                     }
                     else
                     {
@@ -336,7 +334,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 if ((m_CommonRXVarInfo.RawBytes != null))
                 {
                     LayoutHelper.InitHorizontalPosition();
-                    LayoutHelper.UpdateVerticalPosition(35);
+                    LayoutHelper.UpdateVerticalPosition(Convert.ToInt16(VerticalOffset.ThirtyFive));
                     AddRawByteInstrument();
                 }
             }
@@ -574,16 +572,16 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         {
             try
             {
-                string caption = GetLayoutNamePath();
+                string trcPath = GetLayoutNamePath();
 
                 string instrumentText = LayoutHelper.GetMessageLayoutCaptionName(((IBnMessage)m_BnMessage).Name,
                                                                                 ((IBnMessage)m_BnMessage).ID);
                 double commMatrixValue = LayoutHelper.GetCommMatrixVarValue(m_BnMessage as IBnMessage);
 
-                if (!string.IsNullOrEmpty(caption))
+                if (!string.IsNullOrEmpty(trcPath))
                 {
                     Instruments.InstrumentRow instDetails = null;
-                    InstrumentManager insMgr = GetCustomInstruments(caption,
+                    InstrumentManager insMgr = GetCustomInstruments(trcPath,
                                                                     instrumentText,
                                                                     "Headline",
                                                                     out instDetails);
@@ -603,11 +601,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <returns></returns>
         private string GetLayoutNamePath()
         {
-            string rawPath = string.Empty;
-            rawPath = LayoutHelper.GetControllerTRCPathInfo(m_BnMessage as IBnMessage,
+            return LayoutHelper.GetControllerTRCPathInfo(m_BnMessage as IBnMessage,
                                                               "VAR");
-
-            return rawPath;
         }
 
         /// <summary>
@@ -760,8 +755,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             //Create customized instruments
             instDetails = RXLayoutInstrument.rxMessageInstance.GetInstrumentDetail(instUniqueName);
             string instrId = GetInstrId();
-            InstrumentManager insMgr = GetInstrumentManager(instrId, trcPath, displayText);
-            return insMgr;
+            return GetInstrumentManager(instrId, trcPath, displayText);
         }
 
         /// <summary>

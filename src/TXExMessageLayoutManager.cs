@@ -104,27 +104,23 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         private void UpdateInitSignalDetails(dSPACE.CanCodingLib.DBCMessage dbcMessage)
         {
             Dictionary<string, dSPACE.CanCodingLib.DBCSignals> dbcSignals = dbcMessage.Signals;
-            foreach (IBnCANPhysicalSignal physiclaSignal in (m_BnMessage as IBnMessage).PhysicalSignals)
+            foreach (IBnCANPhysicalSignal physicalSignal in (m_BnMessage as IBnMessage).PhysicalSignals)
             {
-                if (dbcSignals.ContainsKey(physiclaSignal.Name))
+                if (dbcSignals.ContainsKey(physicalSignal.Name))
                 {
-                    dbcSignals[physiclaSignal.Name].PhysicalValue = physiclaSignal.IniVal;
+                    dbcSignals[physicalSignal.Name].PhysicalValue = physicalSignal.IniVal;
                 }
             }
         }
 
         private string GetLayoutName(IBnCANMessage bnMessage)
         {
-            string stLayoutName = string.Empty;
-            stLayoutName = LayoutUniqueIDGenerator.instance.GetMessageLayoutID(bnMessage as IBnMessage, dSPACE.BusNavigator.Automation.Direction.Direction_Tx, true);
-            return stLayoutName;
+            return LayoutUniqueIDGenerator.instance.GetMessageLayoutID(bnMessage as IBnMessage, dSPACE.BusNavigator.Automation.Direction.Direction_Tx, true);
         }
         
         private string GetLayoutCaptionName(IBnCANMessage bnMessage)
         {
-            string stLayoutCaption = string.Empty;
-            stLayoutCaption = LayoutHelper.GetMessageLayoutCaptionName((bnMessage as IBnMessage).Name, (bnMessage as IBnMessage).ID);
-            return stLayoutCaption;
+            return LayoutHelper.GetMessageLayoutCaptionName((bnMessage as IBnMessage).Name, (bnMessage as IBnMessage).ID);
         }
 
         private void InitCollection()
@@ -729,7 +725,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         {
             foreach (IBnCANPhysicalSignal signal in (m_BnMessage as IBnMessage).PhysicalSignals)
             {
-                CreateSignalInstrument(signal as IBnCANPhysicalSignal);
+                CreateSignalInstrument(signal);
             }
         }
 
@@ -742,15 +738,15 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             }
 
             int iLength = 0;
-            double iAbsMin = 0;
-            double iAbsMax = 0;
+            double fAbsMin = 0;
+            double fAbsMax = 0;
             double fMin = 0;
             double fMax = 0;
             double fFactor = 0;
 
             iLength = phySignal.Length;
-            iAbsMin = phySignal.absMin;
-            iAbsMax = phySignal.absMax;
+            fAbsMin = phySignal.absMin;
+            fAbsMax = phySignal.absMax;
             fMin = phySignal.Min;
             fMax = phySignal.Max;
             fFactor = phySignal.Factor;
@@ -758,8 +754,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
             if (fMin == fMax)
             {
-                fMax = iAbsMax;
-                fMin = iAbsMin;
+                fMax = fAbsMax;
+                fMin = fAbsMin;
             }
             if (fMax > 10000000)
                 fMax = 10000000;
@@ -967,8 +963,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             instDetails = null;
             instDetails = TXLayoutInstrument.instance.GetInstrumentDetail(instUniqueName);
             string instrumentID = GetSignalInstrumentID(displayText, instDetails.ID);
-            InstrumentManager manager = GetInstrumentManager(displayText, instrumentID, trcPath);
-            return manager;
+            return GetInstrumentManager(displayText, instrumentID, trcPath);
         }
         #endregion
 

@@ -23,7 +23,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         private int m_lastRow = 0;
         private int m_lastColumn = 0;
-        private int m_TempRow = 0;
+        private int m_MaxRow = 0;
 
         private uint m_InstrumentID = 0;
         #endregion
@@ -56,22 +56,22 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <returns></returns>
         private bool CreateLayout(dSPACE.BusNavigator.Automation.Internal.IBnCommunicationMatrix bnCommunicationMatrix)
         {
-            bool commMatrixExists = false;
+            bool isLayoutShown = false;
             string strComMatrixLayoutName = GetTXStatusLayoutName(m_BnCommunicationMatrix);
             bnCommunicationMatrix.StatusLayoutName = strComMatrixLayoutName;
 
             if (LayoutHelper.IsLayoutOpen(strComMatrixLayoutName))
             {
-                commMatrixExists = LayoutHelper.ActivateLayout(strComMatrixLayoutName);
+                isLayoutShown = LayoutHelper.ActivateLayout(strComMatrixLayoutName);
             }
             else
             {
                 CreateTxStatusLayout();
                 LayoutHelper.ShowLayoutError(m_BnCommunicationMatrix);
-                commMatrixExists = true;
+                isLayoutShown = true;
             }
 
-            return commMatrixExists;
+            return isLayoutShown;
         }
 
         /// <summary>
@@ -81,9 +81,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <returns></returns>
         private string GetTXStatusLayoutName(dSPACE.BusNavigator.Automation.Internal.IBnCommunicationMatrix bnCommunicationMatrix)
         {
-            string statusLayoutName = string.Empty;
-            statusLayoutName = LayoutHelper.GetTXStatusLayoutCaptionName(bnCommunicationMatrix.Name);
-            return statusLayoutName;
+            return LayoutHelper.GetTXStatusLayoutCaptionName(bnCommunicationMatrix.Name);
         }
 
         /// <summary>
@@ -175,7 +173,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         private void CreateSettingInstruments()
         {
-            LayoutHelper.UpdateVerticalPosition((short)(Convert.ToInt16(VerticalOffset.Thirty) * (m_TempRow + 2)));
+            LayoutHelper.UpdateVerticalPosition((short)(Convert.ToInt16(VerticalOffset.Thirty) * (m_MaxRow + 2)));
             // Create each node instruments.
             for (int index = 0; index < m_BnCommunicationMatrix.NetworkNodes.Count; index++)
             {
@@ -243,13 +241,13 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 {
                     IBnCANMessage message = channel.BusMessages.Item(busMsgIndex) as IBnCANMessage;
 
-                    if (!IsMessageValid(message as IBnMessage))
+                    if (!IsExcludedFromTXStatus(message as IBnMessage))
                         CreateMessageRelatedInstruments(message);
                 }
             }
         }
 
-        private bool IsMessageValid(IBnMessage message)
+        private bool IsExcludedFromTXStatus(IBnMessage message)
         {
             return message.Direction == dSPACE.BusNavigator.Automation.Direction.RX || !message.Configured
                     || message.MessageType == dSPACE.BusNavigator.Automation.MessageType.On_Line;
@@ -333,10 +331,10 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <summary>
         /// Create Cycle time dislay instruments.
         /// </summary>
-        /// <param name="messsage"></param>
-        private void CreateCycleTimeInstruments(IBnCANMessage messsage)
+        /// <param name="message"></param>
+        private void CreateCycleTimeInstruments(IBnCANMessage message)
         {
-            IBnVariable varInfo = messsage.TXVariableInfo.CycleTime;
+            IBnVariable varInfo = message.TXVariableInfo.CycleTime;
 
             if (varInfo != null)
             {
@@ -468,17 +466,12 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             instDetails = null;
             instDetails = TXStatusLayoutInstrument.instance.GetTXStatusInstrumentDetail(instUniqueName);
             string instrumentID = GetInstrumentID(instDetails.ID);
-            InstrumentManager instrumentManagerInstance = GetInstrumentManager(instrumentID, trcPath, displayText);
-
-            return instrumentManagerInstance;
+            return GetInstrumentManager(instrumentID, trcPath, displayText);
         }
 
         private string GetLayoutNamePath()
         {
-            string trcPath = string.Empty;
-            trcPath = LayoutHelper.GetCommMatrixTRCPathInfo(m_BnCommunicationMatrix, "VAR");
-
-            return trcPath;
+            return LayoutHelper.GetCommMatrixTRCPathInfo(m_BnCommunicationMatrix, "VAR");
         }
         #endregion
 
@@ -529,8 +522,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                         m_lastColumn++;
                 }
 
-                if (m_TempRow < m_lastRow)
-                    m_TempRow = m_lastRow;
+                if (m_MaxRow < m_lastRow)
+                    m_MaxRow = m_lastRow;
             }
             catch
             {
@@ -650,12 +643,12 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             }
         }
 
-        private string GetMessageEnableInstrumentText(string displayText, int messageID)
+        private string GetMessageEnableInstrumentText(string messageName, int messageID)
         {
-            String messageIDAsHex = "0X" + messageID.ToString("X", System.Globalization.NumberFormatInfo.InvariantInfo);
-            messageIDAsHex = messageIDAsHex + "_" + displayText;
+            String instrumentText = "0X" + messageID.ToString("X", System.Globalization.NumberFormatInfo.InvariantInfo);
+            instrumentText = instrumentText + "_" + messageName;
 
-            return messageIDAsHex;
+            return instrumentText;
         }
 
         private void AddInstrument(string trcPath, string instUniqueName)
@@ -735,17 +728,17 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         bool ILayoutManager.CloseLayout()
         {
-            bool isSucess = false;
+            bool isSuccess = false;
             try
             {
-                isSucess = LayoutHelper.CloseTxStatusLayout(m_BnCommunicationMatrix);
+                isSuccess = LayoutHelper.CloseTxStatusLayout(m_BnCommunicationMatrix);
             }
             catch
             {
-                isSucess = false;
+                isSuccess = false;
             }
 
-            return isSucess;
+            return isSuccess;
         }
         #endregion
     }
