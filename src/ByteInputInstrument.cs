@@ -30,16 +30,16 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 m_NumericInput = (NumericInput)layout.Instruments.Item(instName);
                 m_NumericInput.OpElt.Borders.Item(BorderTypeConstants.bsStandard).Size = 0;
                 m_NumericInput.Range.Enabled = true;
-                double tempMin = min;
-                double tempMax = max;
-                if (tempMin < tempMax)
+                double upperLimit = min;
+                double lowerLimit = max;
+                if (upperLimit < lowerLimit)
                 {
-                    double tempValue = tempMin;
-                    tempMin = tempMax;
-                    tempMax = tempValue;
+                    double tempValue = upperLimit;
+                    upperLimit = lowerLimit;
+                    lowerLimit = tempValue;
                 }
-                m_NumericInput.Range.Max = tempMin;
-                m_NumericInput.Range.Min = tempMax;
+                m_NumericInput.Range.Max = upperLimit;
+                m_NumericInput.Range.Min = lowerLimit;
 
                  m_NumericInput.Captions.Item(CAP_ZERO).Text = displayLabel;
                  m_NumericInput.Captions.Item(CAP_ZERO).AutoSizeEnabled = false;
@@ -55,7 +55,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 m_NumericInput.OpElt.Borders.Bottom.Size = 0;
                 m_NumericInput.OpElt.Borders.Left.Size = 0;
 
-                m_NumericInput.Value = (object)tempMax;
+                m_NumericInput.Value = lowerLimit;
 
                 m_NumericInput.SpinButton.IncrementFixed = instDetails.StepSize;
                 m_NumericInput.Background.Color = instDetails.Color;

@@ -60,9 +60,9 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             }
 
             arrDbcSignals = new List<DBCSignals>();
-            for (int messageIndex = 0; messageIndex < rtiMessage.PhysicalSignals.Count; ++messageIndex)
+            for (int signalIndex = 0; signalIndex < rtiMessage.PhysicalSignals.Count; ++signalIndex)
 			{
-                object rtiSignal = rtiMessage.PhysicalSignals.Item(messageIndex);         
+                object rtiSignal = rtiMessage.PhysicalSignals.Item(signalIndex);         
                 DBCSignals dbcSignal = GetDBCSignal(rtiSignal as dSPACE.BusNavigator.Automation.Internal.IBnCANPhysicalSignal,
                                                     System.Convert.ToInt32(rtiMessage.Length));
                 if (dbcSignal != null)

@@ -50,7 +50,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 m_CheckButton.Captions.Remove(0);
 
                 m_CheckButton.OpElt.Borders.Item(
-                    CheckButtonLib.BorderTypeConstants.bdrBorder).Size = (int)instDetails.InstStyle;
+                    CheckButtonLib.BorderTypeConstants.bdrBorder).Size = instDetails.InstStyle;
 
                 // Display text has both output and unit symbol
                 if (string.IsNullOrEmpty(displayText))
@@ -87,8 +87,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 "CheckButton" + instID,
                 LayoutHelper.InstPositionH,
                 LayoutHelper.InstPositionV,
-                (short)instDetails.Width,
-                (short)instDetails.Height);
+                instDetails.Width,
+                instDetails.Height);
 
             try
             {
@@ -110,7 +110,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 m_CheckButton.Captions.Remove(0);
 
                 m_CheckButton.OpElt.Borders.Item(
-                    CheckButtonLib.BorderTypeConstants.bdrBorder).Size = (int)instDetails.InstStyle;
+                    CheckButtonLib.BorderTypeConstants.bdrBorder).Size = instDetails.InstStyle;
 
 
                 // Display text has both output and unit symbol
@@ -151,8 +151,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                     "CheckButton" + instID,
                     custPosH,
                     custPosV,
-                    (short)instDetails.Width,
-                    (short)instDetails.Height);
+                    instDetails.Width,
+                    instDetails.Height);
 
                 LayoutSupportDetails.instance.DsiConnectionController.AddConnection(
                     LayoutHelper.SDFFilePath,

@@ -69,7 +69,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             {
                 addedInstrumentName = layout.Instruments.Add("Virtual Instruments:Display", "Display" + instID,
                                                             LayoutHelper.InstPositionH, LayoutHelper.InstPositionV,
-                                                            (short)instDetails.Width, (short)instDetails.Height);
+                                                            instDetails.Width, instDetails.Height);
                 LayoutSupportDetails.instance.DsiConnectionController.AddConnection(LayoutHelper.SDFFilePath, trcPath,
                                                 layout.Name, "Display" + instID + ":Value", "",
                                                 "System:Poll", "", "", "");
@@ -110,7 +110,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             {
                 addedInstrumentName = layout.Instruments.Add("Virtual Instruments:Display", "Display" + instID,
                                                             custPosH, custPosV, 
-                                                            (short)instDetails.Width, (short)instDetails.Height);
+                                                            instDetails.Width, instDetails.Height);
                 LayoutSupportDetails.instance.DsiConnectionController.AddConnection(LayoutHelper.SDFFilePath, trcPath,
                                                 layout.Name, "Display" + instID + ":Value", "",
                                                 "System:Poll", "", "", "");

@@ -62,13 +62,13 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             try
             {
                 
-                instName = layout.Instruments.Add("Virtual Instruments:NumericInput", "NumericInput" + instID, custPosH, custPosV, (short)instDetails.Width,(short)instDetails.Height);
+                instName = layout.Instruments.Add("Virtual Instruments:NumericInput", "NumericInput" + instID, custPosH, custPosV, instDetails.Width,instDetails.Height);
                 LayoutSupportDetails.instance.DsiConnectionController.AddConnection(LayoutHelper.SDFFilePath, trcPath, layout.Name, "NumericInput" + instID + ":Value", "", "System:Poll", layout.Name, "NumericInput" + instID + ":WriteData", "");
                 m_IDInput = (NumericInputLib.NumericInput)layout.Instruments.Item(instName);
                 m_IDInput.OpElt.Borders.Item(NumericInputLib.BorderTypeConstants.WindowsStandardBorder).Size = 0;
                 m_IDInput.Range.Enabled = false;
                 m_IDInput.Value = instDetails.InstMin;
-                m_IDInput.SpinButton.IncrementFixed = (double) instDetails.StepSize;
+                m_IDInput.SpinButton.IncrementFixed = instDetails.StepSize;
                 m_IDInput.Background.Color = instDetails.Color;
                 m_IDInput.Format.SourceValue = "%#4lx";
                 m_IDInput.Format.ConvertedValue = "%#4lx";

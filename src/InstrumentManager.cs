@@ -188,9 +188,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         private string GetInstrumentType(Instruments.InstrumentRow instDetails)
         {
-            string instType = string.Empty;
-            instType = instDetails.InstrumentType;
-            return instType;
+            return instDetails.InstrumentType;
         }
 
         internal void CreateExpSigNumericInput(dSPACE.InstrumentationAutomation.Layout layout, Instruments.InstrumentRow instDetails, double min, double max, InstrumentDetails expInstDetails,  bool isRangeRequired ,double stepsize )
@@ -261,8 +259,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         internal void CreateExpMultiStateLED(dSPACE.InstrumentationAutomation.Layout layout, Instruments.InstrumentRow instDetails, double instActive, uint mode, InstrumentDetails expInstDetails)
         {
-            MultiStateLEDLib.MultiStateLED signalName = AddExpMultiStateLED(layout, instDetails, instActive, mode);
-            expInstDetails.SignalNameInstrument.MultiStateLEDInstrument = signalName;
+            MultiStateLEDLib.MultiStateLED multiStateLED = AddExpMultiStateLED(layout, instDetails, instActive, mode);
+            expInstDetails.SignalNameInstrument.MultiStateLEDInstrument = multiStateLED;
             UpdateHorizontalPosition(instDetails.Width); 
         }
 

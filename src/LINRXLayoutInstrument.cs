@@ -150,11 +150,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 return null;
             }
 
-            Instruments.InstrumentRow instrRow = null;
-
-            instrRow = m_RXInstrumentCollection[instrUniqueName];
-
-            return instrRow;
+            return m_RXInstrumentCollection[instrUniqueName];
         }
 
         internal static readonly LINRXLayoutInstrument rxMessageInstance = new LINRXLayoutInstrument();

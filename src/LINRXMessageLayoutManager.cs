@@ -115,9 +115,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         private string GetLayoutNamePath()
         {
-            string layoutPath = string.Empty;
-            layoutPath = LayoutHelper.GetControllerTRCPathInfo(m_BnMessage, "VAR");
-            return layoutPath;
+            return LayoutHelper.GetControllerTRCPathInfo(m_BnMessage, "VAR");
         }
 
         /// <summary>
@@ -360,8 +358,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         private string CreateRawByteInstrumentText(int index)
         {
-            string rawByteText = STR_BYTE + index.ToString(NumberFormatInfo.InvariantInfo);
-            return rawByteText;
+            return STR_BYTE + index.ToString(NumberFormatInfo.InvariantInfo);
         }
 
         private void CreateSignalInstruments()

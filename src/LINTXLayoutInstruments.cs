@@ -131,9 +131,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         {
             if (!m_InstrumentCollection.ContainsKey(instUniqueName))
                 return null;
-            Instruments.InstrumentRow instrumentRow = null;
-            instrumentRow = m_InstrumentCollection[instUniqueName];
-            return instrumentRow;
+            return m_InstrumentCollection[instUniqueName];
         }
 
         #endregion

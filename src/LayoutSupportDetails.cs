@@ -39,7 +39,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
 
         //private variables
         private const string rawBytePathChar = "/RAW_Byte_";
-        private const string backSlash = "\"";
+        private const string doubleQuote = "\"";
         private const string forwardSlash = "/";
         private _Application m_Application = null;
         private DSIComponent m_DsiComponent = null;
@@ -374,9 +374,9 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         {
             string strRaw = LayoutSupportDetails.rawBytePathChar + index.ToString(NumberFormatInfo.InvariantInfo);
 
-            strRaw = strRaw.Replace(LayoutSupportDetails.forwardSlash, LayoutSupportDetails.forwardSlash + LayoutSupportDetails.backSlash);
+            strRaw = strRaw.Replace(LayoutSupportDetails.forwardSlash, LayoutSupportDetails.forwardSlash + LayoutSupportDetails.doubleQuote);
 
-            strRaw = strRaw + LayoutSupportDetails.backSlash;
+            strRaw = strRaw + LayoutSupportDetails.doubleQuote;
 
             return strRaw;
 

@@ -350,7 +350,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <param name="instDetails"></param>
         /// <param name="instID"></param>
         /// <returns>Multistate LED instrument</returns>
-        internal static MultiStateLEDLib.MultiStateLED GetLayoutStripInstrument(string displayText, dSPACE.InstrumentationAutomation.Layout layout, string trcPath, InstrumentRow instDetails, string instID, double instActive, uint modeVal)
+        internal static MultiStateLEDLib.MultiStateLED GetLayoutStripInstrument(string displayText, dSPACE.InstrumentationAutomation.Layout layout, string trcPath, InstrumentRow instDetails, string instID, double instActive, uint mode)
         {
             string key = "";
 
@@ -362,7 +362,6 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 double minValue = -10000000;
                 long maxValue = 10000000;
                 int ledIndex = 0;
-                uint mode = modeVal;
                 m_MultiStateLED.LEDStates.Item(ledIndex).Min = minValue;
                 m_MultiStateLED.LEDStates.Item(ledIndex).Max = instActive;
                 m_MultiStateLED.LEDStates.Item(ledIndex).MinIncluded = false;

@@ -129,9 +129,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             {
                 return null;
             }
-            Instruments.InstrumentRow tempInstrRow = null;
-            tempInstrRow = m_RXInstrumentCollection[instrUniqueName];
-            return tempInstrRow;
+            return m_RXInstrumentCollection[instrUniqueName];
         }
 
     }

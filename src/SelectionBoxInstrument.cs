@@ -45,7 +45,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         {
             string strInstrumentName = string.Empty;
             {
-                strInstrumentName = layout.Instruments.Add("Virtual Instruments:SelectionBox", "SelectionBox" + instID, custPosH, custPosV, (short)(instDetails.Width), (short)(instDetails.Height));
+                strInstrumentName = layout.Instruments.Add("Virtual Instruments:SelectionBox", "SelectionBox" + instID, custPosH, custPosV, instDetails.Width, instDetails.Height);
 
                 LayoutSupportDetails.instance.DsiConnectionController.AddConnection
                     (LayoutHelper.SDFFilePath, trcPath, layout.Name, "SelectionBox" + instID + ":Value",

@@ -73,7 +73,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 return;
 
             if (modeSgnType == ModeSignalType.ModeDependent)
-                SplitnAddModes(modes);
+                SplitAndAddModes(modes);
             else
                 modelist.Add(modes);
         }
@@ -82,7 +82,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// Splits the and add modes info.
         /// </summary>
         /// <param name="modes">The modes.</param>
-        private void SplitnAddModes(string modes)
+        private void SplitAndAddModes(string modes)
         {
             string[] modevals = modes.Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
             if (modevals == null || modevals.Length < 1)

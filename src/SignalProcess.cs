@@ -240,7 +240,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
             {
 
                 // remove closed layout instrument if any.
-                LayoutPresentStatus();
+                RemoveFirstClosedLayoutDetails();
                 count = m_listDynMsg.Count;
             }
 
@@ -359,7 +359,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <summary>
         /// This method is used to get the present status of layout.
         /// </summary>
-        private void LayoutPresentStatus()
+        private void RemoveFirstClosedLayoutDetails()
         {
             string layoutName = string.Empty;
             for (int layoutCount = 0; layoutCount < m_listDynMsg.Count; layoutCount++)

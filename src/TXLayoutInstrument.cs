@@ -149,19 +149,14 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <returns>Instrument row.</returns>
         private Instruments.InstrumentRow GetInstrumentRow(string instUniqueName)
         {
-            // Variable to hold the instrument row
-            Instruments.InstrumentRow instrumentRow = null;
-
             //check whether instrument is already there
             if (!m_InstrumentCollection.ContainsKey(instUniqueName))
             {                
                 return null;
             }
 
-            instrumentRow = m_InstrumentCollection[instUniqueName];
-
             // Return instrument details
-            return instrumentRow;            
+            return m_InstrumentCollection[instUniqueName];            
         }
     }
 }

@@ -51,12 +51,8 @@ namespace ControlDesk.BusNavigatorInterfacesCD
         /// <returns>InstrumentRow instance</returns>
         internal Instruments.InstrumentRow GetTXStatusInstrumentDetail (string instrumentName)
         {
-            Instruments.InstrumentRow instrumentRow =null;
-
             // gets the instrumentrow of the tx status layout
-            instrumentRow = GetTXStatusInstrRow (instrumentName);
-
-            return instrumentRow;
+            return GetTXStatusInstrRow (instrumentName);
 
         }
         #endregion
@@ -170,10 +166,7 @@ namespace ControlDesk.BusNavigatorInterfacesCD
                 return null;
             }
 
-            Instruments.InstrumentRow txStatusInstrumentRow = null;
-            txStatusInstrumentRow = m_TXStatusInstrCollection[instUniqueName];
-
-            return txStatusInstrumentRow;
+            return m_TXStatusInstrCollection[instUniqueName];
         }
 
         #endregion
